@@ -1,0 +1,7 @@
+/// <summary>
+/// How the game camera follows the level.
+/// </summary>
+public enum CameraMode {
+	FollowScreen,
+	Static
+}

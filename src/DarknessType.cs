@@ -1,0 +1,6 @@
+/// <summary>
+/// Kind of darkness that VD_HudFocusPointDarkness draws around a focus point.
+/// </summary>
+public enum DarknessType {
+	FullDarkness
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Control scheme the HUD uses.
+/// </summary>
+public enum HudMode {
+	Accelerometer,
+	TwoFingers
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Temperature setting of a level.
+/// </summary>
+public enum LevelTemperature {
+	Normal,
+	Cold,
+	Hot
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Colour of the loading overlay.
+/// </summary>
+public enum LoadingColor {
+	Black,
+	White
+}

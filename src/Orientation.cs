@@ -1,0 +1,7 @@
+/// <summary>
+/// Orientation of the game camera's screen.
+/// </summary>
+public enum Orientation {
+	Landscape,
+	Portrait
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a menu background transition runs completely or partially.
+/// </summary>
+public enum TransitionInfo {
+	Complete,
+	Partial
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Camera that renders the HUD.
+/// </summary>
+public class VD_HudCamera : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Debug panel of the iPhone build.
+/// </summary>
+public class VD_IphoneDebugPanel : MonoBehaviour {
+}

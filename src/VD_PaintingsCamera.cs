@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Camera that renders the paintings.
+/// </summary>
+public class VD_PaintingsCamera : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Audio component of a song.
+/// </summary>
+public class VD_Song : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A piece of level terrain that can be painted.
+/// </summary>
+public class VD_Terrain : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Audio component of a voice.
+/// </summary>
+public class VD_Voice : MonoBehaviour {
+}
