@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for HUD buttons: normal, touched and selected meshes and the pressed sound.
+/// HUD button: shows its normal, touched (pressed) or selected (focused) mesh and plays its sound when pressed.
 /// </summary>
 public class VD_HudButton : VD_HudElementTextured {
 
@@ -15,23 +15,81 @@ public class VD_HudButton : VD_HudElementTextured {
 	protected string soundOnPressed;
 	protected Mesh touchedMesh;
 
-	public virtual void OnTryToMoveFocus () {
-		throw new System.NotImplementedException();
+	public override void Initialize() {
+		audioManager = FindObjectOfType(typeof(VD_AudioManager)) as VD_AudioManager;
+
+		// As with VD_HudText, a button without an AudioSource plays the clip named after it.
+		AudioSource audioSource = GetComponent<AudioSource>();
+		soundOnPressed = audioSource != null ? audioSource.clip.name : name;
+
+		meshFilter = GetComponent<MeshFilter>();
+		normalMesh = meshFilter.sharedMesh;
+		touchedMesh = normalMesh;
+		selectedMesh = normalMesh;
+		SetInitialMeshAndDimensions();
+
+		base.Initialize();
 	}
 
-	protected void PlaySound () {
-		throw new System.NotImplementedException();
+	protected virtual void SetInitialMeshAndDimensions() {
+		meshFilter.sharedMesh = normalMesh;
+		meshDimensions = CalculateMeshDimensions();
 	}
 
-	protected virtual void SetInitialMeshAndDimensions () {
-		throw new System.NotImplementedException();
+	public override void Reset() {
+		base.Reset();
+		isTouched = false;
+		isSelected = false;
+		UpdateMesh();
 	}
 
-	public virtual void SetSelected (bool selected) {
-		throw new System.NotImplementedException();
+	public override void OnFocus() {
+		base.OnFocus();
+		SetSelected(true);
 	}
 
-	public virtual void SetTouched (bool touched) {
-		throw new System.NotImplementedException();
+	public override void OnUnfocus() {
+		base.OnUnfocus();
+		SetSelected(false);
+	}
+
+	public virtual void SetTouched(bool touched) {
+		isTouched = touched;
+		UpdateMesh();
+	}
+
+	public virtual void SetSelected(bool selected) {
+		isSelected = selected;
+		UpdateMesh();
+	}
+
+	/// <summary>
+	/// Touched wins over selected, selected over normal.
+	/// </summary>
+	private void UpdateMesh() {
+		if (isTouched)
+			meshFilter.sharedMesh = touchedMesh;
+		else if (isSelected)
+			meshFilter.sharedMesh = selectedMesh;
+		else
+			meshFilter.sharedMesh = normalMesh;
+	}
+
+	public override void ApplyHudElementEffects() {
+		SetTouched(isElementActivated());
+
+		if (isElementPressDown())
+			PlaySound();
+	}
+
+	/// <summary>
+	/// Called when a direction key is pressed while this button has the focus, before the focus moves; buttons that
+	/// answer to the keys themselves (sliders, world arrows) override it.
+	/// </summary>
+	public virtual void OnTryToMoveFocus() {
+	}
+
+	protected void PlaySound() {
+		audioManager.PlayFx(soundOnPressed, gameObject, true);
 	}
 }

@@ -1,103 +1,153 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for everything the HUD manager shows, focuses and navigates between.
+/// Base for everything the HUD manager shows, focuses and navigates between. Off the HUD an element is hidden and
+/// inert; on it, it applies its effects every frame from the presses the HUD manager detects.
 /// </summary>
 public class VD_HudElement : MonoBehaviour {
 
-	protected float clickQuadOffsetBottom;
-	protected float clickQuadOffsetLeft;
-	protected float clickQuadOffsetRight;
-	protected float clickQuadOffsetTop;
+	public float clickQuadOffsetBottom;
+	public float clickQuadOffsetLeft;
+	public float clickQuadOffsetRight;
+	public float clickQuadOffsetTop;
 	protected VD_HudManager hudManager;
 	public bool isAddedToHudManager;
 	public bool isInitialized;
-	protected bool isTouchable;
+	// Labels and backgrounds are not touchable: they never take a press or the focus.
+	public bool isTouchable = true;
 	public VD_HudElement mDownHudElement;
 	public VD_HudElement mLeftHudElement;
-	protected VD_HudElement mRightAuxHudElement;
+	public VD_HudElement mRightAuxHudElement;
 	public VD_HudElement mRightHudElement;
 	public VD_HudElement mUpHudElement;
 	protected VD_Quad quad;
-	protected float zOrder;
+	public float zOrder;
+	protected bool canControl = true;
+	protected bool isFocused;
+	protected Vector3 initialScale;
 
-	public virtual void ApplyHudElementEffects () {
-		throw new System.NotImplementedException();
+	public virtual void Initialize() {
+		hudManager = FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
+		initialScale = transform.localScale;
+		isInitialized = true;
+
+		SetScale();
+		SetRotation();
+		RecalculateHudQuad();
+
+		if (!isAddedToHudManager)
+			ForceHide();
 	}
 
-	public void DoClick (int frames) {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// Runs on every level reset and each time the element is added to the HUD.
+	/// </summary>
+	public virtual void Reset() {
+		canControl = true;
+		RecalculateHudQuad();
 	}
 
-	public virtual void ForceHide () {
-		throw new System.NotImplementedException();
+	public virtual void Update() {
+		if (isInitialized && isAddedToHudManager)
+			ApplyHudElementEffects();
 	}
 
-	public virtual void Hide () {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// What the element does with this frame's presses; plain elements (labels, backgrounds) do nothing.
+	/// </summary>
+	public virtual void ApplyHudElementEffects() {
 	}
 
-	public virtual void Initialize () {
-		throw new System.NotImplementedException();
+	public virtual void OnAddedToHudManager() {
+		Show();
+		RecalculateHudQuad();
 	}
 
-	public bool isElementActivated () {
-		throw new System.NotImplementedException();
+	public virtual void OnRemovedFromHudManager() {
+		ForceHide();
 	}
 
-	protected bool isElementPressDown () {
-		throw new System.NotImplementedException();
+	public virtual void OnFocus() {
+		isFocused = true;
 	}
 
-	protected bool isElementPressUpAndFingerReleased () {
-		throw new System.NotImplementedException();
+	public virtual void OnUnfocus() {
+		isFocused = false;
 	}
 
-	public virtual void OnAddedToHudManager () {
-		throw new System.NotImplementedException();
+	public virtual void Show() {
+		if (renderer != null)
+			renderer.enabled = true;
 	}
 
-	public virtual void OnFocus () {
-		throw new System.NotImplementedException();
+	public virtual void Hide() {
+		ForceHide();
 	}
 
-	public virtual void OnRemovedFromHudManager () {
-		throw new System.NotImplementedException();
+	public virtual void ForceHide() {
+		if (renderer != null)
+			renderer.enabled = false;
 	}
 
-	public virtual void OnUnfocus () {
-		throw new System.NotImplementedException();
+	public void SetCanControl(bool canControl) {
+		this.canControl = canControl;
 	}
 
-	protected void RecalculateHudQuad () {
-		throw new System.NotImplementedException();
+	public bool CanBeTouched() {
+		return isTouchable && canControl;
 	}
 
-	public virtual void Reset () {
-		throw new System.NotImplementedException();
+	public VD_Quad GetClickQuad() {
+		return quad;
 	}
 
-	public void SetCanControl (bool canControl) {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// Simulates a press released after the given number of frames.
+	/// </summary>
+	public void DoClick(int frames) {
+		hudManager.DoClick(this, frames);
 	}
 
-	protected virtual void SetClickQuad () {
-		throw new System.NotImplementedException();
+	public bool isElementActivated() {
+		return hudManager.IsActivated(this);
 	}
 
-	protected virtual void SetRotation () {
-		throw new System.NotImplementedException();
+	protected bool isElementPressDown() {
+		return hudManager.IsPressDown(this);
 	}
 
-	protected virtual void SetScale () {
-		throw new System.NotImplementedException();
+	protected bool isElementPressUpAndFingerReleased() {
+		return hudManager.IsPressUp(this);
 	}
 
-	public virtual void Show () {
-		throw new System.NotImplementedException();
+	protected void RecalculateHudQuad() {
+		if (hudManager != null)
+			SetClickQuad();
 	}
 
-	public virtual void Update () {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// The click quad is the rendered area in HUD space, grown by the click offsets on each side.
+	/// </summary>
+	protected virtual void SetClickQuad() {
+		Bounds bounds = renderer != null ? renderer.bounds : new Bounds(transform.position, Vector3.zero);
+		Vector3 quadCenter = bounds.center - hudManager.GetHudCamera().transform.position;
+
+		quadCenter.x += hudManager.halfHudSize.x + (clickQuadOffsetLeft - clickQuadOffsetRight) / 2;
+		quadCenter.y += hudManager.halfHudSize.y + (clickQuadOffsetTop - clickQuadOffsetBottom) / 2;
+		quadCenter.z = hudManager.hudZposition + zOrder;
+
+		quad = new VD_Quad(quadCenter, bounds.size.x + clickQuadOffsetLeft + clickQuadOffsetRight, bounds.size.y + clickQuadOffsetBottom + clickQuadOffsetTop);
+	}
+
+	/// <summary>
+	/// Keeps the authored size in design pixels whatever the game size.
+	/// </summary>
+	protected virtual void SetScale() {
+		float factor = VD_ConfigurationManager.GetInstance().GetGameSize().y / VD_ConfigurationManager.GetInstance().GetBasicGameSize().y;
+		transform.localScale = new Vector3(initialScale.x * factor, initialScale.y * factor, initialScale.z);
+	}
+
+	protected virtual void SetRotation() {
+		transform.rotation = hudManager.GetHudCamera().transform.rotation;
 	}
 }

@@ -1,27 +1,45 @@
 using UnityEngine;
 
 /// <summary>
-/// HUD element drawn with a textured mesh.
+/// HUD element drawn with a mesh. Its authored position is normalized (0..1 of the HUD, bottom-left origin); it is
+/// placed in front of the HUD camera from that position.
 /// </summary>
 public class VD_HudElementTextured : VD_HudElement {
 
-	protected Vector2 CalculateMeshDimensions () {
-		throw new System.NotImplementedException();
+	private Vector3 initialPosition;
+
+	public override void Initialize() {
+		initialPosition = transform.position;
+		base.Initialize();
+		RecalculateTransforms();
 	}
 
-	public Vector3 GetInitialPosition () {
-		throw new System.NotImplementedException();
+	protected Vector2 CalculateMeshDimensions() {
+		return new Vector2(renderer.bounds.size.x, renderer.bounds.size.y);
 	}
 
-	public Vector3 GetInitialScale () {
-		throw new System.NotImplementedException();
+	public Vector3 GetInitialPosition() {
+		return initialPosition;
 	}
 
-	public void RecalculateInitialTransform () {
-		throw new System.NotImplementedException();
+	public Vector3 GetInitialScale() {
+		return initialScale;
 	}
 
-	public void RecalculateTransforms () {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// Takes the current (normalized) position and scale as the ones to place the element from.
+	/// </summary>
+	public void RecalculateInitialTransform() {
+		initialPosition = transform.position;
+		initialScale = transform.localScale;
+	}
+
+	public void RecalculateTransforms() {
+		Vector3 hudCameraPosition = hudManager.GetHudCamera().transform.position;
+		Vector2 gameSize = VD_ConfigurationManager.GetInstance().GetGameSize();
+
+		transform.position = new Vector3(hudCameraPosition.x + (initialPosition.x - 0.5f) * gameSize.x, hudCameraPosition.y + (initialPosition.y - 0.5f) * gameSize.y, initialPosition.z);
+		SetRotation();
+		RecalculateHudQuad();
 	}
 }

@@ -1,52 +1,66 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for the game objects whose behaviour is a state machine updated by the game world manager.
+/// Base of the game's logic objects: a state machine the world manager steps each frame through UpdateLogic, with
+/// pause and the Initialize/Reset messages.
 /// </summary>
 public class VD_Logic : MonoBehaviour {
 
 	protected LogicState currentState;
 	protected VD_GameWorldManager gameWorldManager;
 	protected bool isInitialized;
+	protected bool isPaused;
 	public bool updateOnlyIfInsidePhysicsRadium;
 
-	protected virtual void ChangeState (LogicState newState) {
-		throw new System.NotImplementedException();
+	public virtual void Initialize() {
+		gameWorldManager = FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
+		isPaused = false;
+		isInitialized = true;
 	}
 
-	public Vector3 GetPositionToCheckPhysicsRadium () {
-		throw new System.NotImplementedException();
+	public bool IsInitialized() {
+		return isInitialized;
 	}
 
-	public virtual void Initialize () {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// Back to the starting state; ChangeState runs so the subclass sets up that state.
+	/// </summary>
+	public virtual void Reset() {
+		ChangeState(LogicState.Idle);
 	}
 
-	public bool IsInitialized () {
-		throw new System.NotImplementedException();
+	public void UpdateLogic() {
+		if (!isInitialized || isPaused)
+			return;
+
+		LogicState newState = UpdateState();
+		if (newState != currentState)
+			ChangeState(newState);
 	}
 
-	public virtual void LateUpdate () {
-		throw new System.NotImplementedException();
+	protected virtual LogicState UpdateState() {
+		return currentState;
 	}
 
-	public virtual void Pause () {
-		throw new System.NotImplementedException();
+	protected virtual void ChangeState(LogicState newState) {
+		currentState = newState;
 	}
 
-	public virtual void Reset () {
-		throw new System.NotImplementedException();
+	public virtual void Pause() {
+		isPaused = true;
 	}
 
-	public virtual void Unpause () {
-		throw new System.NotImplementedException();
+	public virtual void Unpause() {
+		isPaused = false;
 	}
 
-	public void UpdateLogic () {
-		throw new System.NotImplementedException();
+	/// <summary>
+	/// Unity message; subclasses that follow other objects after every Update override it.
+	/// </summary>
+	public virtual void LateUpdate() {
 	}
 
-	protected virtual LogicState UpdateState () {
-		throw new System.NotImplementedException();
+	public Vector3 GetPositionToCheckPhysicsRadium() {
+		return transform.position;
 	}
 }

@@ -1376,6 +1376,8 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.AddHudElement("SoundCheckbox");
 		hudManager.AddHudElement("FullVersionButton");
 		hudManager.AddHudElement("SteamGreenlightButton");
+		hudManager.AddHudElement("ShareButton");
+		hudManager.AddHudElement("QuitGameButton");
 		
 		// Before the game has been started, down from Play skips the Continue button and goes
 		// straight to Settings, and up from Settings returns to Play.

@@ -12,6 +12,7 @@ namespace Host {
 		public static void RegisterAll () {
 			Prefabs.Create();
 			Engine.RegisterScene("Menu", MenuScene.Build);
+			Engine.RegisterScene("AddsScreen", () => Loader(GameState.AddsScreen, 0, "Menu"));
 		}
 
 		/// <summary>
@@ -67,7 +68,7 @@ namespace Host {
 			InputManager = Manager<VD_InputManager>("InputManager");
 			ScreenManager = Manager<VD_ScreenManager>("ScreenManager");
 			MenuManager = Manager<VD_MenuManager>("MenuManager");
-			HudManager = Manager<VD_HudManager>("HudManager");
+			HudManager = Hud.BuildHudManagerPrefab();
 			BrushManager = Manager<VD_BrushManager>("BrushManager");
 			PhysicsManager = Manager<VD_PhysicsManager>("PhysicsManager");
 			TextManager = Manager<VD_TextManager>("TextManager");
@@ -85,11 +86,17 @@ namespace Host {
 			world.levelNumbers = new int[0];
 			world.levelNames = new string[0];
 			world.demoLevels = new int[0];
-			Scenes.Obj("GameColors", GameWorldManager.transform, typeof(VD_GameColors));
+			Obj("GameColors", GameWorldManager.transform, typeof(VD_GameColors));
 			Engine.MakePrefab(GameWorldManager);
 
 			GameCamera = new GameObject("GameCamera", typeof(Camera), typeof(VD_GameCamera));
+			Obj("Paintings", GameCamera.transform);
+			Obj("PaintingsCamera", GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
 			Engine.MakePrefab(GameCamera);
+		}
+
+		static GameObject Obj (string name, Transform parent, params Type[] components) {
+			return Scenes.Obj(name, parent, components);
 		}
 
 		static GameObject Manager<T> (string name) where T : Component {
