@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Camera that renders the paintings.
+/// Marks the camera that renders the paintings to a texture (the game camera's "PaintingsCamera" child).
 /// </summary>
 public class VD_PaintingsCamera : MonoBehaviour {
 }

@@ -89,6 +89,8 @@ namespace Host {
 			Engine.MakePrefab(GameWorldManager);
 
 			GameCamera = new GameObject("GameCamera", typeof(Camera), typeof(VD_GameCamera));
+			// Render-to-texture paintings: layers 17 and 18 reach the screen through these, not the main mask.
+			GameCamera.camera.cullingMask = ~(3 << 17); Scenes.Obj("Paintings", GameCamera.transform); Scenes.Obj("PaintingsCamera", GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
 			Engine.MakePrefab(GameCamera);
 		}
 
