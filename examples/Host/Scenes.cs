@@ -71,6 +71,7 @@ namespace Host {
 			BrushManager = Manager<VD_BrushManager>("BrushManager");
 			PhysicsManager = Manager<VD_PhysicsManager>("PhysicsManager");
 			TextManager = Manager<VD_TextManager>("TextManager");
+			TextPrefabs.Fill(TextManager);
 			ProfileManager = Manager<VD_ProfileManager>("ProfileManager");
 			AudioManager = Manager<VD_AudioManager>("AudioManager");
 			InAppPurchaseManager = Manager<VD_InAppPurchaseManager>("InAppPurchaseManager");
