@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// One save slot: the player's progress, events and settings.
+/// One save slot: the player's progress, events and settings. The Set/Remove methods return true
+/// only when they change something, so the profile manager saves only then.
 /// </summary>
 public class VD_Profile {
 
@@ -36,111 +39,157 @@ public class VD_Profile {
 	public float voiceVolume;
 	public bool vsync;
 
-	public bool EventHappened (GameEvent gameEvent) {
-		throw new System.NotImplementedException();
-	}
+	private List<GameEvent> gameEvents;
+	private List<UnlockedMinigames> unlockedMinigames;
+	private List<UnlockedArtGallery> unlockedArtGallery;
+	private List<ExtrasUnviewedMinigameEvents> unviewedMinigames;
+	private List<ExtrasUnviewedArtGalleryEvents> unviewedArtGallery;
+	private List<SettingsUnviewedElements> unviewedSettings;
+	private List<int> clearedLevelsInChallengeMode;
 
-	public int GetUnlockedArtGalleryCount () {
-		throw new System.NotImplementedException();
-	}
-
-	public int GetUnlockedMinigameCount () {
-		throw new System.NotImplementedException();
-	}
-
-	public int GetUnviewedArtGalleryCount () {
-		throw new System.NotImplementedException();
-	}
-
-	public int GetUnviewedMinigameCount () {
-		throw new System.NotImplementedException();
-	}
-
-	public int GetUnviewedSettingsCount () {
-		throw new System.NotImplementedException();
-	}
-
-	public bool HasClearedLevelInChallengeMode (int levelNumber) {
-		throw new System.NotImplementedException();
-	}
-
+	// A new slot is empty until a profile is created or loaded in it.
 	public void Initialize () {
-		throw new System.NotImplementedException();
+		gameEvents = new List<GameEvent>();
+		unlockedMinigames = new List<UnlockedMinigames>();
+		unlockedArtGallery = new List<UnlockedArtGallery>();
+		unviewedMinigames = new List<ExtrasUnviewedMinigameEvents>();
+		unviewedArtGallery = new List<ExtrasUnviewedArtGalleryEvents>();
+		unviewedSettings = new List<SettingsUnviewedElements>();
+		clearedLevelsInChallengeMode = new List<int>();
+		Reset(TerrainColor.Black, false);
 	}
 
-	public bool RemoveEventHappened (GameEvent gameEvent) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool RemoveUnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool RemoveUnlockedMinigameHappened (UnlockedMinigames minigame) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool RemoveUnviewedArtGallery (ExtrasUnviewedArtGalleryEvents artGallery) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool RemoveUnviewedMinigame (ExtrasUnviewedMinigameEvents minigame) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool RemoveUnviewedSettings (SettingsUnviewedElements element) {
-		throw new System.NotImplementedException();
-	}
-
+	// Clears the slot back to empty. A player who already tried the internet language in another
+	// slot does not get its "new content" badge again.
 	public void Reset (TerrainColor defaultBrushColor, bool hasSeenInternetLanguage) {
-		throw new System.NotImplementedException();
+		gameEvents.Clear();
+		unlockedMinigames.Clear();
+		unlockedArtGallery.Clear();
+		unviewedMinigames.Clear();
+		unviewedArtGallery.Clear();
+		unviewedSettings.Clear();
+		clearedLevelsInChallengeMode.Clear();
+		if (hasSeenInternetLanguage) {
+			gameEvents.Add(GameEvent.TriedInternetLanguage);
+		}
+		isEmpty = true;
+		isCorrupted = false;
+		name = string.Empty;
+		level = 0;
+		lastLevelPlayed = 0;
+		timePlayed = 0;
+		challengeModeActivated = false;
+		newSongs = false;
+		selectedBrushManagerColor = defaultBrushColor;
+		CrawlaggarPoints = VaccumorePoints = ShyphonithPoints = KlimethPoints = CustodissPoints = 0;
+		CrawlaggarTrophy = VaccumoreTrophy = ShyphonithTrophy = KlimethTrophy = CustodissTrophy = string.Empty;
 	}
 
-	public bool SetClearedLevelInChallengeMode (int levelNumber) {
-		throw new System.NotImplementedException();
+	private static bool Add<T> (List<T> list, T item) {
+		if (list.Contains(item)) {
+			return false;
+		}
+		list.Add(item);
+		return true;
+	}
+
+	public bool EventHappened (GameEvent gameEvent) {
+		return gameEvents.Contains(gameEvent);
 	}
 
 	public bool SetGameEventHappened (GameEvent gameEvent) {
-		throw new System.NotImplementedException();
+		return Add(gameEvents, gameEvent);
 	}
 
-	public bool SetUnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool SetUnlockedMinigameHappened (UnlockedMinigames minigame) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool SetUnviewedArtGallery (ExtrasUnviewedArtGalleryEvents artGallery) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool SetUnviewedMinigame (ExtrasUnviewedMinigameEvents minigame) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool SetUnviewedSettings (SettingsUnviewedElements element) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool UnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
-		throw new System.NotImplementedException();
+	public bool RemoveEventHappened (GameEvent gameEvent) {
+		return gameEvents.Remove(gameEvent);
 	}
 
 	public bool UnlockedMinigameHappened (UnlockedMinigames minigame) {
-		throw new System.NotImplementedException();
+		return unlockedMinigames.Contains(minigame);
 	}
 
-	public bool UnviewedArtGalleryHappened (ExtrasUnviewedArtGalleryEvents artGallery) {
-		throw new System.NotImplementedException();
+	public bool SetUnlockedMinigameHappened (UnlockedMinigames minigame) {
+		return Add(unlockedMinigames, minigame);
+	}
+
+	public bool RemoveUnlockedMinigameHappened (UnlockedMinigames minigame) {
+		return unlockedMinigames.Remove(minigame);
+	}
+
+	public int GetUnlockedMinigameCount () {
+		return unlockedMinigames.Count;
+	}
+
+	public bool UnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
+		return unlockedArtGallery.Contains(artGallery);
+	}
+
+	public bool SetUnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
+		return Add(unlockedArtGallery, artGallery);
+	}
+
+	public bool RemoveUnlockedArtGalleryHappened (UnlockedArtGallery artGallery) {
+		return unlockedArtGallery.Remove(artGallery);
+	}
+
+	public int GetUnlockedArtGalleryCount () {
+		return unlockedArtGallery.Count;
 	}
 
 	public bool UnviewedMinigameHappened (ExtrasUnviewedMinigameEvents minigame) {
-		throw new System.NotImplementedException();
+		return unviewedMinigames.Contains(minigame);
+	}
+
+	public bool SetUnviewedMinigame (ExtrasUnviewedMinigameEvents minigame) {
+		return Add(unviewedMinigames, minigame);
+	}
+
+	public bool RemoveUnviewedMinigame (ExtrasUnviewedMinigameEvents minigame) {
+		return unviewedMinigames.Remove(minigame);
+	}
+
+	public int GetUnviewedMinigameCount () {
+		return unviewedMinigames.Count;
+	}
+
+	public bool UnviewedArtGalleryHappened (ExtrasUnviewedArtGalleryEvents artGallery) {
+		return unviewedArtGallery.Contains(artGallery);
+	}
+
+	public bool SetUnviewedArtGallery (ExtrasUnviewedArtGalleryEvents artGallery) {
+		return Add(unviewedArtGallery, artGallery);
+	}
+
+	public bool RemoveUnviewedArtGallery (ExtrasUnviewedArtGalleryEvents artGallery) {
+		return unviewedArtGallery.Remove(artGallery);
+	}
+
+	public int GetUnviewedArtGalleryCount () {
+		return unviewedArtGallery.Count;
 	}
 
 	public bool UnviewedSettingsHappened (SettingsUnviewedElements element) {
-		throw new System.NotImplementedException();
+		return unviewedSettings.Contains(element);
+	}
+
+	public bool SetUnviewedSettings (SettingsUnviewedElements element) {
+		return Add(unviewedSettings, element);
+	}
+
+	public bool RemoveUnviewedSettings (SettingsUnviewedElements element) {
+		return unviewedSettings.Remove(element);
+	}
+
+	public int GetUnviewedSettingsCount () {
+		return unviewedSettings.Count;
+	}
+
+	public bool HasClearedLevelInChallengeMode (int levelNumber) {
+		return clearedLevelsInChallengeMode.Contains(levelNumber);
+	}
+
+	public bool SetClearedLevelInChallengeMode (int levelNumber) {
+		return Add(clearedLevelsInChallengeMode, levelNumber);
 	}
 }
