@@ -1,11 +1,35 @@
+using UnityEngine;
+
 /// <summary>
-/// HUD button of one profile slot.
+/// HUD button of one profile slot: its "AssociatedText" shows the slot's name and level, or
+/// nothing for an empty slot.
 /// </summary>
 public class VD_HudButtonProfile : VD_HudButton {
 
 	public int profileSlotNumber;
 
+	private VD_ProfileManager profileManager;
+	private TextMesh profileText;
+
+	public override void Initialize () {
+		profileManager = FindObjectOfType(typeof(VD_ProfileManager)) as VD_ProfileManager;
+		profileText = transform.FindChild("AssociatedText").GetComponent<TextMesh>();
+		base.Initialize();
+	}
+
+	// The slot is read each time the button is added, since the menu sets profileSlotNumber first.
+	public override void OnAddedToHudManager () {
+		base.OnAddedToHudManager();
+		if (profileManager.IsProfileEmpty(profileSlotNumber)) {
+			profileText.text = string.Empty;
+		}
+		else {
+			profileText.text = profileManager.GetProfileName(profileSlotNumber) + " " + profileManager.GetProfileLevel(profileSlotNumber);
+		}
+	}
+
+	// Only displays the slot from now on: never pressed nor focused.
 	public void Disable () {
-		throw new System.NotImplementedException();
+		isTouchable = false;
 	}
 }

@@ -922,6 +922,7 @@ public class VD_MenuManager : VD_Manager {
 			// by Escape with no text does not mark the game as started.
 			if(keyboardInput.GetInput().CompareTo(string.Empty) != 0)
 			{
+				profileManager.CreateProfile(keyboardInput.GetInput(), currentProfileSlot);
 				gameWorldManager.SetGameEventHappened(GameEvent.StartedGame);
 			}
 			break;
