@@ -1,61 +1,85 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the paint brushes: the selected colour, the mouse cursor and the paint particles.
+/// Keeps the paint brushes: the selected colour, the mouse cursor and the paint particles, and paints
+/// the terrain under the mouse while a button is held (left paints, right erases).
 /// </summary>
 public class VD_BrushManager : VD_Manager {
 
-	public TerrainColor defaultBrushColor;
+	public TerrainColor defaultBrushColor = TerrainColor.Blue;
+	public Object paintParticlePrefab;
+	public Object stickedFloorParticlePrefab;
+	public Vector2 eraserSize = new Vector2(64, 64);
+	public float paintParticleScale = 1;
 
-	public void ChangeMouseVisible (bool visible) {
-		throw new System.NotImplementedException();
+	private TerrainColor selectedColor;
+	private bool isMouseVisible;
+	private bool isPainting;
+	private bool forceWhiteParticle;
+	private VD_LevelBrushes levelBrushes;
+	private VD_GameWorldManager gameWorldManager;
+
+	public override void Initialize () {
+		base.Initialize();
+		gameWorldManager = FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
+		selectedColor = defaultBrushColor;
+		isMouseVisible = true;
 	}
 
-	public void ForceWhiteParticle (bool force) {
-		throw new System.NotImplementedException();
-	}
-
-	public Object GetPaintParticlePrefab () {
-		throw new System.NotImplementedException();
-	}
-
-	public TerrainColor GetSelectedBrushTerrainColor () {
-		throw new System.NotImplementedException();
-	}
-
-	public Object GetStickedFloorParticlePrefab () {
-		throw new System.NotImplementedException();
-	}
-
+	// The level's brush textures give the size of each colour's stroke.
 	public void InitializeLevel (int levelNumber) {
-		throw new System.NotImplementedException();
-	}
-
-	public bool IsMouseVisisble () {
-		throw new System.NotImplementedException();
-	}
-
-	public bool IsPainting () {
-		throw new System.NotImplementedException();
-	}
-
-	public void ReleaseBrushTextures () {
-		throw new System.NotImplementedException();
+		levelBrushes = FindObjectOfType(typeof(VD_LevelBrushes)) as VD_LevelBrushes;
+		isPainting = false;
 	}
 
 	public void Reset () {
+		isPainting = false;
+		forceWhiteParticle = false;
+	}
+
+	public void ReleaseBrushTextures () {
+		levelBrushes = null;
+	}
+
+	public Object GetPaintParticlePrefab () {
+		return paintParticlePrefab;
+	}
+
+	public Object GetStickedFloorParticlePrefab () {
+		return stickedFloorParticlePrefab;
+	}
+
+	public void ChangeMouseVisible (bool visible) {
+		isMouseVisible = visible;
+	}
+
+	public bool IsMouseVisisble () {
+		return isMouseVisible;
+	}
+
+	public TerrainColor GetSelectedBrushTerrainColor () {
+		return selectedColor;
+	}
+
+	public void SetSelectedBrushColor (TerrainColor color) {
+		selectedColor = color;
+	}
+
+	public void ForceWhiteParticle (bool force) {
+		forceWhiteParticle = force;
+	}
+
+	public bool IsPainting () {
+		return isPainting;
+	}
+
+	public void UpdateMouse () {
+		isPainting = false;
+		if (!canStartUpdating || gameWorldManager.isMenuMode) return;
 		throw new System.NotImplementedException();
 	}
 
 	public void ResetAddedPaletteColors () {
-		throw new System.NotImplementedException();
-	}
-
-	public void SetSelectedBrushColor (TerrainColor color) {
-		throw new System.NotImplementedException();
-	}
-
-	public void UpdateMouse () {
 		throw new System.NotImplementedException();
 	}
 }

@@ -8,30 +8,41 @@ public class VD_GraphicsComponent : MonoBehaviour {
 	protected bool isEnabled;
 
 	public virtual void Disable () {
-		throw new System.NotImplementedException();
+		isEnabled = false;
+		if (renderer != null) renderer.enabled = false;
 	}
 
 	public virtual void Enable () {
-		throw new System.NotImplementedException();
+		isEnabled = true;
+		if (renderer != null) renderer.enabled = true;
 	}
 
+	// Hidden until Reset decides, so nothing shows before its logic is set up.
 	public virtual void Initialize () {
-		throw new System.NotImplementedException();
+		Disable();
 	}
 
+	/// <summary>
+	/// Whether Reset shows the graphic by itself; otherwise its logic enables it when needed.
+	/// </summary>
 	public virtual bool IsAutomaticallyActivated () {
-		throw new System.NotImplementedException();
+		return false;
 	}
 
+	// Hook: the sprite subclasses pause their animation.
 	public virtual void Pause () {
-		throw new System.NotImplementedException();
 	}
 
 	public virtual void Reset () {
-		throw new System.NotImplementedException();
+		if (IsAutomaticallyActivated()) Enable();
+		else Disable();
 	}
 
+	// Hook: the sprite subclasses resume their animation.
 	public virtual void Unpause () {
-		throw new System.NotImplementedException();
+	}
+
+	public bool IsEnabled () {
+		return isEnabled;
 	}
 }

@@ -90,6 +90,7 @@ namespace Host {
 
 			GameCamera = new GameObject("GameCamera", typeof(Camera), typeof(VD_GameCamera));
 			Engine.MakePrefab(GameCamera);
+			PlayPrefabs.Create();
 		}
 
 		static GameObject Manager<T> (string name) where T : Component {
