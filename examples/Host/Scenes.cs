@@ -96,6 +96,7 @@ namespace Host {
 			Obj("Paintings", GameCamera.transform);
 			Obj("PaintingsCamera", GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
 			Engine.MakePrefab(GameCamera);
+			PlayPrefabs.Create();
 		}
 
 		static GameObject Obj (string name, Transform parent, params Type[] components) {
