@@ -1,21 +1,73 @@
+using UnityEngine;
+
 /// <summary>
-/// Checks that the web build is hosted at an allowed URL (anti-piracy check).
+/// Checks that the web build is hosted at an allowed URL (anti-piracy check). The list of valid
+/// domains, one a line, is fetched from validURLlist and the page's host must be on it. A list that
+/// cannot be read or does not arrive within the timeout counts as a failed check.
 /// </summary>
 public class URLChecker {
 
+	// Seconds to wait for the list when the caller passes a negative timeout.
+	private const float defaultTimeout = 10.0f;
+
+	private WWW www;
+	private float timeout;
+	private float elapsedTime;
+	private bool isLoading;
+	private string[] validURLs;
+
 	public void Initialize (string validURLlist, float maxTimeout) {
-		throw new System.NotImplementedException();
+		timeout = maxTimeout < 0 ? defaultTimeout : maxTimeout;
+		elapsedTime = 0;
+		validURLs = null;
+		isLoading = true;
+		www = new WWW(validURLlist);
 	}
 
 	public bool IsLoadingValidURLs () {
-		throw new System.NotImplementedException();
+		return isLoading;
 	}
 
+	/// <summary>
+	/// True until the list has arrived and holds the page's host; url tells why.
+	/// </summary>
 	public bool IsPirated (out string url) {
-		throw new System.NotImplementedException();
+		string host = GetHost(Application.absoluteURL);
+		
+		if (validURLs == null) {
+			url = isLoading ? "Security Check" : "Could not check the URL " + host;
+			return true;
+		}
+		
+		for (int i = 0; i < validURLs.Length; i++) {
+			if (string.Compare(validURLs[i].Trim(), host, true) == 0) {
+				url = string.Empty;
+				return false;
+			}
+		}
+		
+		url = "Invalid URL " + host;
+		return true;
 	}
 
 	public void Update () {
-		throw new System.NotImplementedException();
+		if (!isLoading)
+			return;
+		
+		elapsedTime += Time.deltaTime;
+		if (www.isDone) {
+			isLoading = false;
+			if (www.error == null)
+				validURLs = www.text.Split('\n');
+		}
+		else if (elapsedTime > timeout) {
+			// The list never came, so it stays missing.
+			isLoading = false;
+		}
+	}
+
+	private string GetHost (string pageURL) {
+		System.Uri uri;
+		return System.Uri.TryCreate(pageURL, System.UriKind.Absolute, out uri) ? uri.Host : pageURL;
 	}
 }
