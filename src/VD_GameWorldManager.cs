@@ -670,7 +670,8 @@ public class VD_GameWorldManager : VD_Manager
         LoadLevel(level, changeSong);
 
         nextLevelStartingGameState = startingGameState;
-        setNextLevelStartingGameState = true;
+        // A level swapped for the end of the demo keeps its own starting state.
+        setNextLevelStartingGameState = loadLevelName == level;
     }
 
     public CameraMode GetCameraMode()
@@ -700,6 +701,13 @@ public class VD_GameWorldManager : VD_Manager
     /// </summary>
     public void LoadLevel(string level, bool changeSong)
     {
+        // In a demo, a level past the last demo level loads the end-of-demo scene instead.
+        int levelIndex = Array.IndexOf(levelNames, level);
+        if (levelIndex >= 0 && CheckIfDemoEnded(levelNumbers[levelIndex]))
+        {
+            level = endDemoCutSceneLevel;
+        }
+
         setNextLevelStartingGameState = false;
 
         loadAnotherLevel = true;

@@ -79,8 +79,8 @@ public class VD_HudChangeSelectLevelWorld : VD_HudMenuButton
 				case BackgroundMoveDirection.ToLeftLevel:
 					
 					// A side move starts only from the centre, so a new press cannot break a
-					// transition already running.
-					if (menuBackgroundController.GetBackgroundMoveDirection() == BackgroundMoveDirection.ToCenter)
+					// transition already running, and never into a world the demo locks.
+					if (menuBackgroundController.GetBackgroundMoveDirection() == BackgroundMoveDirection.ToCenter && !AllLockedWorld())
 					{
 						menuBackgroundController.MoveToLeft(force, menuBackgroundController.defaultTransitionTime);
 					}
@@ -88,7 +88,7 @@ public class VD_HudChangeSelectLevelWorld : VD_HudMenuButton
 					break;
 				case BackgroundMoveDirection.ToRightLevel:
 										
-					if (menuBackgroundController.GetBackgroundMoveDirection() == BackgroundMoveDirection.ToCenter)
+					if (menuBackgroundController.GetBackgroundMoveDirection() == BackgroundMoveDirection.ToCenter && !AllLockedWorld())
 					{
 						menuBackgroundController.MoveToRight(force, menuBackgroundController.defaultTransitionTime);
 					}

@@ -61,7 +61,7 @@ public class VD_HudMenuBackgroundController : MonoBehaviour {
 			FinishMove();
 	}
 
-	protected virtual void Update () {
+	void Update () {
 		if (!isMoving)
 			return;
 		
