@@ -17,18 +17,28 @@ public class VD_BrushManager : VD_Manager {
 	private bool isPainting;
 	private bool forceWhiteParticle;
 	private VD_LevelBrushes levelBrushes;
+	private VD_LogicCursor cursor;
 	private VD_GameWorldManager gameWorldManager;
+	private VD_InputManager inputManager;
+	private VD_PhysicsManager physicsManager;
+	private VD_HudManager hudManager;
+	private VD_HudPalette hudPalette;
 
 	public override void Initialize () {
 		base.Initialize();
 		gameWorldManager = FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
+		inputManager = FindObjectOfType(typeof(VD_InputManager)) as VD_InputManager;
+		physicsManager = FindObjectOfType(typeof(VD_PhysicsManager)) as VD_PhysicsManager;
+		hudManager = FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
+		hudPalette = FindObjectOfType(typeof(VD_HudPalette)) as VD_HudPalette;
 		selectedColor = defaultBrushColor;
 		isMouseVisible = true;
 	}
 
-	// The level's brush textures give the size of each colour's stroke.
+	// The level's brush textures give the size of each colour's stroke; its cursor follows the mouse.
 	public void InitializeLevel (int levelNumber) {
 		levelBrushes = FindObjectOfType(typeof(VD_LevelBrushes)) as VD_LevelBrushes;
+		cursor = FindObjectOfType(typeof(VD_LogicCursor)) as VD_LogicCursor;
 		isPainting = false;
 	}
 
@@ -61,8 +71,12 @@ public class VD_BrushManager : VD_Manager {
 		return selectedColor;
 	}
 
+	// The hero's aura and the cursor take the colour.
 	public void SetSelectedBrushColor (TerrainColor color) {
 		selectedColor = color;
+		VD_LogicBorn born = gameWorldManager.GetBorn();
+		if (born != null) born.GetAura().SetColor(color);
+		if (cursor != null) cursor.SetColor(gameWorldManager.GetAssetColor(color));
 	}
 
 	public void ForceWhiteParticle (bool force) {
@@ -73,13 +87,42 @@ public class VD_BrushManager : VD_Manager {
 		return isPainting;
 	}
 
+	/// <summary>
+	/// Once a frame in a level: the palette follows the terrain painter on the HUD, the cursor
+	/// follows the mouse, and while a button is held off the palette the stroke paints (left, in the
+	/// selected colour) or erases (right) the terrain under it, emitting a paint particle where it
+	/// lays new paint. The world manager may refuse the stroke first.
+	/// </summary>
 	public void UpdateMouse () {
 		isPainting = false;
 		if (!canStartUpdating || gameWorldManager.isMenuMode) return;
-		throw new System.NotImplementedException();
+
+		bool painter = hudManager.HasHudElement("HudTerrainPainter");
+		if (painter && !hudPalette.isAddedToHudManager) hudManager.AddHudElement("HudPalette");
+		else if (!painter && hudPalette.isAddedToHudManager) hudManager.RemoveHudElement("HudPalette");
+
+		Vector3 position = inputManager.GetWorldMousePosition();
+		if (cursor != null) cursor.transform.position = new Vector3(position.x, position.y, cursor.transform.position.z);
+		gameWorldManager.UpdateBackGorunds();
+		if (hudPalette.isAddedToHudManager && !physicsManager.HasPaintingsLeft()) hudManager.AddHudElement("HudNoPaintingsLeft");
+		else hudManager.RemoveHudElement("HudNoPaintingsLeft");
+
+		bool erase = inputManager.IsMouseButtonHeld(1);
+		if (gameWorldManager.IsPaused() || !isMouseVisible || !hudPalette.isAddedToHudManager || hudPalette.IsMouseOver()) return;
+		if (!erase && !inputManager.IsMouseButtonHeld(0)) return;
+		isPainting = true;
+
+		TerrainColor color = erase ? TerrainColor.Black : selectedColor;
+		Texture2D texture = levelBrushes != null ? levelBrushes.GetBrushTexture(color) : null;
+		VD_Quad quad = texture != null ? new VD_Quad(position, texture.width, texture.height) : new VD_Quad(position, eraserSize.x, eraserSize.y);
+		TerrainColor spriteColor = color;
+		if (gameWorldManager.CheckPaintingStuff(color, quad, false, ref spriteColor, false) && physicsManager.Paint(quad, color)) {
+			gameWorldManager.InitParticle(ParticleType.Paint, TextAnchor.MiddleCenter, position, Quaternion.identity, paintParticleScale, forceWhiteParticle ? "White" : spriteColor.ToString());
+		}
 	}
 
+	// The palette shows again just the colours the profile has.
 	public void ResetAddedPaletteColors () {
-		throw new System.NotImplementedException();
+		hudPalette.UpdateColors();
 	}
 }

@@ -2,24 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Handles the level's backgrounds: those on the current screen are active and refuse paint.
+/// Handles the level's backgrounds: those on the current screen are active and refuse every colour
+/// (not the eraser). Paint that reached a background while its screen was not shown is taken away
+/// when the camera gets there.
 /// </summary>
 public class VD_LogicBackgorundManager {
 
 	private List<VD_Terrain> backgrounds;
 	private List<VD_Terrain> activeBackgrounds;
 	private bool activatedLastFrame;
-	private VD_BrushManager brushManager;
-	private VD_GameWorldManager gameWorldManager;
 	private VD_PhysicsManager physicsManager;
-	private VD_GameCamera gameCamera;
 	private VD_ScreenManager screenManager;
 
 	public void Initialize (VD_BrushManager brushManager, VD_GameWorldManager gameWorldManager, VD_PhysicsManager physicsManager, VD_GameCamera gameCamera, VD_ScreenManager screenManager) {
-		this.brushManager = brushManager;
-		this.gameWorldManager = gameWorldManager;
 		this.physicsManager = physicsManager;
-		this.gameCamera = gameCamera;
 		this.screenManager = screenManager;
 		backgrounds = new List<VD_Terrain>();
 		activeBackgrounds = new List<VD_Terrain>();
@@ -37,19 +33,36 @@ public class VD_LogicBackgorundManager {
 		activatedLastFrame = false;
 	}
 
+	/// <summary>
+	/// Once a frame: the backgrounds of the current screen become active, the others not.
+	/// </summary>
+	public void UpdateBackgorunds () {
+		VD_Screen screen = screenManager.GetScreen(screenManager.GetCurrentScreenNumber());
+		activatedLastFrame = false;
+		foreach (VD_Terrain background in backgrounds) {
+			bool active = screen != null && screen.Contains(background.transform.position);
+			if (active && !activeBackgrounds.Contains(background)) {
+				activeBackgrounds.Add(background);
+				activatedLastFrame = true;
+			}
+			else if (!active) {
+				activeBackgrounds.Remove(background);
+			}
+		}
+	}
+
 	public bool HasActivatedBackGorundsLastFrame () {
 		return activatedLastFrame;
 	}
 
+	// True when the colour hits an active background, so the paint is refused.
 	public bool CheckBackgorunds (TerrainColor paintingColor, VD_Quad paintQuad) {
-		throw new System.NotImplementedException();
+		return activeBackgrounds.Exists(b => b.GetQuad().Intersects(paintQuad));
 	}
 
 	public void RemovePossiblePaintings (VD_Screen newScreen) {
-		throw new System.NotImplementedException();
-	}
-
-	public void UpdateBackgorunds () {
-		throw new System.NotImplementedException();
+		foreach (VD_Terrain background in backgrounds) {
+			if (newScreen.Contains(background.transform.position)) physicsManager.RemovePaint(background.GetQuad());
+		}
 	}
 }

@@ -87,4 +87,86 @@ public class VD_PhysicsManager : VD_Manager {
 		}
 		if (!immediately) pathfinding.ReactivatePathfinding();
 	}
+
+	public int GetNumberOfPaintings () {
+		int n = 0;
+		foreach (VD_Terrain terrain in terrains) n += terrain.GetNumberOfPaintings();
+		return n;
+	}
+
+	public bool HasPaintingsLeft () {
+		return GetNumberOfPaintings() < maxPaintings;
+	}
+
+	/// <summary>
+	/// The brush paints (or erases, with Black) the terrain under the quad. Erased auto paints the
+	/// brush touched repaint themselves; cut yellow paint makes the receivers check their path, and
+	/// new yellow paint lets the generators look for one. True when new paint was laid.
+	/// </summary>
+	public bool Paint (VD_Quad quad, TerrainColor color) {
+		if (color != TerrainColor.Black && !HasPaintingsLeft()) return false;
+		bool painted = false;
+		foreach (VD_Terrain terrain in terrains) {
+			if (!terrain.IsSolid()) continue;
+			VD_Quad removed = null;
+			bool cutYellow = false;
+			painted |= terrain.Paint(quad, color, ref removed, ref cutYellow);
+			if (removed != null) gameWorldManager.RepaintMarkedAutoPaints(terrain, ref removed);
+			if (cutYellow && removed != null && electricityCanBeCut) pathfinding.CheckIfElectricityPathHasBeenCut(removed);
+		}
+		if (painted && color == TerrainColor.Yellow) pathfinding.ReactivatePathfinding();
+		return painted;
+	}
+
+	/// <summary>
+	/// The level takes the paint under the quad away (a checkpoint, a background): permanent auto
+	/// paints stay, the others paint themselves again, and the receivers re-check silently.
+	/// </summary>
+	public void RemovePaint (VD_Quad quad) {
+		foreach (VD_Terrain terrain in terrains) {
+			if (!terrain.IsSolid() || gameWorldManager.HasPermanentAutoPaints(terrain)) continue;
+			VD_Quad removed = null;
+			bool cutYellow = false;
+			terrain.Paint(quad, TerrainColor.Black, ref removed, ref cutYellow);
+			if (removed != null) gameWorldManager.RepaintAutoPaintsOfTerrain(terrain, ref removed);
+			if (cutYellow && removed != null && electricityCanBeCut) pathfinding.CheckIfElectricityPathHasBeenCutOutside(removed);
+		}
+	}
+
+	/// <summary>
+	/// The paintings of that colour joined to the start quad through paintings that touch, also
+	/// across terrains unless the level disabled that pair's connection.
+	/// </summary>
+	public List<VD_Quad> GetConnectedPaintings (VD_Quad start, TerrainColor color) {
+		List<VD_Quad> quads = new List<VD_Quad>();
+		List<VD_Terrain> owners = new List<VD_Terrain>();
+		foreach (VD_Terrain terrain in terrains) {
+			foreach (VD_Quad q in terrain.GetPaintings(color)) {
+				quads.Add(q);
+				owners.Add(terrain);
+			}
+		}
+		List<int> reached = new List<int>();
+		for (int i = 0; i < quads.Count; i++) {
+			if (Touch(quads[i], start)) reached.Add(i);
+		}
+		for (int k = 0; k < reached.Count; k++) {
+			for (int j = 0; j < quads.Count; j++) {
+				if (!reached.Contains(j) && Touch(quads[reached[k]], quads[j]) && AreConnected(owners[reached[k]], owners[j])) reached.Add(j);
+			}
+		}
+		return reached.ConvertAll(i => quads[i]);
+	}
+
+	// Quads that overlap or share an edge.
+	public static bool Touch (VD_Quad a, VD_Quad b) {
+		return new VD_Quad(a.center, a.width + 2, a.height + 2).Intersects(b);
+	}
+
+	private bool AreConnected (VD_Terrain a, VD_Terrain b) {
+		for (int i = 0; i < levelDisabledConnectionsA.Length && i < levelDisabledConnectionsB.Length; i++) {
+			if ((levelDisabledConnectionsA[i] == a && levelDisabledConnectionsB[i] == b) || (levelDisabledConnectionsA[i] == b && levelDisabledConnectionsB[i] == a)) return false;
+		}
+		return true;
+	}
 }

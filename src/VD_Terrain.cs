@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A piece of level terrain: a solid box centred on the object that can be painted. Backgrounds are
-/// boxes behind the level that take no paint and stop nothing; an auto paint keeps itself painted in
-/// its colour.
+/// boxes behind the level that stop nothing and take no paint while active; an auto paint keeps
+/// itself painted in its colour; a magenta spawner may start painted (see VD_SpawnerMagentaManager).
 /// </summary>
 public class VD_Terrain : MonoBehaviour {
 
@@ -14,8 +14,13 @@ public class VD_Terrain : MonoBehaviour {
 	public bool permanentAutoPaint;
 	public bool magentaSpawner;
 
-	// The paint on this terrain, a list of painted quads a colour; colours never overlap.
+	// The paint on this terrain: painted quads by colour (Black, the eraser, has none). Painting a
+	// colour takes the other colours away under it, so colours never overlap.
 	private List<VD_Quad>[] paintings;
+
+	public VD_Quad GetQuad () {
+		return new VD_Quad(transform.position, size.x, size.y);
+	}
 
 	public bool IsSolid () {
 		return !isBackground;
@@ -39,13 +44,61 @@ public class VD_Terrain : MonoBehaviour {
 		return n;
 	}
 
-	public void ClearPaint () {
-		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) GetPaintings(c).Clear();
+	// The colour painted at the point, Black where there is none.
+	public TerrainColor GetColorAt (Vector3 point) {
+		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) {
+			foreach (VD_Quad q in GetPaintings(c)) {
+				if (q.Contains(point)) return c;
+			}
+		}
+		return TerrainColor.Black;
+	}
+
+	/// <summary>
+	/// Paints the part of the quad that lies on this terrain; the eraser only takes paint away. The
+	/// paint taken away grows removed (its bounds), and cutYellow tells when some was yellow. True
+	/// when a new painting was laid.
+	/// </summary>
+	public bool Paint (VD_Quad quad, TerrainColor color, ref VD_Quad removed, ref bool cutYellow) {
+		VD_Quad part = Clip(GetQuad(), quad);
+		if (part == null) return false;
+		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) {
+			if (c == color) continue;
+			List<VD_Quad> list = GetPaintings(c);
+			for (int i = list.Count - 1; i >= 0; i--) {
+				if (!list[i].Intersects(part)) continue;
+				removed = removed == null ? list[i] : Bounds(removed, list[i]);
+				cutYellow |= c == TerrainColor.Yellow;
+				list.RemoveAt(i);
+			}
+		}
+		if (color == TerrainColor.Black || GetColorAt(part.center) == color) return false;
+		GetPaintings(color).Add(part);
+		return true;
 	}
 
 	// Covers the whole terrain in one colour, as auto paints and magenta spawners are.
 	public void PaintAll (TerrainColor color) {
 		ClearPaint();
-		GetPaintings(color).Add(new VD_Quad(transform.position, size.x, size.y));
+		GetPaintings(color).Add(GetQuad());
+	}
+
+	public void ClearPaint () {
+		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) GetPaintings(c).Clear();
+	}
+
+	// The overlap of two quads, null when they don't overlap.
+	public static VD_Quad Clip (VD_Quad a, VD_Quad b) {
+		if (!a.Intersects(b)) return null;
+		float left = Mathf.Max(a.GetLeft(), b.GetLeft()), right = Mathf.Min(a.GetRight(), b.GetRight());
+		float bottom = Mathf.Max(a.GetBottom(), b.GetBottom()), top = Mathf.Min(a.GetTop(), b.GetTop());
+		return new VD_Quad(new Vector3((left + right) / 2, (bottom + top) / 2, a.center.z), right - left, top - bottom);
+	}
+
+	// The smallest quad holding both.
+	public static VD_Quad Bounds (VD_Quad a, VD_Quad b) {
+		float left = Mathf.Min(a.GetLeft(), b.GetLeft()), right = Mathf.Max(a.GetRight(), b.GetRight());
+		float bottom = Mathf.Min(a.GetBottom(), b.GetBottom()), top = Mathf.Max(a.GetTop(), b.GetTop());
+		return new VD_Quad(new Vector3((left + right) / 2, (bottom + top) / 2, a.center.z), right - left, top - bottom);
 	}
 }

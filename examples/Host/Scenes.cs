@@ -13,6 +13,7 @@ namespace Host {
 			Prefabs.Create();
 			Engine.RegisterScene("Menu", MenuScene.Build);
 			Engine.RegisterScene("AddsScreen", () => Loader(GameState.AddsScreen, 0, "Menu"));
+			LevelScene.Register();
 		}
 
 		/// <summary>
