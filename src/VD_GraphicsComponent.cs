@@ -41,8 +41,4 @@ public class VD_GraphicsComponent : MonoBehaviour {
 	// Hook: the sprite subclasses resume their animation.
 	public virtual void Unpause () {
 	}
-
-	public bool IsEnabled () {
-		return isEnabled;
-	}
 }

@@ -31,10 +31,6 @@ public class VD_LogicBornAura : VD_Logic {
 		targetColor = color;
 	}
 
-	public TerrainColor GetColor () {
-		return targetColor;
-	}
-
 	public void ForceToTargetColor () {
 		currentColor = gameWorldManager.GetBornAuraColor(targetColor);
 		graphic.SetColor(currentColor);

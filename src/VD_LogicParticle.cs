@@ -15,8 +15,9 @@ public class VD_LogicParticle : VD_Logic {
 		sprite = GetComponent<VD_GraphicsSprite>();
 	}
 
-	// A reset (a recycle or a level reset) frees the slot; StartParticle plays it again.
+	// A reset (a recycle or a level reset) frees the slot at the sprite's own size; StartParticle plays it again.
 	public override void Reset () {
+		sprite.ResetToDefaultDimensions();
 		ChangeState(LogicState.Disactivated);
 	}
 

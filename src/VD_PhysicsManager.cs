@@ -46,10 +46,6 @@ public class VD_PhysicsManager : VD_Manager {
 		physicsObjects.Remove(physics);
 	}
 
-	public VD_Terrain[] GetTerrains () {
-		return terrains;
-	}
-
 	/// <summary>
 	/// Steps the enabled bodies within physicsUpdateRadium of the hero (of the origin in menus).
 	/// </summary>

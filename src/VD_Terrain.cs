@@ -60,14 +60,14 @@ public class VD_Terrain : MonoBehaviour {
 	/// when a new painting was laid.
 	/// </summary>
 	public bool Paint (VD_Quad quad, TerrainColor color, ref VD_Quad removed, ref bool cutYellow) {
-		VD_Quad part = Clip(GetQuad(), quad);
+		VD_Quad part = GetQuad().Intersection(quad);
 		if (part == null) return false;
 		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) {
 			if (c == color) continue;
 			List<VD_Quad> list = GetPaintings(c);
 			for (int i = list.Count - 1; i >= 0; i--) {
 				if (!list[i].Intersects(part)) continue;
-				removed = removed == null ? list[i] : Bounds(removed, list[i]);
+				removed = removed == null ? list[i] : removed.Union(list[i]);
 				cutYellow |= c == TerrainColor.Yellow;
 				list.RemoveAt(i);
 			}
@@ -85,20 +85,5 @@ public class VD_Terrain : MonoBehaviour {
 
 	public void ClearPaint () {
 		for (TerrainColor c = TerrainColor.Blue; c < TerrainColor.NonTraspasableNonPaintable; c++) GetPaintings(c).Clear();
-	}
-
-	// The overlap of two quads, null when they don't overlap.
-	public static VD_Quad Clip (VD_Quad a, VD_Quad b) {
-		if (!a.Intersects(b)) return null;
-		float left = Mathf.Max(a.GetLeft(), b.GetLeft()), right = Mathf.Min(a.GetRight(), b.GetRight());
-		float bottom = Mathf.Max(a.GetBottom(), b.GetBottom()), top = Mathf.Min(a.GetTop(), b.GetTop());
-		return new VD_Quad(new Vector3((left + right) / 2, (bottom + top) / 2, a.center.z), right - left, top - bottom);
-	}
-
-	// The smallest quad holding both.
-	public static VD_Quad Bounds (VD_Quad a, VD_Quad b) {
-		float left = Mathf.Min(a.GetLeft(), b.GetLeft()), right = Mathf.Max(a.GetRight(), b.GetRight());
-		float bottom = Mathf.Min(a.GetBottom(), b.GetBottom()), top = Mathf.Max(a.GetTop(), b.GetTop());
-		return new VD_Quad(new Vector3((left + right) / 2, (bottom + top) / 2, a.center.z), right - left, top - bottom);
 	}
 }
