@@ -25,6 +25,7 @@ namespace Host {
 			Hud.Background<VD_HudElementTextured>("MainMenu-Background", null);
 			Hud.Textured<VD_HudElementTextured>("NihilumbraTitle", null, 0.5f, 0.85f, 512, 128).isTouchable = false;
 			Languages();
+			AudioHud.Build();
 			MainMenu();
 			Share();
 

@@ -97,6 +97,7 @@ namespace Host {
 			Obj("PaintingsCamera", GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
 			Engine.MakePrefab(GameCamera);
 			PlayPrefabs.Create();
+			AudioHud.FillPrefabs();
 		}
 
 		static GameObject Obj (string name, Transform parent, params Type[] components) {
