@@ -11,7 +11,8 @@ namespace Host {
 	public static class AudioHud {
 
 		public static void FillPrefabs () {
-			Prefabs.AudioManager.GetComponent<VD_AudioManager>().songs = new AudioClip[] { new AudioClip("Menu", 180f) };
+			Prefabs.AudioManager.GetComponent<VD_AudioManager>().songs = new AudioClip[] {
+				new AudioClip("Menu", 180f), new AudioClip("World00-Level01", 150f), new AudioClip("World01-Level01", 150f) };
 			Source(Prefabs.MenuManager, "FxAlert", 1f, false);
 			Source(Prefabs.MenuManager, "FxClick", 0.2f, false);
 		}
