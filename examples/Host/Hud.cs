@@ -11,7 +11,7 @@ namespace Host {
 	public static class Hud {
 
 		public static readonly Vector3 CameraPosition = new Vector3(0, 10000, 0);
-		public const float Z = -10;
+		public const float Z = -9;
 
 		public static T Textured<T> (string name, Transform parent, float x, float y, float width, float height) where T : Component {
 			GameObject go = Scenes.Obj(name, parent, typeof(MeshFilter), typeof(MeshRenderer));

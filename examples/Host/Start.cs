@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host {
@@ -76,19 +77,35 @@ namespace Host {
 			List<string> lines = new List<string>();
 			VD_MenuManager menuManager = UnityEngine.Object.FindObjectOfType(typeof(VD_MenuManager)) as VD_MenuManager;
 			lines.Add("scene " + Application.loadedLevelName + (menuManager != null ? " | state " + Safe(() => menuManager.GetGameState().ToString()) : ""));
+			VD_HudElement focus = Focus();
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(VD_HudElement))) {
 				VD_HudElement element = (VD_HudElement) o;
-				if (element.isAddedToHudManager) lines.Add("  hud " + element.name + Text(element.gameObject));
+				string text = Text(element.gameObject);
+				bool shown = (element.renderer != null && element.renderer.enabled) || text.Length > 0;
+				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text);
 			}
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
 		}
 
+		/// <summary>
+		/// The shown text of an element: its own TextMesh or the one of its "AssociatedText" child.
+		/// </summary>
 		static string Text (GameObject go) {
 			Transform associated = go.transform.FindChild("AssociatedText");
 			TextMesh text = (associated != null ? associated.gameObject : go).GetComponent<TextMesh>();
-			return text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text + "\"" : "";
+			bool shown = text != null && text.renderer.enabled && !string.IsNullOrEmpty(text.text);
+			return shown ? " \"" + text.text + "\"" : "";
+		}
+
+		/// <summary>
+		/// The focused element; the HUD manager keeps it to itself, so the host reads it the way a debugger would.
+		/// </summary>
+		static VD_HudElement Focus () {
+			VD_HudManager hudManager = UnityEngine.Object.FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
+			FieldInfo field = typeof(VD_HudManager).GetField("focusedHudElement", BindingFlags.NonPublic | BindingFlags.Instance);
+			return hudManager != null ? field.GetValue(hudManager) as VD_HudElement : null;
 		}
 
 		static string Safe (Func<string> f) {
