@@ -102,7 +102,7 @@ namespace Host {
 		/// <summary>
 		/// The focused element; the HUD manager keeps it to itself, so the host reads it the way a debugger would.
 		/// </summary>
-		static VD_HudElement Focus () {
+		public static VD_HudElement Focus () {
 			VD_HudManager hudManager = UnityEngine.Object.FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
 			FieldInfo field = typeof(VD_HudManager).GetField("focusedHudElement", BindingFlags.NonPublic | BindingFlags.Instance);
 			return hudManager != null ? field.GetValue(hudManager) as VD_HudElement : null;

@@ -1,0 +1,132 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests {
+
+	static VD_HudElement Element (string name) {
+		return TestGame.HudManager().GetHudElement(name);
+	}
+
+	/// <summary>
+	/// Boots past the first-run language screen to the main menu.
+	/// </summary>
+	static void BootToMainMenu () {
+		TestGame.Boot("Menu");
+		TestGame.Run("key enter", "frames 30");
+		Assert.Equal(GameState.MainMenu, TestGame.State());
+	}
+
+	[Fact]
+	public void StartOpensTheLanguageScreenAndALanguageLeadsToTheMainMenu () {
+		TestGame.Boot("Menu");
+		Assert.Equal(GameState.SelectLanguageFirstTime, TestGame.State());
+		Assert.All(new[] { "LanguagesLabel", "LanguageButtonEnglish", "LanguageButtonRussian", "SoundCheckbox" }, name => Assert.True(TestGame.OnHud(name), name));
+		Assert.False(TestGame.OnHud("LanguageButtonInternet"));
+		Assert.True(TestGame.Manager<VD_AudioManager>().IsSongPaused());
+
+		TestGame.Run("key right", "key enter", "frames 30");
+		Assert.Equal(GameState.MainMenu, TestGame.State());
+		Assert.Equal(Language.German, TestGame.Manager<VD_TextManager>().GetSelectedLanguage());
+		Assert.All(new[] { "NihilumbraTitle", "PlayGameButton", "ContinueGameButton", "SettingsButton", "SoundCheckbox" }, name => Assert.True(TestGame.OnHud(name), name));
+		Assert.False(TestGame.OnHud("LanguageButtonEnglish"));
+		Assert.Same(Element("PlayGameButton"), Host.Start.Focus());
+		Assert.False(TestGame.Manager<VD_AudioManager>().IsSongPaused());
+	}
+
+	[Fact]
+	public void AddingAnElementShowsItAndRemovingItHidesItAndDropsItsFocus () {
+		BootToMainMenu();
+		VD_HudManager hudManager = TestGame.HudManager();
+		VD_HudElement icon = Element("ConfirmNewGameIcon");
+		Assert.False(icon.renderer.enabled);
+
+		hudManager.AddHudElement("ConfirmNewGameIcon");
+		Assert.True(hudManager.HasHudElement("ConfirmNewGameIcon"));
+		Assert.True(icon.renderer.enabled);
+
+		hudManager.RemoveHudElement("PlayGameButton");
+		Assert.False(Element("PlayGameButton").transform.FindChild("AssociatedText").renderer.enabled);
+		Assert.Null(Host.Start.Focus());
+
+		// A locked language takes itself off again while it is being added.
+		hudManager.AddHudElement("LanguageButtonInternet");
+		Assert.False(hudManager.HasHudElement("LanguageButtonInternet"));
+		Assert.False(Element("LanguageButtonInternet").renderer.enabled);
+	}
+
+	[Fact]
+	public void TheLoadingOverlayFadesInAndOutOverItsFadeTime () {
+		BootToMainMenu();
+		VD_HudLoading loading = (VD_HudLoading) Element("HudLoading");
+		Assert.True(loading.IsClear());
+
+		loading.Show(true, false);
+		TestGame.Run("frames 15");
+		Assert.True(loading.IsActive() && !loading.IsOpaque());
+		TestGame.Run("frames 15");
+		Assert.True(loading.IsOpaque());
+
+		loading.Hide();
+		loading.SkipFrames(5);
+		TestGame.Run("frames 5");
+		Assert.True(loading.IsOpaque());
+		TestGame.Run("frames 30");
+		Assert.True(loading.IsClear() && !loading.renderer.enabled);
+
+		loading.Show(false, false);
+		Assert.True(loading.IsOpaque());
+	}
+
+	[Fact]
+	public void ShareShowsAndHidesTheRateFacebookAndTwitterButtons () {
+		BootToMainMenu();
+		string[] shared = { "RateApplicationButton", "FacebookButton", "TwitterButton" };
+		TestGame.Run("click ShareButton");
+		Assert.All(shared, name => Assert.True(TestGame.OnHud(name), name));
+		TestGame.Run("click ShareButton");
+		Assert.All(shared, name => Assert.False(TestGame.OnHud(name), name));
+	}
+
+	[Fact]
+	public void WebLinksOpenTheirUrls () {
+		BootToMainMenu();
+		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
+		TestGame.Run("click SteamGreenlightButton");
+		Assert.Equal(world.steamGreenlightLink, Application.lastOpenedURL);
+		TestGame.Run("click FullVersionButton");
+		Assert.Equal(world.fullVersionLink, Application.lastOpenedURL);
+	}
+
+	[Fact]
+	public void TheRatePromptIsAskedOnceAfterEnoughPlay () {
+		BootToMainMenu();
+		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
+		VD_ProfileManager profiles = TestGame.Manager<VD_ProfileManager>();
+		profiles.CreateProfile("Anna", 0);
+		world.SetTimePlayed(1000);
+
+		VD_MenuManager menu = TestGame.Manager<VD_MenuManager>();
+		menu.SetGameState(GameState.ExtrasMenu);
+		TestGame.Run("frames 90");
+		menu.SetGameState(GameState.MainMenu);
+		TestGame.Run("frames 90");
+		Assert.True(TestGame.OnHud("RateApplicationButton"));
+
+		menu.SetGameState(GameState.ExtrasMenu);
+		TestGame.Run("frames 90");
+		menu.SetGameState(GameState.MainMenu);
+		TestGame.Run("frames 90");
+		Assert.False(TestGame.OnHud("RateApplicationButton"));
+	}
+
+	[Fact]
+	public void TheAdScreenLoadsTheStartingLevelOnceTheAdIsSkipped () {
+		TestGame.Boot("AddsScreen");
+		Assert.Equal(GameState.AddsScreen, TestGame.State());
+		TestGame.Run("frames 30");
+		Assert.Equal("AddsScreen", Application.loadedLevelName);
+
+		TestGame.Run("key space", "frames 60");
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+}
