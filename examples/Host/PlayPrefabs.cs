@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools and the
-	/// quad that shows the paintings.
+	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools, and the
+	/// palette and pause HUD elements that live with the HUD manager.
 	/// </summary>
 	public static class PlayPrefabs {
 
@@ -27,9 +27,6 @@ namespace Host {
 			VD_BrushManager brush = Prefabs.BrushManager.GetComponent<VD_BrushManager>();
 			brush.paintParticlePrefab = Particle("PaintParticle", "Black", "Blue", "Green", "Brown", "Red", "Yellow", "White");
 			brush.stickedFloorParticlePrefab = Particle("StickedFloorParticle");
-
-			// The quad that shows the paintings camera's render texture.
-			Prefabs.GameCamera.transform.FindChild("Paintings").gameObject.AddComponent<MeshRenderer>().material = new Material("Paintings");
 
 			PaletteHud(Prefabs.HudManager.transform);
 			PauseHud(Prefabs.HudManager.transform);
