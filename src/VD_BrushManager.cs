@@ -15,6 +15,7 @@ public class VD_BrushManager : VD_Manager {
 	private TerrainColor selectedColor;
 	private bool isMouseVisible;
 	private bool isPainting;
+	private bool isErasing;
 	private bool forceWhiteParticle;
 	private VD_LevelBrushes levelBrushes;
 	private VD_LogicCursor cursor;
@@ -67,8 +68,9 @@ public class VD_BrushManager : VD_Manager {
 		return isMouseVisible;
 	}
 
+	// Holding the right button makes the brush the eraser for that time.
 	public TerrainColor GetSelectedBrushTerrainColor () {
-		return selectedColor;
+		return isErasing ? TerrainColor.Black : selectedColor;
 	}
 
 	// The hero's aura and the cursor take the colour.
@@ -95,6 +97,7 @@ public class VD_BrushManager : VD_Manager {
 	/// </summary>
 	public void UpdateMouse () {
 		isPainting = false;
+		isErasing = false;
 		if (!canStartUpdating || gameWorldManager.isMenuMode) return;
 
 		bool painter = hudManager.HasHudElement("HudTerrainPainter");
@@ -107,12 +110,12 @@ public class VD_BrushManager : VD_Manager {
 		if (hudPalette.isAddedToHudManager && !physicsManager.HasPaintingsLeft()) hudManager.AddHudElement("HudNoPaintingsLeft");
 		else hudManager.RemoveHudElement("HudNoPaintingsLeft");
 
-		bool erase = inputManager.IsMouseButtonHeld(1);
 		if (gameWorldManager.IsPaused() || !isMouseVisible || !hudPalette.isAddedToHudManager || hudPalette.IsMouseOver()) return;
-		if (!erase && !inputManager.IsMouseButtonHeld(0)) return;
-		isPainting = true;
+		isErasing = inputManager.IsMouseButtonHeld(1);
+		isPainting = isErasing || inputManager.IsMouseButtonHeld(0);
+		if (!isPainting) return;
 
-		TerrainColor color = erase ? TerrainColor.Black : selectedColor;
+		TerrainColor color = GetSelectedBrushTerrainColor();
 		Texture2D texture = levelBrushes != null ? levelBrushes.GetBrushTexture(color) : null;
 		VD_Quad quad = texture != null ? new VD_Quad(position, texture.width, texture.height) : new VD_Quad(position, eraserSize.x, eraserSize.y);
 		TerrainColor spriteColor = color;

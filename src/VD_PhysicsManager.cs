@@ -84,9 +84,12 @@ public class VD_PhysicsManager : VD_Manager {
 		if (!immediately) pathfinding.ReactivatePathfinding();
 	}
 
+	// The player's paintings; the level's own (auto paints, magenta spawners) don't count.
 	public int GetNumberOfPaintings () {
 		int n = 0;
-		foreach (VD_Terrain terrain in terrains) n += terrain.GetNumberOfPaintings();
+		foreach (VD_Terrain terrain in terrains) {
+			if (!terrain.IsAutoPaint() && !terrain.magentaSpawner) n += terrain.GetNumberOfPaintings();
+		}
 		return n;
 	}
 

@@ -14,7 +14,7 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Ground under both screens (its top at y -256), a checkpoint on each, the level end near the right edge, an
+		/// Ground under both screens (its top at y -256), a checkpoint on each (the second wipes the paint), the level end near the right edge, an
 		/// auto paint and a wire with an energy generator and receiver at its ends on the first screen, a background
 		/// over the ground on the second, a block that only the challenge mode shows, the cursor and the brushes.
 		/// </summary>
@@ -33,7 +33,9 @@ namespace Host {
 			flags.disabledUnlessEventHappened = flags.disabledIfEventHappened = new GameEvent[0];
 
 			Place(Scenes.Obj("StartCheckPoint", null, typeof(VD_LogicCheckPoint)), -300, -224).GetComponent<VD_LogicCheckPoint>().startingCheckPoint = true;
-			PlayPrefabs.Sound(Place(Scenes.Obj("CheckPoint", null, typeof(VD_LogicCheckPoint)), 700, -224), "CheckPoint");
+			GameObject checkPoint = Place(Scenes.Obj("CheckPoint", null, typeof(VD_LogicCheckPoint)), 700, -224);
+			checkPoint.GetComponent<VD_LogicCheckPoint>().removeAllPaintings = true;
+			PlayPrefabs.Sound(checkPoint, "CheckPoint");
 			Place(Scenes.Obj("LevelEnd", null, typeof(VD_LogicChangeLevel)), 1300, -224).GetComponent<VD_LogicChangeLevel>().nextLevel = nextLevel;
 			Place(Scenes.Obj("Generator", null, typeof(VD_EnergyGenerator)), -184, -68);
 			PlayPrefabs.Sound(Place(Scenes.Obj("Receiver", null, typeof(VD_EnergyReciever)), 184, -68), "ElectricityCut");
