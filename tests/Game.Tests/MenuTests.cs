@@ -107,15 +107,15 @@ public class MenuTests {
 
 		VD_MenuManager menu = TestGame.Manager<VD_MenuManager>();
 		menu.SetGameState(GameState.ExtrasMenu);
-		TestGame.Run("frames 90");
+		RunUntil(GameState.ExtrasMenu);
 		menu.SetGameState(GameState.MainMenu);
-		TestGame.Run("frames 90");
+		RunUntil(GameState.MainMenu);
 		Assert.True(TestGame.OnHud("RateApplicationButton"));
 
 		menu.SetGameState(GameState.ExtrasMenu);
-		TestGame.Run("frames 90");
+		RunUntil(GameState.ExtrasMenu);
 		menu.SetGameState(GameState.MainMenu);
-		TestGame.Run("frames 90");
+		RunUntil(GameState.MainMenu);
 		Assert.False(TestGame.OnHud("RateApplicationButton"));
 	}
 
@@ -128,5 +128,65 @@ public class MenuTests {
 
 		TestGame.Run("key space", "frames 60");
 		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	static void RunUntil (GameState state) {
+		for (int i = 0; i < 180 && TestGame.State() != state; i++) Engine.Frame();
+		Assert.Equal(state, TestGame.State());
+	}
+
+	[Fact]
+	public void KeysWalkTheMainMenuIntoSettingsAndEscapeComesBackThroughTheVoid () {
+		BootToMainMenu();
+		TestGame.Run("key down");
+		Assert.Same(Element("SettingsButton"), Host.Start.Focus());
+
+		TestGame.Run("key enter");
+		Assert.Equal(GameState.VoidTransitionInside, TestGame.State());
+		TestGame.Run("frames 30");
+		Assert.Equal(GameState.VoidTransitionInside, TestGame.State());
+		RunUntil(GameState.SettingsMenu);
+		Assert.True(TestGame.OnHud("SettingsBackToMainMenu"));
+
+		TestGame.Run("key esc");
+		Assert.Equal(GameState.VoidTransitionOutside, TestGame.State());
+		RunUntil(GameState.MainMenu);
+		Assert.True(TestGame.OnHud("PlayGameButton"));
+	}
+
+	[Fact]
+	public void AConfirmationPlaysTheAlertAndQuitEndsTheGame () {
+		BootToMainMenu();
+		TestGame.Run("click PlayGameButton");
+		RunUntil(GameState.ConfirmNewGame);
+		VD_MenuManager menu = TestGame.Manager<VD_MenuManager>();
+		Assert.True(TestGame.Manager<VD_AudioManager>().IsFxPlaying(menu.alertSound, menu.gameObject));
+
+		TestGame.Run("key esc");
+		RunUntil(GameState.MainMenu);
+		TestGame.Run("click QuitGameButton");
+		Assert.True(Application.isQuitRequested);
+	}
+
+	[Fact]
+	public void FocusFollowsTheLinksPastElementsOffTheHudAndKeysNeedControl () {
+		BootToMainMenu();
+		TestGame.Run("key up");
+		Assert.Same(Element("PlayGameButton"), Host.Start.Focus());
+
+		TestGame.HudManager().RemoveHudElement("SettingsButton");
+		TestGame.Run("key down");
+		Assert.Same(Element("QuitGameButton"), Host.Start.Focus());
+
+		VD_InputManager input = TestGame.Manager<VD_InputManager>();
+		input.DisableControl();
+		TestGame.Run("key up");
+		Assert.Same(Element("QuitGameButton"), Host.Start.Focus());
+		TestGame.Run("click ShareButton");
+		Assert.False(TestGame.OnHud("FacebookButton"));
+
+		input.SetCanControlMouseLeft(true);
+		TestGame.Run("click ShareButton");
+		Assert.True(TestGame.OnHud("FacebookButton"));
 	}
 }
