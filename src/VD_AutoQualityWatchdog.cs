@@ -11,6 +11,8 @@ public class VD_AutoQualityWatchdog {
 	private VD_GameWorldManager gameWorldManager;
 	private float watchedTime;
 	private int watchedFrames;
+	// The steps the watchdog turned off: HD textures, VSync, render-to-texture.
+	private bool[] lowered = new bool[3];
 
 	public VD_AutoQualityWatchdog (VD_GameWorldManager gameWorldManager, VD_GameCamera gameCamera) {
 		this.gameWorldManager = gameWorldManager;
@@ -45,28 +47,41 @@ public class VD_AutoQualityWatchdog {
 		Initialize();
 	}
 
-	// One step a time: HD textures go first, then VSync, then render-to-texture; raising goes back in reverse.
+	// One step a time: HD textures go first, then VSync, then render-to-texture. Raising gives back only what the
+	// watchdog took, last taken first, so the player's and the level's own choices stay.
 	private void LowerQuality () {
-		if (gameWorldManager.GetHDTexturesActive()) {
-			gameWorldManager.DeactivateHDTextures();
-		}
-		else if (gameWorldManager.GetVSyncActive()) {
-			gameWorldManager.DeactivateVSync();
-		}
-		else {
-			gameWorldManager.DeactivateRenderToTexturePaintings();
+		for (int step = 0; step < lowered.Length; step++) {
+			if (IsOn(step)) {
+				lowered[step] = true;
+				Switch(step, false);
+				return;
+			}
 		}
 	}
 
 	private void RaiseQuality () {
-		if (!gameWorldManager.GetRenderToTexturePaintingsActive()) {
-			gameWorldManager.ActivateRenderToTexturePaintings();
+		for (int step = lowered.Length - 1; step >= 0; step--) {
+			if (lowered[step]) {
+				lowered[step] = false;
+				Switch(step, true);
+				return;
+			}
 		}
-		else if (!gameWorldManager.GetVSyncActive()) {
-			gameWorldManager.ActivateVSync();
+	}
+
+	private bool IsOn (int step) {
+		switch (step) {
+		case 0: return gameWorldManager.GetHDTexturesActive();
+		case 1: return gameWorldManager.GetVSyncActive();
+		default: return gameWorldManager.GetRenderToTexturePaintingsActive();
 		}
-		else {
-			gameWorldManager.ActivateHDTextures();
+	}
+
+	private void Switch (int step, bool on) {
+		switch (step) {
+		case 0: if (on) gameWorldManager.ActivateHDTextures(); else gameWorldManager.DeactivateHDTextures(); break;
+		case 1: if (on) gameWorldManager.ActivateVSync(); else gameWorldManager.DeactivateVSync(); break;
+		default: if (on) gameWorldManager.ActivateRenderToTexturePaintings(); else gameWorldManager.DeactivateRenderToTexturePaintings(); break;
 		}
 	}
 }

@@ -1512,6 +1512,12 @@ public class VD_MenuManager : VD_Manager {
 			hudManager.GetHudElement("OldSongs").mDownHudElement = hudManager.GetHudElement("SettingsHudSlidingBarVoice");
 			hudManager.GetHudElement("NewSongs").mDownHudElement = hudManager.GetHudElement("SettingsHudSlidingBarVoice");
 		}
+		
+		//Controls and quality
+		hudManager.AddHudElement("ControlsButtonAccelerometer");
+		hudManager.AddHudElement("ControlsButtonTwoFingers");
+		hudManager.AddHudElement("SettingsHudSlidingBarMouseSensibility");
+		hudManager.AddHudElement("QualitySettingsButton");
 	}
 		
 	private void RemoveSettingsElements(bool aChangeHudElement)
@@ -1527,6 +1533,11 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.RemoveHudElement("SettingsHudSlidingBarVoice");
 		hudManager.RemoveHudElement("NewSongs");
 		hudManager.RemoveHudElement("OldSongs");
+		
+		hudManager.RemoveHudElement("ControlsButtonAccelerometer");
+		hudManager.RemoveHudElement("ControlsButtonTwoFingers");
+		hudManager.RemoveHudElement("SettingsHudSlidingBarMouseSensibility");
+		hudManager.RemoveHudElement("QualitySettingsButton");
 	}
 	
 	private void AddQualityOptionsElements(bool aChangeHudElement)
@@ -1537,6 +1548,12 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.AddHudElement("HDTextures");
 		hudManager.AddHudElement("VSync");
 		hudManager.AddHudElement("AutoQuality");
+		
+		// The label first: the apply button writes the browsed resolution on it only once it is on the HUD.
+		hudManager.AddHudElement("DisplayLabel");
+		hudManager.AddHudElement("ScreenResolutionLeft");
+		hudManager.AddHudElement("ScreenResolutionRight");
+		hudManager.AddHudElement("ApplyResolution");
 	}
 	
 	private void RemoveQualityOptionsElements(bool aChangeHudElement)
@@ -1547,6 +1564,10 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.RemoveHudElement("HDTextures");
 		hudManager.RemoveHudElement("VSync");
 		hudManager.RemoveHudElement("AutoQuality");
+		hudManager.RemoveHudElement("DisplayLabel");
+		hudManager.RemoveHudElement("ScreenResolutionLeft");
+		hudManager.RemoveHudElement("ScreenResolutionRight");
+		hudManager.RemoveHudElement("ApplyResolution");
 		
 		// Navigation is invalidated here regardless of aChangeHudElement, unlike most End methods.
 		hudManager.InvalidateDeactivateNavigation();

@@ -39,6 +39,7 @@ namespace Host {
 			Hud.Label("ConfirmNewGameLabel", null, 0.5f, 0.55f);
 
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
+			ConfigHud.Build();
 		}
 
 		static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {

@@ -91,10 +91,8 @@ namespace Host {
 			Engine.MakePrefab(GameWorldManager);
 
 			GameCamera = new GameObject("GameCamera", typeof(Camera), typeof(VD_GameCamera));
-			// Render-to-texture paintings: layers 17 and 18 reach the screen through these, not the main mask.
+			// Render-to-texture paintings (PlayPrefabs adds them): layers 17 and 18 reach the screen through them, not the main mask.
 			GameCamera.camera.cullingMask = ~(3 << 17);
-			Obj("Paintings", GameCamera.transform, typeof(MeshRenderer)).renderer.sharedMaterial = new Material("Paintings");
-			Obj("PaintingsCamera", GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
 			Engine.MakePrefab(GameCamera);
 			PlayPrefabs.Create();
 			AudioHud.FillPrefabs();

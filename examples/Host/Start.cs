@@ -85,6 +85,7 @@ namespace Host {
 				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text);
 			}
 			lines.AddRange(AudioHud.Describe());
+			lines.AddRange(ConfigHud.Describe());
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
