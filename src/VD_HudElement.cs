@@ -120,7 +120,7 @@ public class VD_HudElement : MonoBehaviour {
 		return hudManager.IsPressUp(this);
 	}
 
-	protected void RecalculateHudQuad() {
+	public void RecalculateHudQuad() {
 		if (hudManager != null)
 			SetClickQuad();
 	}

@@ -195,8 +195,33 @@ public class VD_HudManager : VD_Manager {
 	}
 
 	private void Update() {
-		if (canStartUpdating)
-			ProcessInput();
+		if (!canStartUpdating)
+			return;
+
+		FollowGameSize();
+		ProcessInput();
+	}
+
+	/// <summary>
+	/// A resolution of another aspect changes the game size: the HUD is laid out again over it.
+	/// </summary>
+	private void FollowGameSize() {
+		Vector2 newHalfHudSize = VD_ConfigurationManager.GetInstance().GetGameSize() / 2;
+		if (newHalfHudSize == halfHudSize)
+			return;
+
+		halfHudSize = newHalfHudSize;
+		foreach (Object o in FindObjectsOfType(typeof(VD_HudElement))) {
+			VD_HudElement element = (VD_HudElement) o;
+			VD_HudElementTextured textured = element as VD_HudElementTextured;
+			if (!element.isInitialized)
+				continue;
+
+			if (textured != null)
+				textured.RecalculateTransforms();
+			else
+				element.RecalculateHudQuad();
+		}
 	}
 
 	/// <summary>

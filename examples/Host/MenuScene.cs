@@ -8,9 +8,6 @@ namespace Host {
 	/// </summary>
 	public static class MenuScene {
 
-		static readonly Language[] languages = { Language.English, Language.German, Language.French, Language.Italian,
-			Language.Spanish, Language.Catalan, Language.Russian, Language.Internet };
-
 		public static void Build () {
 			Scenes.Loader(GameState.MainMenu, 0, "Menu");
 
@@ -24,13 +21,9 @@ namespace Host {
 
 			Hud.Background<VD_HudElementTextured>("MainMenu-Background", null);
 			Hud.Textured<VD_HudElementTextured>("NihilumbraTitle", null, 0.5f, 0.85f, 512, 128).isTouchable = false;
-			Languages();
-			AudioHud.Build();
+			SettingsHud.Build();
 			MainMenu();
 			Share();
-
-			VD_HudMenuSettingsBackToMainMenu settingsBack = Hud.Textured<VD_HudMenuSettingsBackToMainMenu>("SettingsBackToMainMenu", null, 0.1f, 0.08f, 64, 64);
-			settingsBack.gameStateWhenPressed = GameState.MainMenu;
 
 			VD_HudMenuButtonOnlyText yes = Button("ConfirmNewGameYes", 0.4f, 0.4f, GameState.KeyboardInputProfileNameFirstTime);
 			VD_HudMenuButtonOnlyText no = Button("ConfirmNewGameNo", 0.6f, 0.4f, GameState.MainMenu);
@@ -39,37 +32,12 @@ namespace Host {
 			Hud.Label("ConfirmNewGameLabel", null, 0.5f, 0.55f);
 
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
-			ConfigHud.Build();
 		}
 
 		static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
 			VD_HudMenuButtonOnlyText button = Hud.Text<VD_HudMenuButtonOnlyText>(name, null, x, y);
 			button.gameStateWhenPressed = state;
 			return button;
-		}
-
-		/// <summary>
-		/// The language row of the first-run screen and of Settings; the Internet one carries the new-content badge.
-		/// </summary>
-		static void Languages () {
-			Hud.Label("LanguagesLabel", null, 0.5f, 0.62f);
-			VD_HudElement[] buttons = new VD_HudElement[languages.Length];
-			for (int i = 0; i < languages.Length; i++) {
-				string name = "LanguageButton" + languages[i];
-				VD_HudButtonSelectLanguage button = languages[i] == Language.Internet
-					? Hud.Textured<VD_HudButtonSelectLanguageWithNewContent>(name, null, 0.15f + i * 0.1f, 0.55f, 64, 48)
-					: Hud.Textured<VD_HudButtonSelectLanguage>(name, null, 0.15f + i * 0.1f, 0.55f, 64, 48);
-				button.language = languages[i];
-				button.normalNotSelected = new Mesh(name + "-normal", 64, 48);
-				button.normalSelected = new Mesh(name + "-normalSelected", 64, 48);
-				button.touchedNotSelected = new Mesh(name + "-touched", 64, 48);
-				button.touchedSelected = new Mesh(name + "-touchedSelected", 64, 48);
-				Hud.Marker(button, "Selected");
-				if (languages[i] == Language.Internet)
-					Hud.Marker(button, "NewContent");
-				buttons[i] = button;
-			}
-			Hud.Row(buttons);
 		}
 
 		static void MainMenu () {
