@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools, and the
-	/// palette and pause HUD elements that live with the HUD manager.
+	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools, the game
+	/// camera's paintings objects, and the palette and pause HUD elements that live with the HUD manager.
 	/// </summary>
 	public static class PlayPrefabs {
 
@@ -27,6 +27,11 @@ namespace Host {
 			VD_BrushManager brush = Prefabs.BrushManager.GetComponent<VD_BrushManager>();
 			brush.paintParticlePrefab = Particle("PaintParticle", "Black", "Blue", "Green", "Brown", "Red", "Yellow", "White");
 			brush.stickedFloorParticlePrefab = Particle("StickedFloorParticle");
+
+			// The render-to-texture paintings the game camera carries: the quad that shows them and their camera.
+			Scenes.Obj("Paintings", Prefabs.GameCamera.transform, typeof(MeshRenderer)).renderer.sharedMaterial = new Material("Paintings");
+			Scenes.Obj("PaintingsCamera", Prefabs.GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
+			Engine.MakePrefab(Prefabs.GameCamera);
 
 			PaletteHud(Prefabs.HudManager.transform);
 			PauseHud(Prefabs.HudManager.transform);
