@@ -52,7 +52,8 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// The pause menu and its two confirmations (reset level, back to the main menu).
+		/// The pause menu, the way back to it from the Settings it opens, and its two confirmations (reset level, back to
+		/// the main menu).
 		/// </summary>
 		static void PauseHud (Transform root) {
 			Hud.Background<VD_HudElementTextured>("HudPauseBackground", root);
@@ -66,6 +67,7 @@ namespace Host {
 			Hud.Textured<VD_HudButtonWebLink>("HudPauseFullVersionButton", root, 0.7f, 0.1f, 128, 48).link = WebLinks.FullVersion;
 			Hud.Textured<VD_HudButtonWebLink>("HudPauseSteamGreenlightButton", root, 0.85f, 0.1f, 128, 48).link = WebLinks.SteamGreenlight;
 			Hud.Column(resume, settings, reset, back, sound);
+			Hud.Textured<VD_HudMenuSettingsBackToMainMenu>("PauseSettingsBackToPauseMainMenu", root, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.PauseMainMenu;
 
 			VD_HudElement yes = Hud.Textured<VD_HudButtonResetLevelMinigame>("ConfirmResetLevelYes", root, 0.4f, 0.4f, 96, 48);
 			Hud.Row(yes, Button("ConfirmResetLevelNo", root, 0.4f, GameState.PauseMainMenu));
