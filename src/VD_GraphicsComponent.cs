@@ -23,7 +23,7 @@ public class VD_GraphicsComponent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Whether Reset shows the graphic by itself; otherwise its logic enables it when needed.
+	/// Whether Reset shows the graphic by itself; otherwise its logic (or the HUD) shows it when needed.
 	/// </summary>
 	public virtual bool IsAutomaticallyActivated () {
 		return false;
@@ -35,7 +35,6 @@ public class VD_GraphicsComponent : MonoBehaviour {
 
 	public virtual void Reset () {
 		if (IsAutomaticallyActivated()) Enable();
-		else Disable();
 	}
 
 	// Hook: the sprite subclasses resume their animation.

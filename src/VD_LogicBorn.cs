@@ -57,8 +57,8 @@ public class VD_LogicBorn : VD_Logic {
 
 	// Places the hero, its body (enabled again, at the given depth) and its aura at the respawn point, at rest.
 	public void SetInitialPosition (Vector3 position) {
-		physics.SetPositionWithoutDetectingCollisions(position);
 		physics.transform.position = position;
+		physics.Stop();
 		physics.Enable();
 		FollowPhysics();
 		aura.transform.position = new Vector3(position.x, position.y, aura.transform.position.z);

@@ -28,9 +28,11 @@ public class VD_PhysicsManager : VD_Manager {
 
 	/// <summary>
 	/// Takes the terrain and bodies the level left active after its flags, and a new pathfinding
-	/// module, which gathers this level's generators and receivers.
+	/// module, which gathers this level's generators and receivers. Electricity can be cut once the
+	/// profile has yellow (the world manager also says so the moment yellow is got).
 	/// </summary>
 	public void InitializeLevel () {
+		electricityCanBeCut = gameWorldManager.EventHappened(GameEvent.GetYellowColor);
 		physicsObjects.Clear();
 		terrains = System.Array.ConvertAll(FindObjectsOfType(typeof(VD_Terrain)), o => (VD_Terrain) o);
 		foreach (Object o in FindObjectsOfType(typeof(VD_Physics))) AddPhysicsObject((VD_Physics) o);
