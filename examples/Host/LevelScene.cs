@@ -11,6 +11,8 @@ namespace Host {
 		public static void Register () {
 			Engine.RegisterScene("World00-Level01", () => Build("World00-Level01", 1, "World01-Level01"));
 			Engine.RegisterScene("World01-Level01", () => Build("World01-Level01", 101, "Menu"));
+			// Past the yellow tutorial: the profile has every colour here.
+			Engine.RegisterScene("World05-Level03", () => Build("World05-Level03", 503, "Menu"));
 		}
 
 		/// <summary>
