@@ -8,13 +8,9 @@ namespace Host {
 	/// </summary>
 	public static class PlayPrefabs {
 
-		public static GameObject Born, BabyBorn;
-
 		public static void Create () {
 			VD_GameWorldManager world = Prefabs.GameWorldManager.GetComponent<VD_GameWorldManager>();
-			Born = Hero("Born", new Vector2(48, 64), 300);
-			BabyBorn = Hero("BabyBorn", new Vector2(32, 40), 240);
-			world.commonPrefabs = new Object[] { Born, BabyBorn };
+			world.commonPrefabs = new Object[] { Hero("Born", new Vector2(48, 64), 300), Hero("BabyBorn", new Vector2(32, 40), 240) };
 			// The cursor shows its states instead of hiding.
 			world.hideCursor = false;
 			world.iceParticlePrefab = Particle("IceParticle");
