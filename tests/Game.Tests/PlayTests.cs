@@ -5,12 +5,14 @@ public class PlayTests {
 
 	VD_GameWorldManager world;
 
-	// The first level, with the fade of its start over.
+	// The first level, with the fade of its start over. Given colours, it is entered again from the pause menu, so
+	// the painter and its palette show.
 	void Level (params GameEvent[] events) {
 		TestGame.Boot("World00-Level01");
 		world = TestGame.Manager<VD_GameWorldManager>();
 		foreach (GameEvent e in events) world.SetGameEventHappened(e);
 		TestGame.Run("frames 40");
+		if (events.Length > 0) TestGame.Run("key esc", "click HudPauseResumeGame", "frames 5");
 	}
 
 	Vector3 Hero () {
@@ -138,19 +140,6 @@ public class PlayTests {
 		Assert.Equal(1, world.GetCurrentScreenNumber());
 		Assert.Equal(1024, Hero().x, 1);
 		Assert.Equal(1024, Camera.main.transform.position.x, 1);
-	}
-}
-
-public class PaintTests {
-
-	VD_GameWorldManager world;
-
-	// A level entered with these colours: back from the pause menu, the painter and its palette show.
-	void Level (params GameEvent[] events) {
-		TestGame.Boot("World00-Level01");
-		world = TestGame.Manager<VD_GameWorldManager>();
-		foreach (GameEvent e in events) world.SetGameEventHappened(e);
-		TestGame.Run("frames 40", "key esc", "click HudPauseResumeGame", "frames 5");
 	}
 
 	VD_Terrain Terrain (string name) {
