@@ -30,7 +30,7 @@ public class VD_EnergyReciever : MonoBehaviour {
 		}
 		else if (from == generator) {
 			generator = null;
-			path.Clear();
+			path = new List<VD_Quad>();
 			isPowered = false;
 		}
 	}

@@ -50,7 +50,7 @@ public class VD_Physics : MonoBehaviour {
 		ignoreObjectCollisions = ignore;
 	}
 
-	// Keeps the body's own depth: callers pass screen centres and checkpoint positions.
+	// Keeps the body's own depth: callers pass screen centres (a teleport) and the other form's place.
 	public void SetPositionWithoutDetectingCollisions (Vector3 position) {
 		transform.position = new Vector3(position.x, position.y, transform.position.z);
 		Stop();
