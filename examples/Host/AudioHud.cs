@@ -12,7 +12,7 @@ namespace Host {
 
 		public static void FillPrefabs () {
 			Prefabs.AudioManager.GetComponent<VD_AudioManager>().songs = new AudioClip[] {
-				new AudioClip("Menu", 180f), new AudioClip("World00-Level01", 150f), new AudioClip("World01-Level01", 150f) };
+				new AudioClip("Menu", 180f), new AudioClip("World00-Level01", 150f), new AudioClip("World01-Level01", 150f), new AudioClip("World05-Level03", 150f) };
 			Source(Prefabs.MenuManager, "FxAlert", 1f, false);
 			Source(Prefabs.MenuManager, "FxClick", 0.2f, false);
 		}
