@@ -20,7 +20,9 @@ public class VD_TextManager : VD_Manager {
 	// Voice prefabs (VD_Voice + AudioSource) a pack line can name.
 	public GameObject[] voicePrefabs = new GameObject[0];
 
-	// characterSize per Language: German words run long and the Cyrillic font is wider.
+	// The characterSize of the HUD texts, scaled per Language: German words run long and the
+	// Cyrillic font is wider.
+	public float characterSize = 1f;
 	private static readonly float[] sizeFactors = { 1f, 0.9f, 1f, 1f, 1f, 1f, 0.9f, 1f };
 
 	private Language selectedLanguage = Language.English;
@@ -39,7 +41,7 @@ public class VD_TextManager : VD_Manager {
 	}
 
 	public float GetLanguageSizeFactor (Language language) {
-		return sizeFactors[(int)language];
+		return characterSize * sizeFactors[(int)language];
 	}
 
 	public Language GetSelectedLanguage () {
