@@ -4,16 +4,14 @@ using UnityEngine;
 /// HUD button of one profile slot: its "AssociatedText" shows the slot's name and level, or
 /// nothing for an empty slot.
 /// </summary>
-public class VD_HudButtonProfile : VD_HudButton {
+public class VD_HudButtonProfile : VD_HudButtonWithText {
 
 	public int profileSlotNumber;
 
 	private VD_ProfileManager profileManager;
-	private TextMesh profileText;
 
 	public override void Initialize () {
 		profileManager = FindObjectOfType(typeof(VD_ProfileManager)) as VD_ProfileManager;
-		profileText = transform.FindChild("AssociatedText").GetComponent<TextMesh>();
 		base.Initialize();
 	}
 
@@ -21,10 +19,10 @@ public class VD_HudButtonProfile : VD_HudButton {
 	public override void OnAddedToHudManager () {
 		base.OnAddedToHudManager();
 		if (profileManager.IsProfileEmpty(profileSlotNumber)) {
-			profileText.text = string.Empty;
+			SetText(string.Empty);
 		}
 		else {
-			profileText.text = profileManager.GetProfileName(profileSlotNumber) + " " + profileManager.GetProfileLevel(profileSlotNumber);
+			SetText(profileManager.GetProfileName(profileSlotNumber) + " " + profileManager.GetProfileLevel(profileSlotNumber));
 		}
 	}
 

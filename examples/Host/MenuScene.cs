@@ -27,6 +27,7 @@ namespace Host {
 			Languages();
 			MainMenu();
 			Share();
+			ProfileHud.Build();
 
 			VD_HudMenuSettingsBackToMainMenu settingsBack = Hud.Textured<VD_HudMenuSettingsBackToMainMenu>("SettingsBackToMainMenu", null, 0.1f, 0.08f, 64, 64);
 			settingsBack.gameStateWhenPressed = GameState.MainMenu;
@@ -40,7 +41,7 @@ namespace Host {
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
 		}
 
-		static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
+		internal static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
 			VD_HudMenuButtonOnlyText button = Hud.Text<VD_HudMenuButtonOnlyText>(name, null, x, y);
 			button.gameStateWhenPressed = state;
 			return button;

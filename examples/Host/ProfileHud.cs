@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Host {
+
+	/// <summary>
+	/// The Menu scene's profile screens: name input, profile selection and the delete confirmation.
+	/// </summary>
+	public static class ProfileHud {
+
+		public static void Build () {
+			Slot("ProfileToInputName", 0.5f, 0.5f, 0);
+			Hud.Label("InputProfileNameLabel", null, 0.5f, 0.65f);
+			MenuScene.Button("BackToMainMenu", 0.5f, 0.3f, GameState.MainMenu);
+
+			VD_HudButtonProfile[] slots = { Slot("Profile0", 0.5f, 0.7f, 0), Slot("Profile1", 0.5f, 0.6f, 1), Slot("Profile2", 0.5f, 0.5f, 2) };
+			VD_HudMenuButtonOnlyText back = MenuScene.Button("SelectProfileBackToMainMenu", 0.35f, 0.3f, GameState.MainMenu);
+			VD_HudMenuButtonOnlyText delete = MenuScene.Button("DeleteProfileButton", 0.65f, 0.3f, GameState.DeleteProfileConfirmation);
+			Hud.Column(slots[0], slots[1], slots[2], back);
+			Hud.Row(back, delete);
+
+			Slot("ProfileToConfirmDelete", 0.5f, 0.55f, 0);
+			Hud.Row(MenuScene.Button("DeleteProfileYes", 0.4f, 0.35f, GameState.SelectProfileMenu), MenuScene.Button("DeleteProfileNo", 0.6f, 0.35f, GameState.SelectProfileMenu));
+			Hud.Textured<VD_HudElementTextured>("ConfirmEraseProfileIcon", null, 0.5f, 0.75f, 96, 96).isTouchable = false;
+			Hud.Label("ConfirmEraseProfileLabel", null, 0.5f, 0.45f);
+		}
+
+		static VD_HudButtonProfile Slot (string name, float x, float y, int slot) {
+			VD_HudButtonProfile button = Hud.Textured<VD_HudButtonProfile>(name, null, x, y, 320, 48);
+			Hud.Label(button.transform, "");
+			button.profileSlotNumber = slot;
+			return button;
+		}
+	}
+}
