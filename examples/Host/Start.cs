@@ -80,6 +80,7 @@ namespace Host {
 				VD_HudElement element = (VD_HudElement) o;
 				if (element.isAddedToHudManager) lines.Add("  hud " + element.name + Text(element.gameObject));
 			}
+			FlowScene.Describe(lines);
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
