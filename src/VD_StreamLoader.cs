@@ -165,9 +165,10 @@ public class VD_StreamLoader
                 LoadNextLevel();
             }
         }
-        else
+        else if (!errors)
         {
-            // progress runs from 0 to 1, e.g. 0.374 displays as "37%".
+            // "error" stays shown once a bundle failed. progress runs from 0 to 1, e.g. 0.374
+            // displays as "37%".
             int perc = (int)(www.progress * 100);
             loadedPercDisplay.SetText(perc.ToString() + "%");
         }
