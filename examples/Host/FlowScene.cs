@@ -146,11 +146,11 @@ namespace Host {
 		/// <summary>
 		/// What the loader scene shows: its text, the bar width and the folder the level bundles stream from.
 		/// </summary>
-		public static void Describe (List<string> lines) {
+		public static IEnumerable<string> Describe () {
 			VD_LoaderPercDisplay loader = UnityEngine.Object.FindObjectOfType(typeof(VD_LoaderPercDisplay)) as VD_LoaderPercDisplay;
-			if (loader == null) return;
-			lines.Add("  loader \"" + loader.GetComponent<TextMesh>().text + "\" | bar " + GameObject.Find("LoadingBar").transform.localScale.x.ToString("0", CultureInfo.InvariantCulture)
-				+ " | bundles from " + BundleFolder());
+			if (loader == null) yield break;
+			yield return "  loader \"" + loader.GetComponent<TextMesh>().text + "\" | bar " + GameObject.Find("LoadingBar").transform.localScale.x.ToString("0", CultureInfo.InvariantCulture)
+				+ " | bundles from " + BundleFolder();
 		}
 
 		/// <summary>

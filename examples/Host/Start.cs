@@ -84,7 +84,9 @@ namespace Host {
 				bool shown = (element.renderer != null && element.renderer.enabled) || text.Length > 0;
 				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text);
 			}
-			FlowScene.Describe(lines);
+			lines.AddRange(AudioHud.Describe());
+			lines.AddRange(ConfigHud.Describe());
+			lines.AddRange(FlowScene.Describe());
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
@@ -103,7 +105,7 @@ namespace Host {
 		/// <summary>
 		/// The focused element; the HUD manager keeps it to itself, so the host reads it the way a debugger would.
 		/// </summary>
-		static VD_HudElement Focus () {
+		public static VD_HudElement Focus () {
 			VD_HudManager hudManager = UnityEngine.Object.FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
 			FieldInfo field = typeof(VD_HudManager).GetField("focusedHudElement", BindingFlags.NonPublic | BindingFlags.Instance);
 			return hudManager != null ? field.GetValue(hudManager) as VD_HudElement : null;
