@@ -1,13 +1,91 @@
+using UnityEngine;
+
 /// <summary>
-/// HUD button that shows a low-resolution art gallery picture.
+/// HUD button that shows the art gallery pictures, one a page (Page0-Page8 mark the pages). Screens lower than
+/// highResolutionHeight get the low-resolution set. A picture not unlocked yet shows lockedPicture.
 /// </summary>
 public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
 
+	public Material[] lowResolutionPictures;
+	public Material[] highResolutionPictures;
+	public Material lockedPicture;
+	public int highResolutionHeight = 1080;
+
+	private Material[] pictures;
+	private VD_GameWorldManager gameWorldManager;
+	private int currentPage;
+	private int shownPage;
+	// One bit a page seen during this visit; leaving clears their "new content" flags.
+	private int viewedPages;
+	private bool previousHeld;
+	private bool nextHeld;
+
 	public void Init () {
-		throw new System.NotImplementedException();
+		gameWorldManager = FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
+		pictures = Screen.height < highResolutionHeight ? lowResolutionPictures : highResolutionPictures;
+		currentPage = 0;
+		// The page marks are added after Init, so the first page is shown on the first update.
+		shownPage = -1;
+		viewedPages = 0;
+		(FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager).AddHudElement(name);
 	}
 
 	public void RemoveAllHudElements () {
-		throw new System.NotImplementedException();
+		for (int i = 0; i < pictures.Length; i++) {
+			if ((viewedPages & (1 << i)) != 0) {
+				gameWorldManager.RemoveUnviewedArtGalleryHappened((ExtrasUnviewedArtGalleryEvents) i);
+			}
+		}
+		hudManager.RemoveHudElement(name);
+	}
+
+	public override void ApplyHudElementEffects () {
+		base.ApplyHudElementEffects();
+
+		// The page buttons have no behaviour of their own: a page turns on the frame one of them is pressed.
+		if (IsPressed("PreviousPageButton", ref previousHeld) && currentPage > 0) {
+			currentPage--;
+		}
+		if (IsPressed("NextPageButton", ref nextHeld) && currentPage < pictures.Length - 1) {
+			currentPage++;
+		}
+		if (shownPage != currentPage) {
+			ShowPage();
+		}
+	}
+
+	private bool IsPressed (string button, ref bool held) {
+		bool wasHeld = held;
+		held = hudManager.HasHudElement(button) && hudManager.GetHudElement(button).isElementActivated();
+		return held && !wasHeld;
+	}
+
+	private void ShowPage () {
+		shownPage = currentPage;
+		if (gameWorldManager.UnlockedArtGalleryHappened((UnlockedArtGallery) currentPage)) {
+			renderer.sharedMaterial = pictures[currentPage];
+			viewedPages |= 1 << currentPage;
+		}
+		else {
+			renderer.sharedMaterial = lockedPicture;
+		}
+
+		for (int i = 0; i < pictures.Length; i++) {
+			(hudManager.GetHudElement("Page" + i) as VD_HudButton).SetSelected(i == currentPage);
+		}
+
+		// No previous page on the first one, no next page on the last one.
+		if (currentPage > 0) {
+			hudManager.AddHudElement("PreviousPageButton");
+		}
+		else {
+			hudManager.RemoveHudElement("PreviousPageButton");
+		}
+		if (currentPage < pictures.Length - 1) {
+			hudManager.AddHudElement("NextPageButton");
+		}
+		else {
+			hudManager.RemoveHudElement("NextPageButton");
+		}
 	}
 }
