@@ -541,6 +541,11 @@ public class VD_MenuManager : VD_Manager {
 	/// </summary>
 	public void SetGameState(GameState newGameState)
 	{
+		// Continue asks the main menu for the first world's selector; it opens on the world of the
+		// reached level.
+		if(currentGameState == GameState.MainMenu && newGameState == GameState.SelectLevelMenuWorld01)
+			newGameState = GetDefaultSelectLevelState();
+		
 		if(currentGameState != newGameState)
 		{		
 			//Hide quads
@@ -922,6 +927,7 @@ public class VD_MenuManager : VD_Manager {
 			// by Escape with no text does not mark the game as started.
 			if(keyboardInput.GetInput().CompareTo(string.Empty) != 0)
 			{
+				profileManager.CreateProfile(keyboardInput.GetInput(), currentProfileSlot);
 				gameWorldManager.SetGameEventHappened(GameEvent.StartedGame);
 			}
 			break;
@@ -1376,6 +1382,8 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.AddHudElement("SoundCheckbox");
 		hudManager.AddHudElement("FullVersionButton");
 		hudManager.AddHudElement("SteamGreenlightButton");
+		hudManager.AddHudElement("ShareButton");
+		hudManager.AddHudElement("QuitGameButton");
 		
 		// Before the game has been started, down from Play skips the Continue button and goes
 		// straight to Settings, and up from Settings returns to Play.
