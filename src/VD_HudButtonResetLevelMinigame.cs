@@ -70,10 +70,10 @@ public class VD_HudButtonResetLevelMinigame : VD_HudButton
 	{
 		base.Update();
 		
-		// hasBeenActivated is never cleared here, so every frame the overlay stays opaque runs the
-		// reset again.
+		// Cleared first, so the reset runs once.
 		if (hasBeenActivated && hudLoading.IsOpaque())
 		{
+			hasBeenActivated = false;
 			menuManager.SetGameStateBeforePause();
 			gameWorldManager.Unpause();
 			gameWorldManager.ResetAndReturnToLastCheckPoint(true);
