@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Result label choosing its message before the base loads text for textID.
+/// Result label choosing its message when added; the HUD manager loaded the text in Reset, before the choice, so
+/// it loads it again.
 /// </summary>
 public class VD_HudScoreLabel : VD_HudText
 {
@@ -26,5 +27,6 @@ public class VD_HudScoreLabel : VD_HudText
 			this.textID = "trymore";
 		}
 		base.OnAddedToHudManager();
+		UpdateText();
 	}
 }
