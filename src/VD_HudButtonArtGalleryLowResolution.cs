@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// HUD button that shows the art gallery pictures, one a page (Page0-Page8 mark the pages). Screens lower than
+/// HUD button that shows the art gallery pictures, one a page (Page0-Page8 mark the page). Screens lower than
 /// highResolutionHeight get the low-resolution set. A picture not unlocked yet shows lockedPicture.
 /// </summary>
 public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
@@ -17,8 +17,6 @@ public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
 	private int shownPage;
 	// One bit a page seen during this visit; leaving clears their "new content" flags.
 	private int viewedPages;
-	private bool previousHeld;
-	private bool nextHeld;
 
 	public void Init () {
 		gameWorldManager = FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
@@ -42,22 +40,16 @@ public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
 	public override void ApplyHudElementEffects () {
 		base.ApplyHudElementEffects();
 
-		// The page buttons have no behaviour of their own: a page turns on the frame one of them is pressed.
-		if (IsPressed("PreviousPageButton", ref previousHeld) && currentPage > 0) {
+		// The page buttons have no behaviour of their own: the gallery turns the page when one is released.
+		if (hudManager.IsPressUp(hudManager.GetHudElement("PreviousPageButton")) && currentPage > 0) {
 			currentPage--;
 		}
-		if (IsPressed("NextPageButton", ref nextHeld) && currentPage < pictures.Length - 1) {
+		if (hudManager.IsPressUp(hudManager.GetHudElement("NextPageButton")) && currentPage < pictures.Length - 1) {
 			currentPage++;
 		}
 		if (shownPage != currentPage) {
 			ShowPage();
 		}
-	}
-
-	private bool IsPressed (string button, ref bool held) {
-		bool wasHeld = held;
-		held = hudManager.HasHudElement(button) && hudManager.GetHudElement(button).isElementActivated();
-		return held && !wasHeld;
 	}
 
 	private void ShowPage () {
@@ -70,22 +62,31 @@ public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
 			renderer.sharedMaterial = lockedPicture;
 		}
 
+		// Of the page marks only the current page's shows.
 		for (int i = 0; i < pictures.Length; i++) {
-			(hudManager.GetHudElement("Page" + i) as VD_HudButton).SetSelected(i == currentPage);
+			VD_HudElement page = hudManager.GetHudElement("Page" + i);
+			if (i == currentPage) {
+				page.Show();
+			}
+			else {
+				page.ForceHide();
+			}
 		}
 
-		// No previous page on the first one, no next page on the last one.
+		// No previous page on the first one, no next page on the last one; there the focus goes to the other button.
 		if (currentPage > 0) {
 			hudManager.AddHudElement("PreviousPageButton");
 		}
 		else {
 			hudManager.RemoveHudElement("PreviousPageButton");
+			hudManager.SetFocus("NextPageButton");
 		}
 		if (currentPage < pictures.Length - 1) {
 			hudManager.AddHudElement("NextPageButton");
 		}
 		else {
 			hudManager.RemoveHudElement("NextPageButton");
+			hudManager.SetFocus("PreviousPageButton");
 		}
 	}
 }

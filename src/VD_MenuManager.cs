@@ -1384,6 +1384,8 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.AddHudElement("SteamGreenlightButton");
 		hudManager.AddHudElement("ShareButton");
 		hudManager.AddHudElement("QuitGameButton");
+		hudManager.AddHudElement("ExtrasButton");
+		hudManager.AddHudElement("ArtgalleryButton");
 		
 		// Before the game has been started, down from Play skips the Continue button and goes
 		// straight to Settings, and up from Settings returns to Play.
@@ -1433,6 +1435,7 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.RemoveHudElement("FullVersionButton");
 		hudManager.RemoveHudElement("SteamGreenlightButton");
 		hudManager.RemoveHudElement("ArtgalleryButton");
+		hudManager.RemoveHudElement("ExtrasButton");
 		
 		// This assumes a VD_LogicBornMainMenu is in the scene. FindObjectOfType returns null
 		// otherwise.

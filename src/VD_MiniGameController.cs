@@ -12,6 +12,7 @@ public class VD_MiniGameController : VD_Manager {
 	public int mGoldMedalPoints;
 	public int mPoints;
 	public float mTimeLimit = 60.0f;
+	public ExtrasUnviewedMinigameEvents mMinigame;
 
 	private VD_MenuManager menuManager;
 	private VD_HudManager hudManager;
@@ -30,6 +31,8 @@ public class VD_MiniGameController : VD_Manager {
 		hudManager = FindObjectOfType(typeof(VD_HudManager)) as VD_HudManager;
 		profileManager = FindObjectOfType(typeof(VD_ProfileManager)) as VD_ProfileManager;
 		menuManager.InitializeMinigameController();
+		// Playing a minigame is seeing it: it no longer counts as new content in the Extras menu.
+		(FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager).RemoveUnviewedMinigameHappened(mMinigame);
 		elapsedTime = 0.0f;
 	}
 
