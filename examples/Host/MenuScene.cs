@@ -38,6 +38,7 @@ namespace Host {
 			Hud.Label("ConfirmNewGameLabel", null, 0.5f, 0.55f);
 
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
+			ExtrasScene.BuildMenu();
 		}
 
 		static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {

@@ -12,6 +12,7 @@ namespace Host {
 		public static void RegisterAll () {
 			Prefabs.Create();
 			Engine.RegisterScene("Menu", MenuScene.Build);
+			ExtrasScene.Register();
 			Engine.RegisterScene("AddsScreen", () => Loader(GameState.AddsScreen, 0, "Menu"));
 		}
 

@@ -82,11 +82,19 @@ namespace Host {
 				VD_HudElement element = (VD_HudElement) o;
 				string text = Text(element.gameObject);
 				bool shown = (element.renderer != null && element.renderer.enabled) || text.Length > 0;
-				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text);
+				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text + Badge(element.transform));
 			}
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
+		}
+
+		/// <summary>
+		/// A shown "NewContent" child: the element's new-content badge.
+		/// </summary>
+		static string Badge (Transform element) {
+			Transform badge = element.FindChild("NewContent");
+			return badge != null && badge.renderer.enabled ? " (new)" : "";
 		}
 
 		/// <summary>
