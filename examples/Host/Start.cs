@@ -84,6 +84,7 @@ namespace Host {
 				bool shown = (element.renderer != null && element.renderer.enabled) || text.Length > 0;
 				if (element.isAddedToHudManager && shown) lines.Add((element == focus ? "  hud> " : "  hud  ") + element.name + text + Badge(element.transform));
 			}
+			lines.AddRange(AudioHud.Describe());
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
