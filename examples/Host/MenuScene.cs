@@ -34,6 +34,7 @@ namespace Host {
 
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
 			FlowScene.BuildSelector();
+			ExtrasScene.BuildMenu();
 		}
 
 		internal static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
