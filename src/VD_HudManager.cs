@@ -252,7 +252,8 @@ public class VD_HudManager : VD_Manager {
 			navigationDeactivated = false;
 		}
 
-		if (inputManager.CanControl())
+		// The menu keys go with the left button: a paused game keeps both for its menus.
+		if (inputManager.CanControlMouse(0))
 			ProcessKeyboard();
 
 		ProcessMouse(hudMouse, mouseMoved);

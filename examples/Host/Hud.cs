@@ -30,6 +30,9 @@ namespace Host {
 			Label(go.transform, "");
 			T element = go.AddComponent<T>();
 			element.textID = name;
+			// Every HUD text is in the Menu pack, which stays loaded in the levels too.
+			element.useCustomTextPack = true;
+			element.textPackID = "Menu";
 			return element;
 		}
 

@@ -24,6 +24,7 @@ namespace Host {
 			SettingsHud.Build();
 			MainMenu();
 			Share();
+			ProfileHud.Build();
 
 			VD_HudMenuButtonOnlyText yes = Button("ConfirmNewGameYes", 0.4f, 0.4f, GameState.KeyboardInputProfileNameFirstTime);
 			VD_HudMenuButtonOnlyText no = Button("ConfirmNewGameNo", 0.6f, 0.4f, GameState.MainMenu);
@@ -32,9 +33,11 @@ namespace Host {
 			Hud.Label("ConfirmNewGameLabel", null, 0.5f, 0.55f);
 
 			Hud.Textured<VD_HudButtonChallengeMode>("ChallengeModeButton", null, 0.9f, 0.9f, 64, 64);
+			FlowScene.BuildSelector();
+			ExtrasScene.BuildMenu();
 		}
 
-		static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
+		internal static VD_HudMenuButtonOnlyText Button (string name, float x, float y, GameState state) {
 			VD_HudMenuButtonOnlyText button = Hud.Text<VD_HudMenuButtonOnlyText>(name, null, x, y);
 			button.gameStateWhenPressed = state;
 			return button;
