@@ -43,12 +43,12 @@ public class FlowTests {
 		Action step = () => { Engine.Frame(); stream.Update(); };
 		step();
 		Assert.True(stream.CanLevelBeLoaded("StartWorld00"));
-		Assert.False(stream.CanLevelBeLoaded("World00-Level01"));
+		Assert.False(stream.CanLevelBeLoaded("StartWorld01"));
 
 		stream.SetNextLevelToLoad("World02-Level01");
 		step();
 		Assert.True(stream.CanLevelBeLoaded("World02-Level01"));
-		Assert.False(stream.CanLevelBeLoaded("World00-Level01"));
+		Assert.False(stream.CanLevelBeLoaded("StartWorld01"));
 
 		// Next comes World02-Level02, whose bundle is missing; "error" stays while World02-LevelGreen streams.
 		step();

@@ -43,7 +43,7 @@ public class ProfileTests {
 
 		TestGame.Run("key enter", "frames 60");
 		VD_HudLoading loading = (VD_HudLoading) TestGame.HudManager().GetHudElement("HudLoading");
-		Assert.True(loading.IsOpaque());
+		Assert.Equal(World().firstLevel, Application.loadedLevelName);
 		Assert.Equal(Color.black.r, loading.renderer.material.color.r);
 		Assert.Equal(World().firstLevel, World().GetLoadedLevelName());
 		Assert.True(World().EventHappened(GameEvent.StartedGame));
