@@ -1,11 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows a text in the level.
+/// A text in the level, hidden until something enables it (a tutorial, once done).
 /// </summary>
 public class VD_TextDisplay : MonoBehaviour {
 
+	void Start () {
+		renderer.enabled = false;
+	}
+
 	public void ActivateTextEnabler () {
-		throw new System.NotImplementedException();
+		renderer.enabled = true;
 	}
 }

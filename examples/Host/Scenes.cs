@@ -16,6 +16,7 @@ namespace Host {
 			Engine.RegisterScene("AddsScreen", () => Loader(GameState.AddsScreen, 0, "Menu"));
 			FlowScene.Register();
 			LevelScene.Register();
+			TutorialScene.Register();
 		}
 
 		/// <summary>

@@ -88,6 +88,7 @@ namespace Host {
 			lines.AddRange(ConfigHud.Describe());
 			lines.AddRange(FlowScene.Describe());
 			lines.AddRange(LevelScene.Describe());
+			lines.AddRange(TutorialScene.Describe());
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
 			return lines;
