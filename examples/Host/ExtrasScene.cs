@@ -56,7 +56,8 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// The gallery is a scene of its own: the art gallery entry loads it (and its texts would come from its pack).
+		/// The gallery is a scene of its own, which the art gallery entry loads (a load entry acts only across scenes).
+		/// Its two texts are in the Menu pack.
 		/// </summary>
 		static void ArtGallery () {
 			Scenes.Loader(GameState.ArtGallery, 0, "Menu");
@@ -157,7 +158,7 @@ namespace Host {
 	}
 
 	/// <summary>
-	/// Stands in for a saved game with extras unlocked: nothing in the code unlocks them (that was the levels' part),
+	/// Stands in for a saved game with extras unlocked: nothing in the code unlocks them,
 	/// so GAME_UNLOCKED_EXTRAS="minigames pictures" unlocks that many, still unviewed, the first time the menu starts.
 	/// </summary>
 	public class SavedExtras : MonoBehaviour {
