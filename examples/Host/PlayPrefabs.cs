@@ -69,29 +69,22 @@ namespace Host {
 			Hud.Row(yes, Button("ConfirmResetLevelNo", root, 0.4f, GameState.PauseMainMenu));
 			Button("ConfirmResetLevelNoFromHudPalette", root, 0.4f, GameState.Playing);
 			Hud.Textured<VD_HudElementTextured>("ConfirmResetLevelIcon", root, 0.5f, 0.7f, 96, 96).isTouchable = false;
-			MenuText(Hud.Label("ConfirmResetLevelLabel", root, 0.5f, 0.55f));
-			MenuText(Hud.Label("ConfirmResetLevelLabelFromHudPalette", root, 0.5f, 0.55f));
+			Hud.Label("ConfirmResetLevelLabel", root, 0.5f, 0.55f);
+			Hud.Label("ConfirmResetLevelLabelFromHudPalette", root, 0.5f, 0.55f);
 
-			VD_HudMenuButtonOnlyTextLoadLevel toMenu = MenuText(Hud.Text<VD_HudMenuButtonOnlyTextLoadLevel>("ConfirmBackToMainMenuYes", root, 0.4f, 0.4f));
+			VD_HudMenuButtonOnlyTextLoadLevel toMenu = Hud.Text<VD_HudMenuButtonOnlyTextLoadLevel>("ConfirmBackToMainMenuYes", root, 0.4f, 0.4f);
 			toMenu.LevelToLoad = "Menu";
 			toMenu.mStateToLoad = GameState.MainMenu;
 			Hud.Row(toMenu, Button("ConfirmBackToMainMenuNo", root, 0.4f, GameState.PauseMainMenu));
 			Hud.Textured<VD_HudElementTextured>("ConfirmBackToMainMenuIcon", root, 0.5f, 0.7f, 96, 96).isTouchable = false;
-			MenuText(Hud.Label("ConfirmBackToMainMenuLabel", root, 0.5f, 0.55f));
+			Hud.Label("ConfirmBackToMainMenuLabel", root, 0.5f, 0.55f);
 		}
 
 		// A text button to a game state; the No buttons sit right of their Yes.
 		static VD_HudMenuButtonOnlyText Button (string name, Transform root, float y, GameState state) {
-			VD_HudMenuButtonOnlyText button = MenuText(Hud.Text<VD_HudMenuButtonOnlyText>(name, root, name.Contains("No") ? 0.6f : 0.5f, y));
+			VD_HudMenuButtonOnlyText button = Hud.Text<VD_HudMenuButtonOnlyText>(name, root, name.Contains("No") ? 0.6f : 0.5f, y);
 			button.gameStateWhenPressed = state;
 			return button;
-		}
-
-		// These texts live with the HUD manager in every level: they come from the Menu pack, not the level's.
-		static T MenuText<T> (T text) where T : VD_HudText {
-			text.useCustomTextPack = true;
-			text.textPackID = "Menu";
-			return text;
 		}
 
 		/// <summary>
