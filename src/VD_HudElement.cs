@@ -58,9 +58,15 @@ public class VD_HudElement : MonoBehaviour {
 	public virtual void ApplyHudElementEffects() {
 	}
 
+	/// <summary>
+	/// Being added resets the element and shows it; the menus call it again to rebuild an element's look.
+	/// </summary>
 	public virtual void OnAddedToHudManager() {
-		Show();
-		RecalculateHudQuad();
+		Reset();
+
+		// Reset may take the element off again (a locked language).
+		if (isAddedToHudManager)
+			Show();
 	}
 
 	public virtual void OnRemovedFromHudManager() {

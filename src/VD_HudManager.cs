@@ -106,11 +106,7 @@ public class VD_HudManager : VD_Manager {
 
 		element.isAddedToHudManager = true;
 		hudElements.Add(element);
-		element.Reset();
-
-		// Reset may take the element off again (a locked language).
-		if (element.isAddedToHudManager)
-			element.OnAddedToHudManager();
+		element.OnAddedToHudManager();
 	}
 
 	public void RemoveHudElement(string hudElementName) {

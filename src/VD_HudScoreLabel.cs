@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Result label choosing its message when added; the HUD manager loaded the text in Reset, before the choice, so
-/// it loads it again.
+/// Result label choosing its message before the base loads text for textID.
 /// </summary>
 public class VD_HudScoreLabel : VD_HudText
 {
@@ -27,6 +26,5 @@ public class VD_HudScoreLabel : VD_HudText
 			this.textID = "trymore";
 		}
 		base.OnAddedToHudManager();
-		UpdateText();
 	}
 }
