@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace Host {
@@ -29,6 +30,22 @@ namespace Host {
 			Hud.Label(button.transform, "");
 			button.profileSlotNumber = slot;
 			return button;
+		}
+
+		static readonly GameEvent[] colours = { GameEvent.GetBlueColor, GameEvent.GetEraserColor, GameEvent.GetGreenColor, GameEvent.GetBrownColor,
+			GameEvent.GetRedColor, GameEvent.GetYellowColor };
+
+		/// <summary>
+		/// The selected profile, its level and the colours it has, for the host's state print.
+		/// </summary>
+		public static string[] Describe () {
+			VD_ProfileManager profiles = Object.FindObjectOfType(typeof(VD_ProfileManager)) as VD_ProfileManager;
+			if (profiles == null)
+				return new string[0];
+			string owned = string.Join(" ", colours.Where(profiles.EventHappened).Select(e => e.ToString().Substring(3).Replace("Color", "")));
+			return new[] { "  profile: slot " + profiles.GetSelectedProfileNumber() + " \"" + profiles.GetCurrentProfileName() + "\" level " + profiles.GetSelectedProfileLevel()
+				+ (profiles.IsProfileEmpty(profiles.GetSelectedProfileNumber()) ? " (empty)" : "") + " | colours " + (owned.Length > 0 ? owned : "-")
+				+ (profiles.EventHappened(GameEvent.StartedGame) ? " | started" : "") };
 		}
 	}
 }

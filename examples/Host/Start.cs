@@ -86,6 +86,7 @@ namespace Host {
 			}
 			lines.AddRange(AudioHud.Describe());
 			lines.AddRange(ConfigHud.Describe());
+			lines.AddRange(ProfileHud.Describe());
 			lines.AddRange(FlowScene.Describe());
 			foreach (Exception e in Engine.Exceptions) lines.Add("  error: " + e.GetType().Name + ": " + e.Message + " (" + e.StackTrace.Split('\n')[0].Trim() + ")");
 			Engine.Exceptions.Clear();
