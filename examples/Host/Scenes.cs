@@ -15,6 +15,7 @@ namespace Host {
 			ExtrasScene.Register();
 			Engine.RegisterScene("AddsScreen", () => Loader(GameState.AddsScreen, 0, "Menu"));
 			FlowScene.Register();
+			LevelScene.Register();
 		}
 
 		/// <summary>
