@@ -57,14 +57,13 @@ namespace Host {
 
 		/// <summary>
 		/// The gallery is a scene of its own, which the art gallery entry loads (a load entry acts only across scenes).
-		/// Its two texts are in the Menu pack.
 		/// </summary>
 		static void ArtGallery () {
 			Scenes.Loader(GameState.ArtGallery, 0, "Menu");
 			Hud.Background<VD_HudElementTextured>("MainMenu-Background", null);
 			Hud.Background<VD_HudElementTextured>("ArtGalleryBackground", null);
-			MenuPack(Hud.Label("ExtrasLabel", null, 0.5f, 0.9f));
-			VD_HudElement back = MenuPack(Load<VD_HudMenuButtonOnlyTextLoadLevel>("ExtrasBackToMainMenu", 0.1f, 0.08f, "Menu", GameState.MainMenu));
+			Hud.Label("ExtrasLabel", null, 0.5f, 0.9f);
+			VD_HudElement back = Load<VD_HudMenuButtonOnlyTextLoadLevel>("ExtrasBackToMainMenu", 0.1f, 0.08f, "Menu", GameState.MainMenu);
 
 			VD_HudButtonArtGalleryLowResolution image = Hud.Textured<VD_HudButtonArtGalleryLowResolution>("ImageLow", null, 0.5f, 0.55f, 480, 360);
 			image.isTouchable = false;
@@ -84,8 +83,8 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// A minigame scene: the controller, the pause menu, the confirmations and the finish screen. Its texts are in
-		/// the Menu pack.
+		/// A minigame scene: the controller, the pause menu, the Settings elements, the confirmations and the finish
+		/// screen.
 		/// </summary>
 		static void Minigame (int minigame) {
 			Scenes.Loader(GameState.Minigame, 0, "Menu");
@@ -112,10 +111,10 @@ namespace Host {
 			Hud.Background<VD_HudElementTextured>("BackgroundFinish", null);
 			Hud.Background<VD_HudElementTextured>("BackgroundEndMinigame", null);
 			Hud.Row(Button("ResetLevel", 0.4f, 0.2f, GameState.ConfirmMinigameResetLevel), Button("BackToMainMenu", 0.6f, 0.2f, GameState.ConfirmMinigameBackToMainMenu));
-			MenuPack(Hud.Label("GameOverLabel", null, 0.5f, 0.85f));
+			Hud.Label("GameOverLabel", null, 0.5f, 0.85f);
 			Hud.Label("FinalScore", null, 0.5f, 0.6f).doNotLoadText = true;
-			MenuPack(Hud.Text<VD_HudScoreLabel>("ScoreLabel", null, 0.5f, 0.7f)).isTouchable = false;
-			MenuPack(Hud.Label("NewRecordLabel", null, 0.5f, 0.5f));
+			Hud.Text<VD_HudScoreLabel>("ScoreLabel", null, 0.5f, 0.7f).isTouchable = false;
+			Hud.Label("NewRecordLabel", null, 0.5f, 0.5f);
 			foreach (string flag in new[] { "FlagBack", "FlagTop", "BronzeTrophy", "SilverTrophy", "GoldTrophy" }) {
 				Hud.Textured<VD_HudElementTextured>(flag, null, 0.8f, 0.6f, 96, 128).isTouchable = false;
 			}
@@ -126,9 +125,9 @@ namespace Host {
 		/// </summary>
 		static void Confirm (string name, GameState no, bool reset) {
 			Hud.Textured<VD_HudElementTextured>(name + "Icon", null, 0.5f, 0.7f, 96, 96).isTouchable = false;
-			MenuPack(Hud.Label(name + "Label", null, 0.5f, 0.55f));
+			Hud.Label(name + "Label", null, 0.5f, 0.55f);
 			VD_HudElement yes = reset ? Hud.Textured<VD_HudButtonResetLevelMinigame>(name + "Yes", null, 0.4f, 0.4f, 96, 48)
-				: MenuPack(Load<VD_HudMenuButtonOnlyTextLoadMinigamesWithNewContent>(name + "Yes", 0.4f, 0.4f, "Menu", GameState.ExtrasMenu));
+				: Load<VD_HudMenuButtonOnlyTextLoadMinigamesWithNewContent>(name + "Yes", 0.4f, 0.4f, "Menu", GameState.ExtrasMenu);
 			if (!reset) Hud.Marker(yes, "NewContent");
 			Hud.Row(yes, Button(name + "No", 0.6f, 0.4f, no));
 		}
@@ -144,12 +143,6 @@ namespace Host {
 			button.LevelToLoad = level;
 			button.mStateToLoad = state;
 			return button;
-		}
-
-		static T MenuPack<T> (T text) where T : VD_HudText {
-			text.useCustomTextPack = true;
-			text.textPackID = "Menu";
-			return text;
 		}
 
 		static VD_HudElement Find (string name) {

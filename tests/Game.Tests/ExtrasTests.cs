@@ -69,7 +69,6 @@ public class ExtrasTests {
 		Assert.Equal("Try again", Text("ScoreLabel"));
 		Assert.False(TestGame.OnHud("BronzeTrophy"));
 
-		// A paused world takes the mouse only.
 		TestGame.Run("click ResetLevel");
 		Assert.Equal(GameState.ConfirmMinigameResetLevel, TestGame.State());
 		TestGame.Run("click ConfirmMinigameResetLevelYes", "frames 90");
