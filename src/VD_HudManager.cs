@@ -146,7 +146,7 @@ public class VD_HudManager : VD_Manager {
 
 	/// <summary>
 	/// Keys and buttons still held from the screen that just ended must not act on the next one: input is ignored until
-	/// they are all released.
+	/// they are released.
 	/// </summary>
 	public void InvalidateDeactivateNavigation() {
 		navigationDeactivated = true;
@@ -243,7 +243,8 @@ public class VD_HudManager : VD_Manager {
 		}
 
 		if (navigationDeactivated) {
-			if (Input.GetKey(KeyCode.Return) || Input.GetMouseButton(0))
+			// Only a press begun before the screen changed is held over; a new one counts.
+			if ((Input.GetKey(KeyCode.Return) && !Input.GetKeyDown(KeyCode.Return)) || (Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0)))
 				return;
 			navigationDeactivated = false;
 		}
