@@ -86,6 +86,7 @@ namespace Host {
 			}
 			lines.AddRange(AudioHud.Describe());
 			lines.AddRange(ConfigHud.Describe());
+			lines.AddRange(ProfileHud.Describe());
 			lines.AddRange(FlowScene.Describe());
 			lines.AddRange(LevelScene.Describe());
 			lines.AddRange(TutorialScene.Describe());
