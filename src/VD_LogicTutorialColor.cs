@@ -837,6 +837,8 @@ public class VD_LogicTutorialColor : VD_Logic
 			RemoveArrows();
 			
 			inputManager.EnableControl();
+			hudPalette.SetCanControl(true);
+			hudColor.SetCanControl(true);
 			
 			if(textToActivateWhenDone != null)
 				textToActivateWhenDone.ActivateTextEnabler();

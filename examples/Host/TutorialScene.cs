@@ -28,7 +28,9 @@ namespace Host {
 			LevelScene.Build(Level, 102, "Menu").song = "World01-Level01";
 			VD_LogicTutorialColor tutorial = Scenes.Obj("TutorialBlue", null, typeof(VD_LogicTutorialColor)).GetComponent<VD_LogicTutorialColor>();
 			tutorial.transform.position = new Vector3(-150, -224, 0);
+			// Blue comes with the tutorial, which then runs no more.
 			tutorial.tutorialEvent = GameEvent.GetBlueColor;
+			tutorial.triggerAlways = false;
 			tutorial.UseMouseLeft = true;
 			tutorial.enabledArrowAtStep1 = "ArrowLeft";
 			tutorial.enabledArrowAtStep2 = "ArrowDown";
@@ -77,7 +79,8 @@ namespace Host {
 			List<string> parts = new List<string> { "tutorial " + Step(tutorial) };
 			foreach (string name in new[] { "HudFocusPointDarkness", "HudFocusPointLightSpark", "MouseLeft", "MouseRight" }) {
 				VD_HudElement element = hud.GetHudElement(name);
-				if (element.renderer.enabled) parts.Add(name + " " + element.GetComponent<MeshFilter>().sharedMesh.name + " alpha " + element.renderer.material.color.a.ToString("0.00") + " at " + Pixels(hud.GetHudCamera().camera, element.transform.position));
+				string mesh = element.GetComponent<MeshFilter>().sharedMesh.name;
+				if (element.renderer.enabled) parts.Add(name + (mesh != name ? " " + mesh : "") + " alpha " + element.renderer.material.color.a.ToString("0.00") + " at " + Pixels(hud.GetHudCamera().camera, element.transform.position));
 			}
 			foreach (Transform arrow in tutorial.GetComponentInChildren<VD_HudTutorialArrow>().transform) {
 				if (arrow.renderer.enabled) parts.Add(arrow.name + " at " + Pixels(hud.GetHudCamera().camera, arrow.position));

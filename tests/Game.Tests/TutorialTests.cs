@@ -99,10 +99,15 @@ public class TutorialTests {
 		TestGame.Run("hold right 30", "frames 240");
 		Assert.True(world.GetBornPosition().x > x);
 		Assert.False(Shown("HudFocusPointDarkness"));
+		TestGame.Run("click HudPalette");
+		Assert.Equal(PaletteState.ShowColors, TestGame.Manager<VD_HudPalette>().GetPaletteState());
+		TestGame.Run("click HudPalette");
 
-		// Erasing the marked ground shows the particles again.
+		// Erasing the marked ground shows the particles again; after a reset the tutorial, done, wakes no more.
 		Stroke(1, 500, 520, 114);
 		Assert.True(particles.transform.GetChild(0).renderer.enabled);
+		TestGame.Run("key esc", "click HudPauseResetLevel", "click ConfirmResetLevelYes", "frames 60", "hold right 20", "frames 100");
+		Assert.Equal(LogicState.Idle, Step());
 	}
 
 	[Fact]
