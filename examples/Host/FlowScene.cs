@@ -16,11 +16,22 @@ namespace Host {
 
 		// Seconds the "Menu" scene takes to stream when the game starts from the loader scene.
 		public const float MenuStreamSeconds = 2;
+		// From the loader, a level waits for its bundle (the stream would take an hour).
+		public const float LevelStreamSeconds = 3600;
 
 		public static void Register () {
 			Engine.RegisterScene("Loader", BuildLoader);
 			VD_GameWorldManager world = Prefabs.GameWorldManager.GetComponent<VD_GameWorldManager>();
 			Engine.RegisterScene(world.endDemoCutSceneLevel, BuildEndDemo);
+			RegisterLevels(0);
+			VD_AudioManager audio = Prefabs.AudioManager.GetComponent<VD_AudioManager>();
+			List<AudioClip> songs = new List<AudioClip>(audio.songs);
+			for (int n = 2; n <= 5; n++)
+				songs.Add(new AudioClip("World0" + n + "-Level01", 150f));
+			audio.songs = songs.ToArray();
+			List<KeyValuePair<string, int>> levels = SelectorLevels();
+			world.levelNames = levels.ConvertAll(l => l.Key).ToArray();
+			world.levelNumbers = levels.ConvertAll(l => l.Value).ToArray();
 
 			string webPlayerURL = Environment.GetEnvironmentVariable("GAME_WEB_PLAYER_URL");
 			string validURLList = Environment.GetEnvironmentVariable("GAME_VALID_URL_LIST") ?? "";
@@ -58,6 +69,20 @@ namespace Host {
 				}
 			}
 			return levels;
+		}
+
+		/// <summary>
+		/// A level scene for each level the selector offers, each leading to the next; streamed ones load only once their
+		/// bundle is in (or after streamSeconds).
+		/// </summary>
+		static void RegisterLevels (float streamSeconds) {
+			List<KeyValuePair<string, int>> levels = SelectorLevels();
+			for (int i = 0; i < levels.Count; i++) {
+				string name = levels[i].Key, next = i + 1 < levels.Count ? levels[i + 1].Key : "Menu";
+				int number = levels[i].Value;
+				// A world's levels play its first level's song.
+				Engine.RegisterScene(name, () => LevelScene.Build(name, number, next).song = "World0" + number / 100 + "-Level01", streamSeconds);
+			}
 		}
 
 		/// <summary>
@@ -137,6 +162,7 @@ namespace Host {
 		/// </summary>
 		static void BuildLoader () {
 			Engine.RegisterScene("Menu", MenuScene.Build, MenuStreamSeconds);
+			RegisterLevels(LevelStreamSeconds);
 			Scenes.Obj("LoaderPerc", null, typeof(TextMesh), typeof(VD_LoaderPercDisplay)).GetComponent<VD_LoaderPercDisplay>().validURLlist =
 				Environment.GetEnvironmentVariable("GAME_VALID_URL_LIST") ?? "";
 			Scenes.Obj("LoadingBar", null, typeof(VD_LoadingBar)).transform.localScale = new Vector3(0, 10, 1);

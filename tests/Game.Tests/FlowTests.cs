@@ -24,6 +24,84 @@ public class FlowTests {
 		}
 	}
 
+	/// <summary>
+	/// Boots to the main menu with a profile that has reached the given level.
+	/// </summary>
+	static void MainMenuAtLevel (int level, params string[] settings) {
+		BootWith("Menu", settings);
+		TestGame.Run("key enter", "frames 150");
+		TestGame.Manager<VD_ProfileManager>().UpdateSelectedProfileLevel(level, true, true);
+	}
+
+	[Fact]
+	public void ContinueOpensTheReachedWorldAndALevelButtonLoadsItsLevel () {
+		MainMenuAtLevel(203);
+		TestGame.Run("click ContinueGameButton");
+		Assert.Equal(GameState.SelectLevelMenuWorld02, TestGame.State());
+		Assert.Equal("World02-Level03", Host.Start.Focus().name);
+
+		// The arrows slide the map to the neighbouring world, by mouse or by moving the focus onto them.
+		TestGame.Run("click World02-World01Levels", "frames 40");
+		Assert.Equal(GameState.SelectLevelMenuWorld01, TestGame.State());
+		TestGame.Run("key right", "frames 40");
+		Assert.Equal(GameState.SelectLevelMenuWorld02, TestGame.State());
+
+		TestGame.Run("click World02-Level02", "frames 60");
+		Assert.Equal("World02-Level02", Application.loadedLevelName);
+		Assert.Equal(GameState.Playing, TestGame.State());
+	}
+
+	[Fact]
+	public void ASlideThatEndsAfterLeavingTheSelectorChangesNothing () {
+		MainMenuAtLevel(203);
+		TestGame.Run("click ContinueGameButton", "click World02-World01Levels", "click SelectLevelBackToMainMenu2", "frames 40");
+		Assert.Equal(GameState.MainMenu, TestGame.State());
+		Assert.Equal(0, GameObject.Find("LevelMap").transform.position.x);
+	}
+
+	[Fact]
+	public void ALevelSwapDestroysTheOldLevelAndKeepsTheManagers () {
+		TestGame.Boot("World01-Level01");
+		GameObject ground = GameObject.Find("Ground");
+		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
+		VD_HudManager hudManager = TestGame.HudManager();
+		world.LoadLevel("World01-Level02", true);
+		Engine.Frame();
+		Assert.Equal(GameState.LoadingNextLevel, TestGame.State());
+		Assert.True(ground == null);
+
+		TestGame.Run("frames 2");
+		Assert.Equal("World01-Level02", Application.loadedLevelName);
+		Assert.Equal(GameState.Playing, TestGame.State());
+		Assert.Equal(102, world.GetLevelNumber());
+		Assert.Same(world, TestGame.Manager<VD_GameWorldManager>());
+		Assert.Same(hudManager, TestGame.HudManager());
+		Assert.NotNull(GameObject.Find("Ground"));
+	}
+
+	[Fact]
+	public void TheDemoLocksWorldsAndEndsPastItsLevelsAndAPassedDateFreezesTheGame () {
+		MainMenuAtLevel(201, "GAME_DEMO_LEVELS", "101,102");
+		TestGame.Run("click ContinueGameButton", "click World02-World01Levels", "frames 40");
+		Assert.Equal(GameState.SelectLevelMenuWorld01, TestGame.State());
+		// World 2 has no demo level.
+		TestGame.Run("click World01-World02Levels", "frames 40");
+		Assert.Equal(GameState.SelectLevelMenuWorld01, TestGame.State());
+		TestGame.Run("click World01-Level03", "frames 60");
+		Assert.Equal(TestGame.Manager<VD_GameWorldManager>().endDemoCutSceneLevel, Application.loadedLevelName);
+		Assert.Equal(GameState.EndDemoScreen, TestGame.State());
+		Assert.True(TestGame.OnHud("NoThanksButton"));
+
+		BootWith("World01-Level01", "GAME_MAX_DATE", "2000-01-01");
+		Assert.True(Application.isQuitRequested);
+		GameObject hero = TestGame.Manager<VD_LogicBorn>().gameObject;
+		Vector3 position = hero.transform.position;
+		Input.PressKey(KeyCode.RightArrow);
+		Engine.Frames(30);
+		Assert.Equal(0, TestGame.Manager<VD_GameWorldManager>().GetTimePlayed());
+		Assert.Equal(position, hero.transform.position);
+	}
+
 	[Fact]
 	public void TheLoaderStreamsIntoTheMenuAndBundlesStreamInOrder () {
 		Application.dataPath = Path.Combine(TestGame.NewFolder(), "Data");
