@@ -6,11 +6,8 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// Level selection, level scenes, the streamed start and the demo and web-player limits. Host settings (environment):
-	/// GAME_WEB_PLAYER_URL turns the web player on at that page URL, GAME_VALID_URL_LIST names the local file of valid
-	/// domains its URL check reads, GAME_DEMO_LEVELS (e.g. "1,101,102") makes a demo of those levels, GAME_MAX_DATE
-	/// (yyyy-mm-dd) makes the build expire after that day. Level bundles are read from the folder the stream loader
-	/// derives from Application.dataPath (GAME_DATA_PATH); the loader scene prints it.
+	/// Level selection, level scenes, the streamed start and the demo and web-player limits, with the host settings of
+	/// the README (GAME_WEB_PLAYER_URL, GAME_VALID_URL_LIST, GAME_DEMO_LEVELS, GAME_MAX_DATE).
 	/// </summary>
 	public static class FlowScene {
 
