@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// HUD element drawn with a mesh. Its authored position is normalized (0..1 of the HUD, bottom-left origin); it is
-/// placed in front of the HUD camera from that position.
+/// HUD element drawn with a mesh. Its authored (local) position is normalized: a fraction of the game size from the
+/// centre of the HUD camera's view; it is placed in front of the HUD camera from that position.
 /// </summary>
 public class VD_HudElementTextured : VD_HudElement {
 
 	private Vector3 initialPosition;
 
 	public override void Initialize() {
-		initialPosition = transform.position;
+		initialPosition = transform.localPosition;
 		base.Initialize();
 		RecalculateTransforms();
 	}
@@ -30,7 +30,7 @@ public class VD_HudElementTextured : VD_HudElement {
 	/// Takes the current (normalized) position and scale as the ones to place the element from.
 	/// </summary>
 	public void RecalculateInitialTransform() {
-		initialPosition = transform.position;
+		initialPosition = transform.localPosition;
 		initialScale = transform.localScale;
 	}
 
@@ -38,7 +38,7 @@ public class VD_HudElementTextured : VD_HudElement {
 		Vector3 hudCameraPosition = hudManager.GetHudCamera().transform.position;
 		Vector2 gameSize = VD_ConfigurationManager.GetInstance().GetGameSize();
 
-		transform.position = new Vector3(hudCameraPosition.x + (initialPosition.x - 0.5f) * gameSize.x, hudCameraPosition.y + (initialPosition.y - 0.5f) * gameSize.y, initialPosition.z);
+		transform.position = new Vector3(hudCameraPosition.x + initialPosition.x * gameSize.x, hudCameraPosition.y + initialPosition.y * gameSize.y, initialPosition.z);
 		SetRotation();
 		RecalculateHudQuad();
 	}

@@ -220,7 +220,7 @@ public class VD_LogicTutorialColor : VD_Logic
 			
         case LogicState.Step01: //Showing and animating Palette ****************************
 			
-			Vector2 posPalette = hudPalette.GetInitialPosition();
+			Vector2 posPalette = CalculateScreenPos(hudPalette.transform.position);
 			
 			hudFocusLightSpark.UpdateFocusPosition(posPalette); //关于点光源的东西！白色的太阳~
             hudFocusDarkness.UpdateFocusPosition(posPalette); //关于让屏幕变灰的东西！
@@ -259,7 +259,7 @@ public class VD_LogicTutorialColor : VD_Logic
 			
         case LogicState.Step04: //Showing and animating HudColor ****************************
 			
-			Vector2 posHudColor = hudColor.GetInitialPosition();
+			Vector2 posHudColor = CalculateScreenPos(hudColor.transform.position);
 			
 			hudFocusLightSpark.UpdateFocusPosition(posHudColor);
             hudFocusDarkness.UpdateFocusPosition(posHudColor);
@@ -325,8 +325,8 @@ public class VD_LogicTutorialColor : VD_Logic
 			lPos+=new Vector3(0,-40,0);
 			
 			// Dividing by the game size turns the camera-relative offset into the HUD's normalised
-			// units, which start at the bottom-left corner. The z value keeps the pointer in front.
-			hudMouse.transform.position = new Vector3(0.5f + lPos.x/VD_ConfigurationManager.GetInstance().GetGameSize().x, 0.5f + lPos.y/VD_ConfigurationManager.GetInstance().GetGameSize().y, mTutorialMouseZPosition);
+			// units. The z value keeps the pointer in front.
+			hudMouse.transform.position = new Vector3(lPos.x/VD_ConfigurationManager.GetInstance().GetGameSize().x, lPos.y/VD_ConfigurationManager.GetInstance().GetGameSize().y, mTutorialMouseZPosition);
 
 	
 			hudMouse.RecalculateInitialTransform();
@@ -336,7 +336,7 @@ public class VD_LogicTutorialColor : VD_Logic
 			
 			// Within 15 units of the first node the pointer fades in. Within 15 units of the last
 			// node it fades out. In between it stays at full opacity showing the click mesh.
-			if (tutorialParticles.GetCurrentCreator().x < tutorialParticles.GetNode(0).x + 15)
+			if (hudMouse.transform.position.x < tutorialParticles.GetNode(0).x + 15)
 			{
 				// Alpha changes at 0.6 per second, so a fade from 0 to 1 takes about 1.67 s, and
 				// the click mesh appears once alpha passes 0.7, about 1.17 s into the fade.
@@ -363,7 +363,7 @@ public class VD_LogicTutorialColor : VD_Logic
 						hudMouse.GetComponent<MeshFilter>().mesh = TutorialMouseIdle;
 				}
 			}
-			else if (tutorialParticles.GetCurrentCreator().x > tutorialParticles.GetNode(tutorialParticles.GetNumberOfNodes()-1).x - 15)
+			else if (hudMouse.transform.position.x > tutorialParticles.GetNode(tutorialParticles.GetNumberOfNodes()-1).x - 15)
 			{
 				col.a -= 0.6f * Time.deltaTime;
 				if (col.a < 0)
@@ -554,8 +554,8 @@ public class VD_LogicTutorialColor : VD_Logic
 			if(UseMouseLeft)
 			{
 			
-				hudMouse.transform.position = new Vector3( hudPalette.GetInitialPosition().x - 170/VD_ConfigurationManager.GetInstance().GetGameSize().x
-				                                          , hudPalette.GetInitialPosition().y - 70/VD_ConfigurationManager.GetInstance().GetGameSize().y
+				hudMouse.transform.position = new Vector3( (hudPalette.transform.position.x - gameCamera.transform.position.x - 170)/VD_ConfigurationManager.GetInstance().GetGameSize().x
+				                                          , (hudPalette.transform.position.y - gameCamera.transform.position.y - 70)/VD_ConfigurationManager.GetInstance().GetGameSize().y
 				                                        , mTutorialMouseZPosition); //Pequeno ajuste para colocar as flechas em posicoes melhores
 				hudMouse.RecalculateInitialTransform();
 				hudMouse.RecalculateTransforms();
@@ -571,8 +571,8 @@ public class VD_LogicTutorialColor : VD_Logic
 				inputManager.SetCanControlMouseLeft(false);
 				inputManager.SetCanControlMouseRight(true);
 				
-				hudMouse.transform.position = new Vector3( hudPalette.GetInitialPosition().x - 170/VD_ConfigurationManager.GetInstance().GetGameSize().x
-				                                          , hudPalette.GetInitialPosition().y - 70/VD_ConfigurationManager.GetInstance().GetGameSize().y
+				hudMouse.transform.position = new Vector3( (hudPalette.transform.position.x - gameCamera.transform.position.x - 170)/VD_ConfigurationManager.GetInstance().GetGameSize().x
+				                                          , (hudPalette.transform.position.y - gameCamera.transform.position.y - 70)/VD_ConfigurationManager.GetInstance().GetGameSize().y
 				                                          , mTutorialMouseZPosition); //Pequeno ajuste para colocar as flechas em posicoes melhores
 
 				hudMouse.RecalculateInitialTransform();
@@ -600,7 +600,7 @@ public class VD_LogicTutorialColor : VD_Logic
 			{
 				//***************************
 
-				Vector2 posPalette = hudPalette.GetInitialPosition();
+				Vector2 posPalette = CalculateScreenPos(hudPalette.transform.position);
 				hudPalette.SetAutoScaling(colorScalingAmount, colorScalingSpeed);
 				
 				// Small normalised offset so the highlight sits on the palette graphic rather than
@@ -653,8 +653,8 @@ public class VD_LogicTutorialColor : VD_Logic
 				// Slides the pointer further left and down, to 220 and 90 units from the palette,
 				// at mouseDisplacementSpeed.
 				if(UseMouseLeft)
-				StartCoroutine(MouseAnimation(new Vector3( hudPalette.GetInitialPosition().x - 220/VD_ConfigurationManager.GetInstance().GetGameSize().x
-				                                          , hudPalette.GetInitialPosition().y - 90/VD_ConfigurationManager.GetInstance().GetGameSize().y
+				StartCoroutine(MouseAnimation(new Vector3( (hudPalette.transform.position.x - gameCamera.transform.position.x - 220)/VD_ConfigurationManager.GetInstance().GetGameSize().x
+				                                          , (hudPalette.transform.position.y - gameCamera.transform.position.y - 90)/VD_ConfigurationManager.GetInstance().GetGameSize().y
 				                                          , mTutorialMouseZPosition), mouseDisplacementSpeed));
 				
 			}
@@ -672,7 +672,7 @@ public class VD_LogicTutorialColor : VD_Logic
 				if(UseMouseLeft || UseMouseRight)
 				hudManager.AddHudElement(mTutorialMouseClick);
 				
-				Vector2 posHudColor = hudColor.GetInitialPosition();
+				Vector2 posHudColor = CalculateScreenPos(hudColor.transform.position);
 				
 				VD_HudLightSparkElementParameters lParams = new VD_HudLightSparkElementParameters();
 	            lParams.rotationSpeed = 1;

@@ -17,8 +17,12 @@ namespace Host {
 			Source(Prefabs.MenuManager, "FxClick", 0.2f, false);
 		}
 
-		public static void Build () {
-			Hud.Label("AudioLabel", null, 0.3f, 0.46f);
+		// The HUD camera the elements are built under.
+		static Transform root;
+
+		public static void Build (Transform hud) {
+			root = hud;
+			Hud.Label("AudioLabel", root, 0.3f, 0.46f);
 			VD_HudSlidingBarSFX sfx = Bar<VD_HudSlidingBarSFX>("SettingsHudSlidingBarSFX", 0.4f);
 			sfx.NotSelectedBall = new Mesh("Ball", 24, 24);
 			sfx.SelectedBall = new Mesh("BallSelected", 24, 24);
@@ -29,7 +33,7 @@ namespace Host {
 			voice.NotSelectedBall = sfx.NotSelectedBall;
 			voice.SelectedBall = sfx.SelectedBall;
 
-			VD_HudButtonSoundCheckbox sound = Hud.Textured<VD_HudButtonSoundCheckbox>("HudPauseButtonSoundCheckbox", null, 0.75f, 0.33f, 48, 48);
+			VD_HudButtonSoundCheckbox sound = Hud.Textured<VD_HudButtonSoundCheckbox>("HudPauseButtonSoundCheckbox", root, 0.75f, 0.33f, 48, 48);
 			sound.normalMeshMUTE = sound.touchedMeshMUTE = sound.selectedMeshMUTE = new Mesh("SoundMuted", 48, 48);
 			sound.normalMeshUNMUTE = sound.touchedMeshUNMUTE = sound.selectedMeshUNMUTE = new Mesh("SoundOn", 48, 48);
 
@@ -44,7 +48,7 @@ namespace Host {
 		/// A bar with its knob child and the looping effect it previews.
 		/// </summary>
 		static T Bar<T> (string name, float y) where T : VD_HudSlidingBar {
-			T bar = Hud.Textured<T>(name, null, 0.45f, y, 256, 12);
+			T bar = Hud.Textured<T>(name, root, 0.45f, y, 256, 12);
 			Hud.Marker(bar, "HudSlidingBarValue");
 			Source(bar.gameObject, "Born_Paint", 2f, true);
 			return bar;

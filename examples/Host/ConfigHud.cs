@@ -9,10 +9,14 @@ namespace Host {
 	/// </summary>
 	public static class ConfigHud {
 
-		public static void Build () {
+		// The HUD camera the elements are built under.
+		static Transform root;
+
+		public static void Build (Transform hud) {
+			root = hud;
 			VD_HudButtonSelectControls accelerometer = Controls("ControlsButtonAccelerometer", HudMode.Accelerometer, 0.4f, 0.1f);
 			VD_HudButtonSelectControls twoFingers = Controls("ControlsButtonTwoFingers", HudMode.TwoFingers, 0.55f, 0.1f);
-			VD_HudSlidingBarMouseSensibility mouse = Hud.Textured<VD_HudSlidingBarMouseSensibility>("SettingsHudSlidingBarMouseSensibility", null, 0.45f, 0.19f, 256, 12);
+			VD_HudSlidingBarMouseSensibility mouse = Hud.Textured<VD_HudSlidingBarMouseSensibility>("SettingsHudSlidingBarMouseSensibility", root, 0.45f, 0.19f, 256, 12);
 			Hud.Marker(mouse, "HudSlidingBarValue");
 			mouse.NotSelectedBall = new Mesh("Ball", 24, 24);
 			mouse.SelectedBall = new Mesh("BallSelected", 24, 24);
@@ -27,8 +31,8 @@ namespace Host {
 			VD_HudButtonSelectControls firstTwoFingers = Controls("ControlsButtonTwoFingersFirstTime", HudMode.TwoFingers, 0.6f, 0.5f);
 			firstAccelerometer.accelerometerToggle = firstTwoFingers.accelerometerToggle = firstAccelerometer;
 			firstAccelerometer.twoFingersToggle = firstTwoFingers.twoFingersToggle = firstTwoFingers;
-			Hud.Label("ControlsLabelFirstTime", null, 0.5f, 0.7f);
-			VD_HudMenuButtonOnlyText confirm = Hud.Text<VD_HudMenuButtonOnlyText>("ConfirmSelectControlsFirstTime", null, 0.5f, 0.3f);
+			Hud.Label("ControlsLabelFirstTime", root, 0.5f, 0.7f);
+			VD_HudMenuButtonOnlyText confirm = Hud.Text<VD_HudMenuButtonOnlyText>("ConfirmSelectControlsFirstTime", root, 0.5f, 0.3f);
 			confirm.gameStateWhenPressed = GameState.MainMenu;
 			Hud.Row(firstAccelerometer, firstTwoFingers);
 			firstAccelerometer.mDownHudElement = firstTwoFingers.mDownHudElement = confirm;
@@ -38,7 +42,7 @@ namespace Host {
 		}
 
 		static void Quality () {
-			Hud.Label("QualitySettingsLabel", null, 0.5f, 0.82f);
+			Hud.Label("QualitySettingsLabel", root, 0.5f, 0.82f);
 			VD_HudOnOffToggle auto = Toggle<VD_HudOnOffToggle>("AutoQuality", "Auto quality", 0.68f);
 			VD_HudOnOffToggle vSync = Toggle<VD_HudOnOffToggle>("VSync", "VSync", 0.6f);
 			VD_HudOnOffToggle hd = Toggle<VD_HudOnOffToggle>("HDTextures", "HD textures", 0.52f);
@@ -46,13 +50,13 @@ namespace Host {
 
 			VD_HudButtonWithText display = WithText<VD_HudButtonWithText>("DisplayLabel", "", 0.5f, 0.32f);
 			display.isTouchable = false;
-			VD_HudScreenResolutionButton left = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionLeft", null, 0.35f, 0.32f, 48, 48);
+			VD_HudScreenResolutionButton left = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionLeft", root, 0.35f, 0.32f, 48, 48);
 			left.Left = true;
-			VD_HudScreenResolutionButton right = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionRight", null, 0.65f, 0.32f, 48, 48);
+			VD_HudScreenResolutionButton right = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionRight", root, 0.65f, 0.32f, 48, 48);
 			VD_HudScreenResolutionApply apply = WithText<VD_HudScreenResolutionApply>("ApplyResolution", "Apply", 0.5f, 0.22f);
 
-			Hud.Textured<VD_HudMenuMinigameButton>("QualitySettingsBackToSettings", null, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.SettingsMenu;
-			Hud.Textured<VD_HudMenuMinigameButton>("PauseQualityOptionsBackToPauseSettings", null, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.PauseSettingsMenu;
+			Hud.Textured<VD_HudMenuMinigameButton>("QualitySettingsBackToSettings", root, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.SettingsMenu;
+			Hud.Textured<VD_HudMenuMinigameButton>("PauseQualityOptionsBackToPauseSettings", root, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.PauseSettingsMenu;
 
 			Hud.Column(auto, vSync, hd, paintings, left);
 			Hud.Row(left, right);
@@ -61,7 +65,7 @@ namespace Host {
 		}
 
 		static VD_HudButtonSelectControls Controls (string name, HudMode mode, float x, float y) {
-			VD_HudButtonSelectControls button = Hud.Textured<VD_HudButtonSelectControls>(name, null, x, y, 96, 64);
+			VD_HudButtonSelectControls button = Hud.Textured<VD_HudButtonSelectControls>(name, root, x, y, 96, 64);
 			button.hudMode = mode;
 			GameObject sprite = Scenes.Obj(name + "Sprite", button.transform, typeof(MeshFilter), typeof(MeshRenderer), typeof(PackedSprite), typeof(VD_GraphicsSprite));
 			sprite.transform.localPosition = Vector3.zero;
@@ -74,7 +78,7 @@ namespace Host {
 		}
 
 		static T WithText<T> (string name, string text, float x, float y) where T : VD_HudButtonWithText {
-			T button = Hud.Textured<T>(name, null, x, y, 192, 40);
+			T button = Hud.Textured<T>(name, root, x, y, 192, 40);
 			Hud.Label(button.transform, text);
 			return button;
 		}

@@ -101,7 +101,6 @@ namespace Host {
 				Button("HudPauseMinigameSettingsMenu", 0.5f, 0.55f, GameState.PauseMinigameSettingsMenu),
 				Button("HudPauseMinigameResetLevel", 0.5f, 0.45f, GameState.ConfirmPauseMinigameResetLevel),
 				Button("HudPauseMinigameBackToMainMenu", 0.5f, 0.35f, GameState.ConfirmPauseMinigameBackToMainMenu));
-			SettingsHud.Build();
 			Button("SettingsBack", 0.1f, 0.08f, GameState.MinigamePause);
 			Confirm("ConfirmPauseMinigameResetLevel", GameState.MinigamePause, true);
 			Confirm("ConfirmPauseMinigameBackToMainMenu", GameState.MinigamePause, false);

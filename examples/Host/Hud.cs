@@ -4,20 +4,20 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// Builds HUD elements as the editor saved them: textured ones at a normalized position (0..1 of the HUD, the
-	/// game places them), text ones at their world position in front of the HUD camera. Meshes and materials are
-	/// blank placeholders with a size.
+	/// Builds HUD elements as the editor saved them, for the camera at the origin (the menus') or as children of the
+	/// HUD camera: textured ones at a normalized position (a fraction of the game size from the centre; the game
+	/// places them), text ones at their place in front of the camera. The helpers take x and y from 0 to 1 from the
+	/// bottom-left corner. Meshes and materials are blank placeholders with a size.
 	/// </summary>
 	public static class Hud {
 
-		public static readonly Vector3 CameraPosition = new Vector3(0, 10000, 0);
 		public const float Z = -9;
 
 		public static T Textured<T> (string name, Transform parent, float x, float y, float width, float height) where T : Component {
 			GameObject go = Scenes.Obj(name, parent, typeof(MeshFilter), typeof(MeshRenderer));
 			go.GetComponent<MeshFilter>().sharedMesh = new Mesh(name, width, height);
 			go.renderer.sharedMaterial = new Material(name);
-			go.transform.position = new Vector3(x, y, Z);
+			go.transform.localPosition = new Vector3(x - 0.5f, y - 0.5f, Z);
 			return go.AddComponent<T>();
 		}
 
@@ -26,7 +26,7 @@ namespace Host {
 		/// </summary>
 		public static T Text<T> (string name, Transform parent, float x, float y) where T : VD_HudText {
 			GameObject go = Scenes.Obj(name, parent);
-			go.transform.position = World(x, y);
+			go.transform.localPosition = World(x, y);
 			Label(go.transform, "");
 			T element = go.AddComponent<T>();
 			element.textID = name;
@@ -69,14 +69,17 @@ namespace Host {
 
 		public static T Background<T> (string name, Transform parent) where T : VD_HudElement {
 			T background = Textured<T>(name, parent, 0.5f, 0.5f, 1024, 768);
-			background.transform.position = new Vector3(0.5f, 0.5f, Z + 0.5f);
+			background.transform.localPosition = new Vector3(0, 0, Z + 0.5f);
 			background.isTouchable = false;
 			return background;
 		}
 
+		/// <summary>
+		/// The place in front of the camera of a point x, y of the screen.
+		/// </summary>
 		public static Vector3 World (float x, float y) {
 			Vector2 gameSize = VD_ConfigurationManager.GetInstance().GetGameSize();
-			return CameraPosition + new Vector3((x - 0.5f) * gameSize.x, (y - 0.5f) * gameSize.y, Z);
+			return new Vector3((x - 0.5f) * gameSize.x, (y - 0.5f) * gameSize.y, Z);
 		}
 
 		/// <summary>
@@ -97,26 +100,23 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// The HudManager prefab: the manager, the HUD camera and the HUD elements every scene shares, which live as
-		/// long as the manager does.
+		/// The HUD camera, a child of the game camera so the HUD stays in its view, and under it the HUD elements every
+		/// scene shares, which live as long as the camera does.
 		/// </summary>
-		public static GameObject BuildHudManagerPrefab () {
-			GameObject hudManager = new GameObject("HudManager", typeof(VD_HudManager));
-			Transform root = hudManager.transform;
+		public static Transform BuildHud (Transform gameCamera) {
+			Transform root = Scenes.Obj("HudCamera", gameCamera, typeof(Camera), typeof(VD_HudCamera)).transform;
+			root.localPosition = Vector3.zero;
 
-			GameObject hudCamera = Scenes.Obj("HudCamera", root, typeof(Camera), typeof(VD_HudCamera));
-			hudCamera.transform.localPosition = CameraPosition;
-
-			Textured<VD_HudLoading>("HudLoading", root, 0.5f, 0.5f, 1024, 768).transform.position = new Vector3(0.5f, 0.5f, Z - 1);
-			Textured<VD_HudElementTextured>("HudLoadingBall", root, 0.9f, 0.1f, 48, 48).transform.position = new Vector3(0.9f, 0.1f, Z - 2);
-			Textured<VD_HudElementTextured>("HudLoadingStars", root, 0.8f, 0.1f, 96, 48).transform.position = new Vector3(0.8f, 0.1f, Z - 2);
+			// The loading overlay and its icons cover the screen without taking presses.
+			Background<VD_HudLoading>("HudLoading", root).transform.localPosition = new Vector3(0, 0, Z - 1);
+			Textured<VD_HudElementTextured>("HudLoadingBall", root, 0.9f, 0.1f, 48, 48).isTouchable = false;
+			Textured<VD_HudElementTextured>("HudLoadingStars", root, 0.8f, 0.1f, 96, 48).isTouchable = false;
 			VD_HudText perc = Label("HudLoaderLevelPerc", root, 0.9f, 0.05f);
 			perc.doNotLoadText = true;
 			Textured<VD_HudFocusPointLightSpark>("HudFocusPointLightSpark", root, 0.5f, 0.5f, 400, 400);
 			Textured<VD_HudFocusPointDarkness>("HudFocusPointDarkness", root, 0.5f, 0.5f, 1100, 1100);
-			Textured<VD_HudPalette>("HudPalette", root, 0.08f, 0.12f, 96, 96);
-
-			return Engine.MakePrefab(hudManager);
+			Textured<VD_HudPalette>("HudPalette", root, 0.22f, 0.12f, 96, 96);
+			return root;
 		}
 	}
 }

@@ -22,7 +22,6 @@ namespace Host {
 		/// </summary>
 		public static VD_LevelLoader Build (string name, int levelNumber, string nextLevel) {
 			VD_LevelLoader loader = Scenes.Loader(GameState.Playing, levelNumber, name);
-			SettingsHud.Build();
 			GameObject screens = Scenes.Obj("Screens", null);
 			Place(Scenes.Obj("Screen00", screens.transform), 0, 0);
 			Place(Scenes.Obj("Screen01", screens.transform), 1024, 0);

@@ -21,7 +21,6 @@ namespace Host {
 
 			Hud.Background<VD_HudElementTextured>("MainMenu-Background", null);
 			Hud.Textured<VD_HudElementTextured>("NihilumbraTitle", null, 0.5f, 0.85f, 512, 128).isTouchable = false;
-			SettingsHud.Build();
 			MainMenu();
 			Share();
 			ProfileHud.Build();

@@ -4,11 +4,11 @@ namespace Host {
 
 	/// <summary>
 	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools, the game
-	/// camera's paintings objects, and the palette and pause HUD elements that live with the HUD manager.
+	/// camera's paintings objects, and the palette and pause HUD elements under the HUD camera.
 	/// </summary>
 	public static class PlayPrefabs {
 
-		public static void Create () {
+		public static void Create (Transform hud) {
 			VD_GameWorldManager world = Prefabs.GameWorldManager.GetComponent<VD_GameWorldManager>();
 			world.commonPrefabs = new Object[] { Hero("Born", new Vector2(48, 64), 300), Hero("BabyBorn", new Vector2(32, 40), 240) };
 			// The cursor shows its states instead of hiding.
@@ -27,11 +27,9 @@ namespace Host {
 			// The render-to-texture paintings the game camera carries: the quad that shows them and their camera.
 			Scenes.Obj("Paintings", Prefabs.GameCamera.transform, typeof(MeshRenderer)).renderer.sharedMaterial = new Material("Paintings");
 			Scenes.Obj("PaintingsCamera", Prefabs.GameCamera.transform, typeof(Camera), typeof(VD_PaintingsCamera));
-			Engine.MakePrefab(Prefabs.GameCamera);
 
-			PaletteHud(Prefabs.HudManager.transform);
-			PauseHud(Prefabs.HudManager.transform);
-			Engine.MakePrefab(Prefabs.HudManager);
+			PaletteHud(hud);
+			PauseHud(hud);
 		}
 
 		/// <summary>
@@ -39,11 +37,11 @@ namespace Host {
 		/// and the warning that no paintings are left.
 		/// </summary>
 		static void PaletteHud (Transform root) {
-			Hud.Textured<VD_HudElementTextured>("HudTerrainPainter", root, 0.08f, 0.25f, 48, 48).isTouchable = false;
+			Hud.Textured<VD_HudElementTextured>("HudTerrainPainter", root, 0.22f, 0.25f, 48, 48).isTouchable = false;
 			Hud.Textured<VD_HudElementTextured>("HudNoPaintingsLeft", root, 0.5f, 0.9f, 256, 48).isTouchable = false;
 			string[] colors = { "HudBlack", "HudBlue", "HudGreen", "HudBrown", "HudRed", "HudYellow" };
 			for (int i = 0; i < colors.Length; i++) {
-				Hud.Textured<VD_HudColor>(colors[i], root, 0.16f + 0.07f * i, 0.12f, 48, 48).color = (TerrainColor) i;
+				Hud.Textured<VD_HudColor>(colors[i], root, 0.3f + 0.07f * i, 0.12f, 48, 48).color = (TerrainColor) i;
 			}
 		}
 

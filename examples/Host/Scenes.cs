@@ -72,7 +72,7 @@ namespace Host {
 			InputManager = Manager<VD_InputManager>("InputManager");
 			ScreenManager = Manager<VD_ScreenManager>("ScreenManager");
 			MenuManager = Manager<VD_MenuManager>("MenuManager");
-			HudManager = Hud.BuildHudManagerPrefab();
+			HudManager = Manager<VD_HudManager>("HudManager");
 			BrushManager = Manager<VD_BrushManager>("BrushManager");
 			PhysicsManager = Manager<VD_PhysicsManager>("PhysicsManager");
 			TextManager = Manager<VD_TextManager>("TextManager");
@@ -97,8 +97,10 @@ namespace Host {
 			GameCamera = new GameObject("GameCamera", typeof(Camera), typeof(VD_GameCamera));
 			// Render-to-texture paintings (PlayPrefabs adds them): layers 17 and 18 reach the screen through them, not the main mask.
 			GameCamera.camera.cullingMask = ~(3 << 17);
+			Transform hud = Hud.BuildHud(GameCamera.transform);
+			PlayPrefabs.Create(hud);
+			SettingsHud.Build(hud);
 			Engine.MakePrefab(GameCamera);
-			PlayPrefabs.Create();
 			AudioHud.FillPrefabs();
 		}
 

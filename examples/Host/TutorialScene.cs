@@ -15,8 +15,8 @@ namespace Host {
 
 		public static void Register () {
 			// The focus points are quads the tutorial scales in design pixels; the darkness hole is its middle quarter.
-			Prefabs.HudManager.transform.FindChild("HudFocusPointLightSpark").GetComponent<MeshFilter>().sharedMesh = new Mesh("HudFocusPointLightSpark", 1, 1);
-			Prefabs.HudManager.transform.FindChild("HudFocusPointDarkness").GetComponent<MeshFilter>().sharedMesh = new Mesh("HudFocusPointDarkness", 4, 4);
+			Prefabs.GameCamera.transform.FindChild("HudCamera/HudFocusPointLightSpark").GetComponent<MeshFilter>().sharedMesh = new Mesh("HudFocusPointLightSpark", 1, 1);
+			Prefabs.GameCamera.transform.FindChild("HudCamera/HudFocusPointDarkness").GetComponent<MeshFilter>().sharedMesh = new Mesh("HudFocusPointDarkness", 4, 4);
 			Engine.RegisterScene(Level, Build);
 		}
 
