@@ -87,7 +87,7 @@ namespace Host {
 		/// (which the map controller slides), the arrows to the neighbouring worlds and the back button.
 		/// </summary>
 		public static void BuildSelector () {
-			Hud.Background<VD_HudElementTextured>("LineAlpha", null).transform.position = new Vector3(0.5f, 0.5f, Hud.Z + 0.2f);
+			Hud.Background<VD_HudElementTextured>("LineAlpha", null).transform.localPosition = new Vector3(0, 0, Hud.Z + 0.2f);
 			VD_HudMenuBackgroundController map = Scenes.Obj("LevelMap", null, typeof(VD_HudMenuBackgroundController)).GetComponent<VD_HudMenuBackgroundController>();
 			map.moveDistance = VD_ConfigurationManager.GetInstance().GetBasicGameSize().x;
 
@@ -167,9 +167,13 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// What the loader scene shows: its text, the bar width and the folder the level bundles stream from.
+		/// The level map while it slides, and what the loader scene shows: its text, the bar width and the folder the level
+		/// bundles stream from.
 		/// </summary>
 		public static IEnumerable<string> Describe () {
+			GameObject map = GameObject.Find("LevelMap");
+			if (map != null && map.transform.position.x != 0)
+				yield return "  level map sliding, at x " + map.transform.position.x.ToString("0", CultureInfo.InvariantCulture);
 			VD_LoaderPercDisplay loader = UnityEngine.Object.FindObjectOfType(typeof(VD_LoaderPercDisplay)) as VD_LoaderPercDisplay;
 			if (loader == null) yield break;
 			yield return "  loader \"" + loader.GetComponent<TextMesh>().text + "\" | bar " + GameObject.Find("LoadingBar").transform.localScale.x.ToString("0", CultureInfo.InvariantCulture)
