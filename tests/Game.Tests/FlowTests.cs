@@ -10,7 +10,7 @@ public class FlowTests {
 	}
 
 	/// <summary>
-	/// Starts the loader scene with the host's environment settings, then clears them.
+	/// Boots a scene with the host's environment settings, then clears them.
 	/// </summary>
 	static void BootWith (string scene, params string[] settings) {
 		for (int i = 0; i < settings.Length; i += 2)
