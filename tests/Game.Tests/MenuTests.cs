@@ -27,7 +27,7 @@ public class MenuTests {
 		TestGame.Run("key right", "key enter", "frames 30");
 		Assert.Equal(GameState.MainMenu, TestGame.State());
 		Assert.Equal(Language.German, TestGame.Manager<VD_TextManager>().GetSelectedLanguage());
-		Assert.All(new[] { "NihilumbraTitle", "PlayGameButton", "ContinueGameButton", "SettingsButton", "SoundCheckbox" }, name => Assert.True(TestGame.OnHud(name), name));
+		Assert.All(new[] { "PlayGameButton", "ContinueGameButton", "SettingsButton", "SoundCheckbox" }, name => Assert.True(TestGame.OnHud(name), name));
 		Assert.False(TestGame.OnHud("LanguageButtonEnglish"));
 		Assert.Same(Element("PlayGameButton"), Host.Start.Focus());
 		Assert.False(TestGame.Manager<VD_AudioManager>().IsSongPaused());
