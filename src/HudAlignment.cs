@@ -1,10 +1,6 @@
 /// <summary>
-/// Screen corner (or the centre) a HUD position is measured from.
+/// Screen corner a HUD position is measured from.
 /// </summary>
 public enum HudAlignment {
-	BottomLeft,
-	BottomRight,
-	TopLeft,
-	TopRight,
-	Center
+	BottomLeft
 }

@@ -2,7 +2,5 @@
 /// Temperature setting of a level.
 /// </summary>
 public enum LevelTemperature {
-	Normal,
-	Cold,
-	Hot
+	Normal
 }

@@ -1,7 +1,6 @@
 /// <summary>
-/// Whether a menu background transition runs completely or partially.
+/// How a menu background transition runs.
 /// </summary>
 public enum TransitionInfo {
-	Complete,
-	Partial
+	Complete
 }

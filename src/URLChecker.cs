@@ -58,7 +58,7 @@ public class URLChecker {
 		if (www.isDone) {
 			isLoading = false;
 			if (www.error == null)
-				validURLs = www.text.Split('\n');
+				validURLs = www.text.Split(new char[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
 		}
 		else if (elapsedTime > timeout) {
 			// The list never came, so it stays missing.

@@ -23,7 +23,6 @@ public class VD_HudElement : MonoBehaviour {
 	protected VD_Quad quad;
 	public float zOrder;
 	protected bool canControl = true;
-	protected bool isFocused;
 	protected Vector3 initialScale;
 
 	public virtual void Initialize() {
@@ -73,12 +72,11 @@ public class VD_HudElement : MonoBehaviour {
 		ForceHide();
 	}
 
+	// Hooks: buttons show themselves selected while they have the focus.
 	public virtual void OnFocus() {
-		isFocused = true;
 	}
 
 	public virtual void OnUnfocus() {
-		isFocused = false;
 	}
 
 	public virtual void Show() {

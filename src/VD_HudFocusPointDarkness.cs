@@ -32,7 +32,7 @@ public class VD_HudFocusPointDarkness : VD_HudFocusPoint {
 		this.maxScale = maxScale;
 		this.alpha = alpha;
 		this.instant = instant;
-		SetFocusPoint(focusPosition, zOffset, alignment);
+		SetFocusPoint(focusPosition, zOffset);
 		ApplyProgress();
 	}
 

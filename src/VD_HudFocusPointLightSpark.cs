@@ -14,7 +14,7 @@ public class VD_HudFocusPointLightSpark : VD_HudFocusPoint {
 
 	public void SetFocusPoint (Vector2 focusPosition, float zOffset, HudAlignment alignment, VD_HudLightSparkElementParameters parameters) {
 		this.parameters = parameters;
-		SetFocusPoint(focusPosition, zOffset, alignment);
+		SetFocusPoint(focusPosition, zOffset);
 	}
 
 	public override void Show () {

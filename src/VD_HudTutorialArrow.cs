@@ -17,7 +17,7 @@ public class VD_HudTutorialArrow : VD_HudFocusPoint {
 		this.distance = distance;
 		transform.rotation = hudManager.GetHudCamera().transform.rotation * Quaternion.Euler(0, 0, rotation);
 		transform.localScale = initialScale * scale;
-		SetFocusPoint(focusPosition, zOffset, alignment);
+		SetFocusPoint(focusPosition, zOffset);
 	}
 
 	public override void UpdateFocusPosition (Vector2 focusPosition) {

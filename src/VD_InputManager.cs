@@ -120,10 +120,6 @@ public class VD_InputManager : VD_Manager {
 		return CanControlMouse(button) && Input.GetMouseButton(button);
 	}
 
-	public bool IsMouseButtonDown(int button) {
-		return CanControlMouse(button) && Input.GetMouseButtonDown(button);
-	}
-
 	public float GetMouseWheel() {
 		return canControl ? Input.GetAxis("Mouse ScrollWheel") : 0;
 	}
@@ -138,10 +134,6 @@ public class VD_InputManager : VD_Manager {
 
 	public bool IsJumpPressed() {
 		return canControl && (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W));
-	}
-
-	public bool IsJumpHeld() {
-		return canControl && (Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W));
 	}
 
 	public bool IsNextColorPressed() {

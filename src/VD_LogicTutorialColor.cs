@@ -837,8 +837,6 @@ public class VD_LogicTutorialColor : VD_Logic
 			RemoveArrows();
 			
 			inputManager.EnableControl();
-			hudPalette.SetCanControl(true);
-			hudColor.SetCanControl(true);
 			
 			if(textToActivateWhenDone != null)
 				textToActivateWhenDone.ActivateTextEnabler();

@@ -541,11 +541,6 @@ public class VD_MenuManager : VD_Manager {
 	/// </summary>
 	public void SetGameState(GameState newGameState)
 	{
-		// Continue asks the main menu for the first world's selector; it opens on the world of the
-		// reached level.
-		if(currentGameState == GameState.MainMenu && newGameState == GameState.SelectLevelMenuWorld01)
-			newGameState = GetDefaultSelectLevelState();
-		
 		if(currentGameState != newGameState)
 		{		
 			//Hide quads

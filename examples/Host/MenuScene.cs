@@ -44,7 +44,7 @@ namespace Host {
 
 		static void MainMenu () {
 			VD_HudMenuButtonOnlyText play = Button("PlayGameButton", 0.5f, 0.6f, GameState.ConfirmNewGame);
-			VD_HudMenuButtonOnlyText continueGame = Button("ContinueGameButton", 0.5f, 0.52f, GameState.SelectLevelMenuWorld01);
+			VD_HudMenuButtonOnlyText continueGame = Hud.Text<VD_HudMenuButtonOnlyTextContinue>("ContinueGameButton", null, 0.5f, 0.52f);
 			VD_HudMenuButtonOnlyTextWithNewContent settings = Hud.Text<VD_HudMenuButtonOnlyTextWithNewContent>("SettingsButton", null, 0.5f, 0.44f);
 			settings.gameStateWhenPressed = GameState.SettingsMenu;
 			settings.Button = VD_HudMenuButtonOnlyTextWithNewContent.ButtonType.SETTINGS;

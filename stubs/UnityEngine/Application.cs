@@ -9,8 +9,8 @@ using System.Text;
 namespace UnityEngine;
 
 public enum RuntimePlatform {
-	OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7,
-	IPhonePlayer = 8, Android = 11, LinuxPlayer = 13,
+	OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5,
+	IPhonePlayer = 8, LinuxPlayer = 13,
 }
 
 public static class Application {
@@ -41,7 +41,6 @@ public static class Application {
 
 	public static RuntimePlatform platform { get; set; }
 	public static bool isWebPlayer { get; set; }
-	public static bool isEditor => false;
 	public static string absoluteURL { get; set; }
 	public static string loadedLevelName { get; internal set; }
 	public static bool runInBackground { get; set; }
@@ -80,7 +79,6 @@ public static class Screen {
 	public static bool lockCursor { get; set; }
 	public static bool showCursor { get; set; }
 	public static Resolution[] resolutions { get; set; }
-	public static Resolution currentResolution => new() { width = width, height = height, refreshRate = 60 };
 	public static void SetResolution(int width, int height, bool fullscreen) {
 		Screen.width = width; Screen.height = height; fullScreen = fullscreen;
 	}
@@ -110,7 +108,6 @@ public static class Time {
 	}
 
 	public static float deltaTime { get; private set; }
-	public static float smoothDeltaTime => deltaTime;
 	public static float time { get; private set; }
 	public static float realtimeSinceStartup { get; private set; }
 	public static float timeScale { get; set; }
@@ -161,10 +158,8 @@ public static class PlayerPrefs {
 		float.TryParse(Get(key, "float"), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
 	public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
 	public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
-	public static void SetString(string key, string value) => Set(key, "string", value ?? "");
 	public static bool HasKey(string key) => Prefs.ContainsKey(key);
 	public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-	public static void DeleteAll() { Prefs.Clear(); Save(); }
 	public static void Save() =>
 		File.WriteAllLines(FilePath, Prefs.Select(kv => Escape(kv.Key) + "\t" + kv.Value.type + "\t" + Escape(kv.Value.value)));
 }
@@ -212,6 +207,4 @@ public struct LayerMask {
 	public static implicit operator LayerMask(int value) => new() { value = value };
 
 	public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(layerNames, layerName);
-	public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? layerNames[layer] : "";
-	public static void SetLayerName(int layer, string layerName) => layerNames[layer] = layerName ?? "";  // stand-in: the host names layers
 }

@@ -56,10 +56,6 @@ public class MonoBehaviour : Behaviour {
 	public void StopCoroutine(string methodName) {
 		foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
 	}
-	public void StopAllCoroutines() {
-		foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true;
-	}
-
 	public static void print(object message) => Debug.Log(message);
 }
 

@@ -21,7 +21,6 @@ public sealed class GameObject : Object {
 	public Transform transform { get; }
 	// Unity 3 semantics: the object's own flag only; children keep theirs.
 	public bool active { get; set; } = true;
-	public bool activeSelf => active;
 	public int layer { get; set; }
 	public string tag { get; set; } = "Untagged";
 	public Renderer renderer => GetComponent<Renderer>();

@@ -8,24 +8,20 @@ public static class Input {
 	const int Buttons = 7;
 	static readonly HashSet<KeyCode> held = new(), down = new(), up = new(), tapped = new();
 	static readonly bool[] mouseHeld = new bool[Buttons], mouseDown = new bool[Buttons], mouseUp = new bool[Buttons];
-	static Vector3 mouse, mouseLastFrame;
+	static Vector3 mouse;
 	static float wheel;
 
 	// Game side (Unity API).
 	public static bool GetKey(KeyCode key) => key >= KeyCode.Mouse0 ? GetMouseButton(key - KeyCode.Mouse0) : held.Contains(key);
 	public static bool GetKeyDown(KeyCode key) => key >= KeyCode.Mouse0 ? GetMouseButtonDown(key - KeyCode.Mouse0) : down.Contains(key);
-	public static bool GetKeyUp(KeyCode key) => key >= KeyCode.Mouse0 ? GetMouseButtonUp(key - KeyCode.Mouse0) : up.Contains(key);
 	public static bool GetMouseButton(int button) => mouseHeld[button];
 	public static bool GetMouseButtonDown(int button) => mouseDown[button];
 	public static bool GetMouseButtonUp(int button) => mouseUp[button];
 	public static Vector3 mousePosition => mouse;
 	public static string inputString { get; private set; } = "";
-	public static bool anyKey => held.Count > 0 || Array.IndexOf(mouseHeld, true) >= 0;
 	public static bool anyKeyDown => down.Count > 0 || Array.IndexOf(mouseDown, true) >= 0;
 	public static float GetAxis(string axisName) => axisName switch {
 		"Mouse ScrollWheel" => wheel,
-		"Mouse X" => (mouse.x - mouseLastFrame.x) / 10f,
-		"Mouse Y" => (mouse.y - mouseLastFrame.y) / 10f,
 		_ => 0f,
 	};
 
@@ -43,7 +39,7 @@ public static class Input {
 	public static void Clear() {
 		held.Clear(); tapped.Clear();
 		Array.Clear(mouseHeld);
-		mouse = mouseLastFrame = Vector3.zero;
+		mouse = Vector3.zero;
 		EndFrame();
 	}
 
@@ -53,7 +49,6 @@ public static class Input {
 		Array.Clear(mouseDown); Array.Clear(mouseUp);
 		inputString = "";
 		wheel = 0;
-		mouseLastFrame = mouse;
 		foreach (var key in tapped) if (held.Remove(key)) up.Add(key);
 		tapped.Clear();
 	}

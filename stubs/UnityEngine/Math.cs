@@ -51,7 +51,6 @@ public struct Vector3 {
 	public static Vector3 one => new(1, 1, 1);
 	public static Vector3 up => new(0, 1, 0);
 	public static Vector3 right => new(1, 0, 0);
-	public static Vector3 forward => new(0, 0, 1);
 
 	public float this[int i] {
 		get => i switch { 0 => x, 1 => y, 2 => z, _ => throw new IndexOutOfRangeException("Invalid Vector3 index!") };
@@ -148,14 +147,11 @@ public struct Color {
 
 	public static Color white => new(1, 1, 1);
 	public static Color black => new(0, 0, 0);
-	public static Color clear => new(0, 0, 0, 0);
 	public static Color red => new(1, 0, 0);
 	public static Color green => new(0, 1, 0);
 	public static Color blue => new(0, 0, 1);
 	public static Color yellow => new(1, 0.92156863f, 0.015686275f);
 	public static Color gray => new(0.5f, 0.5f, 0.5f);
-	public static Color grey => gray;
-	public static Color cyan => new(0, 1, 1);
 	public static Color magenta => new(1, 0, 1);
 
 	public static Color Lerp(Color a, Color b, float t) => a + (b - a) * Mathf.Clamp01(t);
@@ -195,20 +191,8 @@ public struct Bounds {
 	public override string ToString() => $"Center: {center}, Extents: {extents}";
 }
 
-public struct Rect {
-	public float x, y, width, height;
-	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	public float xMin => x;
-	public float yMin => y;
-	public float xMax => x + width;
-	public float yMax => y + height;
-	public Vector2 center => new(x + width / 2, y + height / 2);
-	public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-}
-
 public struct Mathf {
 	public const float PI = (float)Math.PI;
-	public const float Infinity = float.PositiveInfinity;
 	public const float Epsilon = float.Epsilon;
 	public const float Deg2Rad = PI / 180f;
 	public const float Rad2Deg = 180f / PI;
@@ -229,23 +213,16 @@ public struct Mathf {
 	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
-	public static float Tan(float f) => (float)Math.Tan(f);
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	public static float Sqrt(float f) => (float)Math.Sqrt(f);
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static float Ceil(float f) => (float)Math.Ceiling(f);
 	public static float Round(float f) => (float)Math.Round(f);  // to even, like Unity
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
-	public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	public static int RoundToInt(float f) => (int)Math.Round(f);
 	public static float Sign(float f) => f >= 0 ? 1 : -1;
 	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
 	public static float MoveTowards(float current, float target, float maxDelta) =>
 		Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-	public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8);
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-	public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Math.Abs(t - length); }
 }
 
 // Seeded so runs are repeatable; Engine.Reset reseeds it.
@@ -255,6 +232,4 @@ public static class Random {
 	internal static void Reseed() => rng = new System.Random(Seed);
 
 	public static float value => (float)rng.NextDouble();
-	public static float Range(float min, float max) => min + (max - min) * value;
-	public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
 }

@@ -11,7 +11,6 @@ public class Renderer : Component {
 	bool ownsInstance;
 
 	public bool enabled { get; set; } = true;
-	public bool isVisible => enabled;
 	public bool castShadows { get; set; } = true;
 	public bool receiveShadows { get; set; } = true;
 
@@ -82,9 +81,6 @@ public class Material : Object {
 	T Get<T>(string property, string kind, T fallback) => props.TryGetValue(property + kind, out var v) ? (T)v : fallback;
 	void Set(string property, string kind, object value) => props[property + kind] = value;
 
-	public bool HasProperty(string property) => property == "_Color" || property == "_MainTex"
-		|| props.ContainsKey(property + "#c") || props.ContainsKey(property + "#f")
-		|| props.ContainsKey(property + "#o") || props.ContainsKey(property + "#s") || props.ContainsKey(property + "#t");
 	public Color GetColor(string property) => Get(property, "#c", Color.white);
 	public void SetColor(string property, Color color) => Set(property, "#c", color);
 	public float GetFloat(string property) => Get(property, "#f", 0f);
@@ -94,8 +90,6 @@ public class Material : Object {
 
 	public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 	public Texture mainTexture { get => Get<Texture>("_MainTex", "#t", null); set => Set("_MainTex", "#t", value); }
-	public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-	public Vector2 mainTextureScale { get => Get("_MainTex", "#s", Vector2.one); set => Set("_MainTex", "#s", value); }
 }
 
 public class Texture : Object {
@@ -106,7 +100,6 @@ public class Texture : Object {
 // A blank placeholder: no pixels; every pixel reads as white.
 public class Texture2D : Texture {
 	public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	public Color GetPixel(int x, int y) => Color.white;
 }
 
 public class RenderTexture : Texture {

@@ -56,7 +56,6 @@ public class Transform : Component, IEnumerable {
 	}
 	static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-	public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
 	// Unity's default Space.Self: the move follows the object's own rotation.
 	public void Translate(Vector3 translation) => position += rotation * translation;

@@ -51,5 +51,4 @@ public class WWW : IDisposable {
 public sealed class AssetBundle : Object {
 	internal AssetBundle(byte[] bytes) { this.bytes = bytes; }
 	public byte[] bytes { get; private set; }  // stand-in: the file's contents
-	public void Unload(bool unloadAllLoadedObjects) => bytes = null;
 }

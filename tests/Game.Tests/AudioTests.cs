@@ -31,15 +31,9 @@ public class AudioTests {
 		Assert.Equal(voice, Knob("SettingsHudSlidingBarVoice"), 2);
 	}
 
-	static void BootMainMenu () {
-		TestGame.Boot("Menu");
-		TestGame.Run("key enter", "frames 120");
-		Assert.Equal(GameState.MainMenu, TestGame.State());
-	}
-
 	[Fact]
 	public void DraggingTheMusicSliderSetsTheSongVolumeAndMutePinsTheSliders () {
-		BootMainMenu();
+		TestGame.BootToMainMenu();
 		TestGame.Run("click SettingsButton", "frames 120");
 		Assert.True(TestGame.OnHud("SettingsHudSlidingBarMusic"));
 
@@ -64,7 +58,7 @@ public class AudioTests {
 
 	[Fact]
 	public void VolumesApplyToSoundsStartedLater () {
-		BootMainMenu();
+		TestGame.BootToMainMenu();
 		GameObject menu = TestGame.Manager<VD_MenuManager>().gameObject;
 		AudioSource voice = TestGame.Manager<VD_TextManager>().GetText("Menu", "voice").GetVoice();
 		Audio().SetFXVolume(0.3f);
@@ -82,7 +76,7 @@ public class AudioTests {
 
 	[Fact]
 	public void PauseKeepsWhatPreventFxFromPausingNamed () {
-		BootMainMenu();
+		TestGame.BootToMainMenu();
 		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
 		GameObject bar = Bar("SettingsHudSlidingBarSFX");
 		GameObject menu = TestGame.Manager<VD_MenuManager>().gameObject;
@@ -106,7 +100,7 @@ public class AudioTests {
 
 	[Fact]
 	public void FadesReachTheirVolumeOrZeroAndStop () {
-		BootMainMenu();
+		TestGame.BootToMainMenu();
 		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
 		AudioSource paint = Source(Bar("SettingsHudSlidingBarSFX"), "Born_Paint");
 		world.PlayFx("Born_Paint", paint.gameObject, true, true);

@@ -7,15 +7,6 @@ public class MenuTests {
 		return TestGame.HudManager().GetHudElement(name);
 	}
 
-	/// <summary>
-	/// Boots past the first-run language screen to the main menu.
-	/// </summary>
-	static void BootToMainMenu () {
-		TestGame.Boot("Menu");
-		TestGame.Run("key enter", "frames 30");
-		Assert.Equal(GameState.MainMenu, TestGame.State());
-	}
-
 	[Fact]
 	public void StartOpensTheLanguageScreenAndALanguageLeadsToTheMainMenu () {
 		TestGame.Boot("Menu");
@@ -35,7 +26,7 @@ public class MenuTests {
 
 	[Fact]
 	public void AddingAnElementShowsItAndRemovingItHidesItAndDropsItsFocus () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		VD_HudManager hudManager = TestGame.HudManager();
 		VD_HudElement icon = Element("ConfirmNewGameIcon");
 		Assert.False(icon.renderer.enabled);
@@ -56,7 +47,7 @@ public class MenuTests {
 
 	[Fact]
 	public void TheLoadingOverlayFadesInAndOutOverItsFadeTime () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		VD_HudLoading loading = (VD_HudLoading) Element("HudLoading");
 		Assert.True(loading.IsClear());
 
@@ -79,7 +70,7 @@ public class MenuTests {
 
 	[Fact]
 	public void ShareShowsAndHidesTheRateFacebookAndTwitterButtons () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		string[] shared = { "RateApplicationButton", "FacebookButton", "TwitterButton" };
 		TestGame.Run("click ShareButton");
 		Assert.All(shared, name => Assert.True(TestGame.OnHud(name), name));
@@ -89,7 +80,7 @@ public class MenuTests {
 
 	[Fact]
 	public void WebLinksOpenTheirUrls () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
 		TestGame.Run("click SteamGreenlightButton");
 		Assert.Equal(world.steamGreenlightLink, Application.lastOpenedURL);
@@ -99,7 +90,7 @@ public class MenuTests {
 
 	[Fact]
 	public void TheRatePromptIsAskedOnceAfterEnoughPlay () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		VD_GameWorldManager world = TestGame.Manager<VD_GameWorldManager>();
 		VD_ProfileManager profiles = TestGame.Manager<VD_ProfileManager>();
 		profiles.CreateProfile("Anna", 0);
@@ -137,7 +128,7 @@ public class MenuTests {
 
 	[Fact]
 	public void KeysWalkTheMainMenuIntoSettingsAndEscapeComesBackThroughTheVoid () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		TestGame.Run("key down");
 		Assert.Same(Element("SettingsButton"), Host.Start.Focus());
 
@@ -156,7 +147,7 @@ public class MenuTests {
 
 	[Fact]
 	public void AConfirmationPlaysTheAlertAndQuitEndsTheGame () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		TestGame.Run("click PlayGameButton");
 		RunUntil(GameState.ConfirmNewGame);
 		VD_MenuManager menu = TestGame.Manager<VD_MenuManager>();
@@ -170,7 +161,7 @@ public class MenuTests {
 
 	[Fact]
 	public void FocusFollowsTheLinksPastElementsOffTheHudAndKeysNeedControl () {
-		BootToMainMenu();
+		TestGame.BootToMainMenu();
 		TestGame.Run("key up");
 		Assert.Same(Element("PlayGameButton"), Host.Start.Focus());
 

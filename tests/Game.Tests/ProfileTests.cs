@@ -19,8 +19,7 @@ public class ProfileTests {
 	/// A fresh save, past the language screen, with a profile of that name in slot 0.
 	/// </summary>
 	static void BootWithProfile (string name) {
-		TestGame.Boot("Menu");
-		TestGame.Run("key enter", "frames 30");
+		TestGame.BootToMainMenu();
 		Profiles().CreateProfile(name, 0);
 	}
 

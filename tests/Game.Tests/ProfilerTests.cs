@@ -15,18 +15,19 @@ public class ProfilerTests {
 	}
 
 	[Fact]
-	public void LogsEachSectionShareEveryNFrames () {
-		VD_Profiler profiler = NewProfiler(4, false);
+	public void TheProfilerOfTheMenuLogsEachSectionsShareEveryThousandFrames () {
+		TestGame.Boot("Menu");
+		VD_Profiler profiler = TestGame.Manager<VD_Profiler>();
 		profiler.StartSection("physics");
-		Engine.Frames(2);
+		Engine.Frames(500);
 		profiler.EndSection("physics");
-		Engine.Frames(1);
+		Engine.Frames(498);
 		Assert.DoesNotContain(Debug.TakeLog(), l => l.Contains("---Profiler---"));
 
 		Engine.Frames(1);
 		var log = Debug.TakeLog();
-		Assert.Contains(log, l => l.Contains("framecount: 4"));
-		// Two of the four frames were spent in the section.
+		Assert.Contains(log, l => l.Contains("framecount: 1000"));
+		// Half of the frames since the profiler started were spent in the section.
 		Assert.Contains(log, l => l.Contains("physics - 50"));
 	}
 

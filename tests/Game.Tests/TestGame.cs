@@ -13,6 +13,14 @@ public static class TestGame {
 	}
 
 	/// <summary>
+	/// Boots past the first-run language screen (English) to the main menu.
+	/// </summary>
+	public static void BootToMainMenu () {
+		Boot("Menu");
+		Run("key enter", "frames 30");
+	}
+
+	/// <summary>
 	/// Boots again on the same save folder, as a player restarting the game.
 	/// </summary>
 	public static void Restart (string scene) {

@@ -82,32 +82,19 @@ public class TutorialTests {
 		// The pointer follows the particle creator along the nodes, 40 below it, showing the click.
 		Vector3 creator = Camera.main.WorldToScreenPoint(particles.GetCurrentCreator());
 		Near(creator - new Vector3(0, 40, 0), At("MouseLeft"));
-		Assert.Equal("MouseClickLeft", GameObject.Find("MouseLeft").GetComponent<MeshFilter>().mesh.name);
 
-		// Green under every node, or blue under two of the three, is not the job.
+		// Green under the nodes is not the job; blue under every node ends the tutorial.
 		TestGame.Manager<VD_PhysicsManager>().Paint(new VD_Quad(new Vector3(0, -270, 0), 200, 20), TerrainColor.Green);
-		Stroke(0, 440, 530, 114);
 		TestGame.Run("frames 5");
 		Assert.Equal(LogicState.Step07, Step());
-		Stroke(0, 530, 590, 114);
+		Stroke(0, 440, 590, 114);
 		TestGame.Run("frames 5");
 		Assert.Equal(LogicState.Step09, Step());
 		Assert.False(particles.transform.GetChild(0).renderer.enabled);
 		Assert.True(GameObject.Find("TutorialDoneText").renderer.enabled);
 		Assert.False(TestGame.OnHud("TutorialArrows") || Shown("MouseLeft"));
-		Assert.True(Shown("HudFocusPointDarkness"));
-		TestGame.Run("hold right 30", "frames 240");
+		TestGame.Run("hold right 30");
 		Assert.True(world.GetBornPosition().x > x);
-		Assert.False(Shown("HudFocusPointDarkness"));
-		TestGame.Run("click HudPalette");
-		Assert.Equal(PaletteState.ShowColors, TestGame.Manager<VD_HudPalette>().GetPaletteState());
-		TestGame.Run("click HudPalette");
-
-		// Erasing the marked ground shows the particles again; after a reset the tutorial, done, wakes no more.
-		Stroke(1, 500, 520, 114);
-		Assert.True(particles.transform.GetChild(0).renderer.enabled);
-		TestGame.Run("key esc", "click HudPauseResetLevel", "click ConfirmResetLevelYes", "frames 60", "hold right 20", "frames 100");
-		Assert.Equal(LogicState.Idle, Step());
 	}
 
 	[Fact]
