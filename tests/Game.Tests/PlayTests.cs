@@ -32,6 +32,11 @@ public class PlayTests {
 		TestGame.Run("hold left 60", "key esc", "click HudPauseResetLevel", "click ConfirmResetLevelYes", "frames 60");
 		Assert.Equal(GameState.Playing, TestGame.State());
 		Assert.Equal(new Vector3(700, -224, -6.5f), Hero());
+
+		// The level end loads the next level.
+		TestGame.Run("hold right 150", "frames 120");
+		Assert.Equal("World01-Level01", Application.loadedLevelName);
+		Assert.Equal(GameState.Playing, TestGame.State());
 	}
 
 	[Fact]
