@@ -2,6 +2,5 @@
 /// How the game camera follows the level.
 /// </summary>
 public enum CameraMode {
-	FollowScreen,
-	Static
+	FollowScreen
 }

@@ -172,7 +172,7 @@ public class VD_AudioManager : VD_Manager {
 		PlayFx(fxName, gameObjectWhereFxComesFrom, ignorePosition, false);
 	}
 	
-	// Sources sit on their objects and the stand-in has no 3D sound, so ignorePosition changes nothing here.
+	// Every sound plays from the source on the object it comes from, so ignorePosition changes nothing.
 	public void PlayFx (string fxName, GameObject gameObjectWhereFxComesFrom, bool ignorePosition, bool fadeIn) {
 		if (canPlayFx) Play(Find(fxObjects, fxName, gameObjectWhereFxComesFrom), fadeIn);
 	}

@@ -23,7 +23,7 @@ public class VD_EnergyReciever : MonoBehaviour {
 	/// </summary>
 	public void SetPath (VD_EnergyGenerator from, List<VD_Quad> generatorPath) {
 		VD_Quad area = new VD_Quad(transform.position, size.x, size.y);
-		if (generatorPath.Exists(q => VD_PhysicsManager.Touch(q, area))) {
+		if (Touches(generatorPath, area)) {
 			generator = from;
 			path = generatorPath;
 			isPowered = true;
@@ -33,6 +33,13 @@ public class VD_EnergyReciever : MonoBehaviour {
 			path = new List<VD_Quad>();
 			isPowered = false;
 		}
+	}
+
+	private static bool Touches (List<VD_Quad> quads, VD_Quad area) {
+		foreach (VD_Quad q in quads) {
+			if (VD_PhysicsManager.Touch(q, area)) return true;
+		}
+		return false;
 	}
 
 	// The player's brush cut yellow paint.
@@ -46,10 +53,17 @@ public class VD_EnergyReciever : MonoBehaviour {
 	}
 
 	private void CheckPath (VD_Quad paintQuad, bool playSound) {
-		if (!isPowered || !path.Exists(q => q.Intersects(paintQuad))) return;
+		if (!isPowered || !Intersects(path, paintQuad)) return;
 		generator.RestartPathFinding();
 		if (!isPowered && playSound) {
 			(FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager).PlayFx("ElectricityCut", gameObject);
 		}
+	}
+
+	private static bool Intersects (List<VD_Quad> quads, VD_Quad paintQuad) {
+		foreach (VD_Quad q in quads) {
+			if (q.Intersects(paintQuad)) return true;
+		}
+		return false;
 	}
 }

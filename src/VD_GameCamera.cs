@@ -3,12 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Camera that shows the level's screens: in FollowScreen mode it slides to the screen the hero is
-/// on; in Static mode it stays where it was put. It carries the paintings render target.
+/// on. It carries the paintings render target.
 /// </summary>
 public class VD_GameCamera : MonoBehaviour {
 
 	public float followSpeed = 3000;
-	public Object voidObjectPrefab;
 
 	private CameraMode cameraMode;
 	private bool isPaused;
@@ -34,17 +33,8 @@ public class VD_GameCamera : MonoBehaviour {
 		transform.position = new Vector3(position.x, position.y, transform.position.z);
 	}
 
-	/// <summary>
-	/// The objects a mode asks for are made as children of the camera, so they outlive the level
-	/// unless DestroyVoidObjects removes them.
-	/// </summary>
 	public void ChangeCameraMode (CameraMode mode, bool createStuffForCameraMode) {
 		cameraMode = mode;
-		if (createStuffForCameraMode && voidObjectPrefab != null) {
-			GameObject go = (GameObject) Instantiate(voidObjectPrefab, transform.position, Quaternion.identity);
-			go.transform.parent = transform;
-			voidObjects.Add(go);
-		}
 	}
 
 	public void DestroyVoidObjects () {

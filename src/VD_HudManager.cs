@@ -52,7 +52,10 @@ public class VD_HudManager : VD_Manager {
 	/// </summary>
 	public void InitializeLevel() {
 		halfHudSize = VD_ConfigurationManager.GetInstance().GetGameSize() / 2;
-		hudElements.RemoveAll(element => element == null);
+		for (int i = hudElements.Count - 1; i >= 0; i--) {
+			if (hudElements[i] == null)
+				hudElements.RemoveAt(i);
+		}
 
 		foreach (Object o in FindObjectsOfType(typeof(VD_HudElement))) {
 			VD_HudElement element = (VD_HudElement) o;

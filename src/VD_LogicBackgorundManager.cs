@@ -57,7 +57,10 @@ public class VD_LogicBackgorundManager {
 
 	// True when the colour hits an active background, so the paint is refused.
 	public bool CheckBackgorunds (TerrainColor paintingColor, VD_Quad paintQuad) {
-		return activeBackgrounds.Exists(b => b.GetQuad().Intersects(paintQuad));
+		foreach (VD_Terrain background in activeBackgrounds) {
+			if (background.GetQuad().Intersects(paintQuad)) return true;
+		}
+		return false;
 	}
 
 	public void RemovePossiblePaintings (VD_Screen newScreen) {

@@ -34,7 +34,9 @@ public class VD_PhysicsManager : VD_Manager {
 	public void InitializeLevel () {
 		electricityCanBeCut = gameWorldManager.EventHappened(GameEvent.GetYellowColor);
 		physicsObjects.Clear();
-		terrains = System.Array.ConvertAll(FindObjectsOfType(typeof(VD_Terrain)), o => (VD_Terrain) o);
+		Object[] found = FindObjectsOfType(typeof(VD_Terrain));
+		terrains = new VD_Terrain[found.Length];
+		for (int i = 0; i < found.Length; i++) terrains[i] = (VD_Terrain) found[i];
 		foreach (Object o in FindObjectsOfType(typeof(VD_Physics))) AddPhysicsObject((VD_Physics) o);
 		pathfinding = new VD_PathfindingModule();
 		pathfinding.InitializeLevel();
@@ -156,7 +158,9 @@ public class VD_PhysicsManager : VD_Manager {
 				if (!reached.Contains(j) && Touch(quads[reached[k]], quads[j]) && AreConnected(owners[reached[k]], owners[j])) reached.Add(j);
 			}
 		}
-		return reached.ConvertAll(i => quads[i]);
+		List<VD_Quad> connected = new List<VD_Quad>();
+		foreach (int i in reached) connected.Add(quads[i]);
+		return connected;
 	}
 
 	// Quads that overlap or share an edge.
