@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Button with a label on its "AssociatedText" child.
+/// Button with a label on its "AssociatedText" child. A button that also holds a VD_HudText loads the label through
+/// it, from the text pack in the selected language; one without keeps what is written on it.
 /// </summary>
 public class VD_HudButtonWithText : VD_HudButton {
 
@@ -13,6 +14,13 @@ public class VD_HudButtonWithText : VD_HudButton {
 		textColor = textMesh.renderer.material.color;
 
 		base.Initialize();
+	}
+
+	public override void Reset() {
+		base.Reset();
+		VD_HudText label = GetComponent<VD_HudText>();
+		if (label != null)
+			label.UpdateText();
 	}
 
 	public void SetText(string text) {

@@ -59,8 +59,9 @@ public abstract class VD_HudSlidingBar : VD_HudButton {
 	
 	public override void ApplyHudElementEffects () {
 		
-		// While pressed the knob follows the mouse along the bar (HUD space to world through the HUD camera).
-		if (isElementActivated() && !pinned) {
+		// While the mouse button holds the bar the knob follows the mouse along it (HUD space to world through the
+		// HUD camera); Return on the focused bar leaves it where it is.
+		if (isElementActivated() && !pinned && inputManager.IsMouseButtonHeld(0)) {
 			Bounds bar = renderer.bounds;
 			float mouseX = inputManager.GetHudMousePosition().x + hudManager.GetHudCamera().transform.position.x - hudManager.halfHudSize.x;
 			ChangeValue((mouseX - bar.min.x) / bar.size.x);

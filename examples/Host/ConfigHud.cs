@@ -5,7 +5,7 @@ namespace Host {
 
 	/// <summary>
 	/// The controls and quality objects: the Settings screen's controls buttons, mouse slider and quality button, the
-	/// first-time controls screen, and the Quality screen (its four toggles, the resolution browser and the back buttons).
+	/// first-time controls screen, and the Quality screen (its four toggles bound to the world's settings, the resolution browser and the back buttons).
 	/// </summary>
 	public static class ConfigHud {
 
@@ -20,7 +20,7 @@ namespace Host {
 			Hud.Marker(mouse, "HudSlidingBarValue");
 			mouse.NotSelectedBall = new Mesh("Ball", 24, 24);
 			mouse.SelectedBall = new Mesh("BallSelected", 24, 24);
-			VD_HudQualitySettingsButton quality = WithText<VD_HudQualitySettingsButton>("QualitySettingsButton", "Quality", 0.85f, 0.08f);
+			VD_HudQualitySettingsButton quality = WithText<VD_HudQualitySettingsButton>("QualitySettingsButton", 0.85f, 0.08f);
 			Hud.Row(accelerometer, twoFingers, quality);
 			accelerometer.mUpHudElement = twoFingers.mUpHudElement = quality.mUpHudElement = mouse;
 			mouse.mDownHudElement = accelerometer;
@@ -43,17 +43,19 @@ namespace Host {
 
 		static void Quality () {
 			Hud.Label("QualitySettingsLabel", root, 0.5f, 0.82f);
-			VD_HudOnOffToggle auto = Toggle<VD_HudOnOffToggle>("AutoQuality", "Auto quality", 0.68f);
-			VD_HudOnOffToggle vSync = Toggle<VD_HudOnOffToggle>("VSync", "VSync", 0.6f);
-			VD_HudOnOffToggle hd = Toggle<VD_HudOnOffToggle>("HDTextures", "HD textures", 0.52f);
-			VD_HudRenderToTexturePaintings paintings = Toggle<VD_HudRenderToTexturePaintings>("RenderToTexturePaintings", "Effects", 0.44f);
+			VD_HudAutoQuality auto = Toggle<VD_HudAutoQuality>("AutoQuality", 0.68f);
+			VD_HudVSync vSync = Toggle<VD_HudVSync>("VSync", 0.6f);
+			VD_HudHDTextures hd = Toggle<VD_HudHDTextures>("HDTextures", 0.52f);
+			VD_HudRenderToTexturePaintings paintings = Toggle<VD_HudRenderToTexturePaintings>("RenderToTexturePaintings", 0.44f);
 
-			VD_HudButtonWithText display = WithText<VD_HudButtonWithText>("DisplayLabel", "", 0.5f, 0.32f);
+			// The resolution label shows what VD_HudScreenResolutionApply writes on it, not a text of the pack.
+			VD_HudButtonWithText display = Hud.Textured<VD_HudButtonWithText>("DisplayLabel", root, 0.5f, 0.32f, 192, 40);
+			Hud.Label(display.transform, "");
 			display.isTouchable = false;
 			VD_HudScreenResolutionButton left = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionLeft", root, 0.35f, 0.32f, 48, 48);
 			left.Left = true;
 			VD_HudScreenResolutionButton right = Hud.Textured<VD_HudScreenResolutionButton>("ScreenResolutionRight", root, 0.65f, 0.32f, 48, 48);
-			VD_HudScreenResolutionApply apply = WithText<VD_HudScreenResolutionApply>("ApplyResolution", "Apply", 0.5f, 0.22f);
+			VD_HudScreenResolutionApply apply = WithText<VD_HudScreenResolutionApply>("ApplyResolution", 0.5f, 0.22f);
 
 			Hud.Textured<VD_HudMenuMinigameButton>("QualitySettingsBackToSettings", root, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.SettingsMenu;
 			Hud.Textured<VD_HudMenuMinigameButton>("PauseQualityOptionsBackToPauseSettings", root, 0.1f, 0.08f, 64, 64).gameStateWhenPressed = GameState.PauseSettingsMenu;
@@ -77,14 +79,22 @@ namespace Host {
 			return button;
 		}
 
-		static T WithText<T> (string name, string text, float x, float y) where T : VD_HudButtonWithText {
+		/// <summary>
+		/// A button whose label is a text of the Menu pack (its name is the text's id), loaded by the VD_HudText beside it.
+		/// </summary>
+		static T WithText<T> (string name, float x, float y) where T : VD_HudButtonWithText {
 			T button = Hud.Textured<T>(name, root, x, y, 192, 40);
-			Hud.Label(button.transform, text);
+			Hud.Label(button.transform, "");
+			VD_HudText label = button.gameObject.AddComponent<VD_HudText>();
+			label.textID = name;
+			label.useCustomTextPack = true;
+			label.textPackID = "Menu";
+			label.isTouchable = false;
 			return button;
 		}
 
-		static T Toggle<T> (string name, string text, float y) where T : VD_HudOnOffToggle {
-			T toggle = WithText<T>(name, text, 0.5f, y);
+		static T Toggle<T> (string name, float y) where T : VD_HudOnOffToggle {
+			T toggle = WithText<T>(name, 0.5f, y);
 			toggle.normalMeshOn = toggle.touchedMeshOn = toggle.selectedMeshOn = new Mesh(name + "-on", 192, 40);
 			toggle.normalMeshOff = toggle.touchedMeshOff = toggle.selectedMeshOff = new Mesh(name + "-off", 192, 40);
 			toggle.disabledMesh = new Mesh(name + "-disabled", 192, 40);

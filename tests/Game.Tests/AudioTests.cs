@@ -45,6 +45,9 @@ public class AudioTests {
 		Assert.True(Source(Bar("SettingsHudSlidingBarMusic"), "Born_Paint").isPlaying);
 		TestGame.Run("release");
 		Assert.False(Source(Bar("SettingsHudSlidingBarMusic"), "Born_Paint").isPlaying);
+		// Return on the focused bar leaves the knob where it is, wherever the mouse is.
+		TestGame.Run("mouse 10 10", "key enter");
+		Assert.Equal(0.25f, Audio().GetSongVolume(), 2);
 
 		TestGame.Run("click HudPauseButtonSoundCheckbox", "mouse SettingsHudSlidingBarVoice", "press", "mouse 500 199", "release");
 		Assert.True(Audio().IsSoundDisabled());

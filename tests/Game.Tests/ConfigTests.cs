@@ -57,6 +57,9 @@ public class ConfigTests {
 		Assert.False(camera.transform.FindChild("PaintingsCamera").gameObject.active);
 		// The prefab's mask with layers 17 and 18 added once.
 		Assert.Equal(-1, camera.camera.cullingMask);
+
+		TestGame.Run("click VSync", "click HDTextures", "click AutoQuality");
+		Assert.Equal(new object[] { 3, false, false, false }, new object[] { QualitySettings.GetQualityLevel(), World().GetHDTexturesActive(), World().GetVSyncActive(), World().GetAutoQualityActive() });
 	}
 
 	[Fact]
@@ -70,6 +73,9 @@ public class ConfigTests {
 		// 3 s at 8 fps each: HD textures go, then VSync; the paintings are off already.
 		watch(0.125f, 24);
 		Assert.Equal(new[] { false, true }, new[] { world.GetHDTexturesActive(), world.GetVSyncActive() });
+		// The HD toggle opened now shows what the watchdog left.
+		TestGame.HudManager().AddHudElement("HDTextures");
+		Assert.False(GameObject.Find("HDTextures").GetComponent<VD_HudHDTextures>().IsOn());
 		watch(0.125f, 48);
 		Assert.Equal(new[] { false, false, false }, new[] { world.GetHDTexturesActive(), world.GetVSyncActive(), world.GetRenderToTexturePaintingsActive() });
 

@@ -40,6 +40,8 @@ public class TextTests {
 		TestGame.Run("click LanguageButtonRussian", "frames 2");
 		Assert.Equal("Язык", Shown("LanguagesLabel").text);
 		Assert.Same(Texts().NormalFontRussian, Shown("LanguagesLabel").font);
+		// A button's label comes from the pack as well.
+		Assert.Equal(new object[] { "Качество", Texts().NormalFontRussian }, new object[] { Shown("QualitySettingsButton").text, Shown("QualitySettingsButton").font });
 
 		TestGame.Run("click SettingsBackToMainMenu", "frames 200");
 		Assert.Equal("Играть", Shown("PlayGameButton").text);
