@@ -40,7 +40,8 @@ public class URLChecker {
 		}
 		
 		for (int i = 0; i < validURLs.Length; i++) {
-			if (string.Compare(validURLs[i].Trim(), host, true) == 0) {
+			// A page without a host (a local file) is never valid, so a blank line matches nothing.
+			if (host.Length > 0 && string.Compare(validURLs[i].Trim(), host, true) == 0) {
 				url = string.Empty;
 				return false;
 			}

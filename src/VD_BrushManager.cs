@@ -91,7 +91,7 @@ public class VD_BrushManager : VD_Manager {
 
 	/// <summary>
 	/// Once a frame in a level: the palette follows the terrain painter on the HUD, the cursor
-	/// follows the mouse, and while a button is held off the palette the stroke paints (left, in the
+	/// follows the mouse leaving its trail, and while a button is held off the palette the stroke paints (left, in the
 	/// selected colour) or erases (right) the terrain under it, emitting a paint particle where it
 	/// lays new paint. The world manager may refuse the stroke first.
 	/// </summary>
@@ -105,7 +105,10 @@ public class VD_BrushManager : VD_Manager {
 		else if (!painter && hudPalette.isAddedToHudManager) hudManager.RemoveHudElement("HudPalette");
 
 		Vector3 position = inputManager.GetWorldMousePosition();
-		if (cursor != null) cursor.transform.position = new Vector3(position.x, position.y, cursor.transform.position.z);
+		if (cursor != null) {
+			cursor.transform.position = new Vector3(position.x, position.y, cursor.transform.position.z);
+			cursor.ShowParticleEffect();
+		}
 		gameWorldManager.UpdateBackGorunds();
 		if (hudPalette.isAddedToHudManager && !physicsManager.HasPaintingsLeft()) hudManager.AddHudElement("HudNoPaintingsLeft");
 		else hudManager.RemoveHudElement("HudNoPaintingsLeft");

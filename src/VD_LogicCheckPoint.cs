@@ -65,6 +65,13 @@ public class VD_LogicCheckPoint : VD_LogicBornTrigger {
 			gameWorldManager.UpdateCheckPointEffect();
 			if (removedDistance >= removePaintingsDistance) return LogicState.Disactivated;
 			break;
+		case LogicState.Disactivated:
+			// A checkpoint passed before is taken again when the hero comes back to it.
+			if (IsActivated() && gameWorldManager.GetCurrentCheckPoint() != this) {
+				gameWorldManager.SetCurrentCheckPoint(this);
+				gameWorldManager.PlayFx("CheckPoint", gameObject);
+			}
+			break;
 		}
 		return currentState;
 	}

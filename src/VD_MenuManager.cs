@@ -1713,6 +1713,11 @@ public class VD_MenuManager : VD_Manager {
 		hudManager.AddHudElement("MainMenu-Background");
 		hudManager.AddHudElement("ArcadeBackground");
 		
+		// A locked minigame stays on the list but can't be started, by a click or by the keys.
+		string[] minigames = { "Crawlaggar", "Vaccumore", "Shyphonith", "Klimeth", "Custodiss" };
+		for (int i = 0; i < minigames.Length; i++)
+			hudManager.GetHudElement(minigames[i]).SetCanControl(gameWorldManager.UnlockedMinigameHappened((UnlockedMinigames) i));
+		
 		//Score goto menu
 		if(profileManager.IsProfileEmpty(profileManager.GetSelectedProfileNumber()) == false && profileManager.IsProfileCorrupted(profileManager.GetSelectedProfileNumber()) == false)
 		{

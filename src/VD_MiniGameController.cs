@@ -81,8 +81,10 @@ public class VD_MiniGameController : VD_Manager {
 		}
 	}
 
-	// A score above the profile's record for this minigame (the scene's name) becomes the record, with its trophy.
+	// The finish shows the points; a score above the profile's record for this minigame (the scene's name) becomes the
+	// record, with its trophy.
 	public void SpawnFinish () {
+		(hudManager.GetHudElement("FinalScore") as VD_HudText).SetText(GetPuntuation().ToString());
 		string minigame = Application.loadedLevelName;
 		if (mPoints > profileManager.GetMinigamePoints(minigame)) {
 			profileManager.SetMinigamePoints(minigame, mPoints);

@@ -86,9 +86,14 @@ namespace Host {
 				}
 				if (paint.Count > 0) yield return "  paint " + terrain.name + ": " + string.Join(", ", paint);
 			}
+			// The trail: the cursor particles playing.
+			int trail = 0;
+			foreach (Object o in Object.FindObjectsOfType(typeof(VD_LogicParticle))) {
+				if (o.name.StartsWith("CursorParticle") && ((VD_LogicParticle) o).IsActive()) trail++;
+			}
 			foreach (Object o in Object.FindObjectsOfType(typeof(VD_LogicCursor))) {
 				VD_GraphicsSprite sprite = ((VD_LogicCursor) o).GetComponent<VD_GraphicsSprite>();
-				yield return "  cursor " + (sprite.renderer.enabled ? sprite.GetCurrentAnimation() : "hidden");
+				yield return "  cursor " + (sprite.renderer.enabled ? sprite.GetCurrentAnimation() : "hidden") + " | trail " + trail;
 			}
 			foreach (Object o in Object.FindObjectsOfType(typeof(VD_EnergyReciever))) {
 				yield return "  " + o.name + (((VD_EnergyReciever) o).IsPowered() ? " powered" : " not powered");

@@ -13,7 +13,7 @@ namespace Host {
 	public static class Program {
 
 		const string Help = "commands: key <Key> | hold <Key> <frames> | type <text> | mouse <x> <y> | mouse <HudElement> | "
-			+ "click <x> <y> | click <HudElement> | press | release | wheel <delta> | frames <n> | state | quit";
+			+ "click <x> <y> | click <HudElement> | press [button] | release [button] | wheel <delta> | frames <n> | state | quit";
 
 		public static int Main (string[] args) {
 			Start.Boot(args.Length > 0 ? args[0] : "Menu");
@@ -67,11 +67,11 @@ namespace Host {
 				Start.Click(Start.ScreenPoint(a));
 				return true;
 			case "press":
-				Input.PressMouse(0);
+				Input.PressMouse(a.Length > 0 ? int.Parse(a[0]) : 0);
 				Start.Frames(1);
 				return true;
 			case "release":
-				Input.ReleaseMouse(0);
+				Input.ReleaseMouse(a.Length > 0 ? int.Parse(a[0]) : 0);
 				Start.Frames(1);
 				return true;
 			case "wheel":

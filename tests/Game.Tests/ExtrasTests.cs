@@ -56,6 +56,9 @@ public class ExtrasTests {
 		Assert.Same(Element("ExtrasBackToMainMenu"), Host.Start.Focus());
 		TestGame.Run("key up");
 		Assert.Same(Element("Vaccumore"), Host.Start.Focus());
+		// Klimeth is locked: a click doesn't start it.
+		TestGame.Run("click Klimeth", "frames 90");
+		Assert.Equal(GameState.ExtrasMenu, TestGame.State());
 
 		world.RemoveUnviewedMinigameHappened(ExtrasUnviewedMinigameEvents.HasViewedMinigame2);
 		TestGame.Run("key esc", "frames 90");
@@ -67,6 +70,7 @@ public class ExtrasTests {
 	public void AMinigameEndsOnItsTimeAndResetStartsItAgain () {
 		Finish("Vaccumore", 40);
 		Assert.Equal("Try again", Text("ScoreLabel"));
+		Assert.Equal("40", Text("FinalScore"));
 		Assert.False(TestGame.OnHud("BronzeTrophy"));
 
 		TestGame.Run("click ResetLevel");

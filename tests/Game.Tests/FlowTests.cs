@@ -141,7 +141,7 @@ public class FlowTests {
 	[Fact]
 	public void TheWebPlayerStartsOnlyOnAListedHost () {
 		string list = Path.Combine(TestGame.NewFolder(), "valid.txt");
-		File.WriteAllText(list, "games.example.org\nplay.example.net\n");
+		File.WriteAllText(list, "games.example.org\n   \n\r\nplay.example.net\n");
 		Func<string, string, string> start = (page, validURLs) => {
 			BootWith("Loader", "GAME_WEB_PLAYER_URL", page, "GAME_VALID_URL_LIST", validURLs);
 			TestGame.Run("frames 200");
@@ -150,5 +150,7 @@ public class FlowTests {
 		Assert.Equal("Menu", start("http://play.example.net/game/index.html", list));
 		Assert.Equal("Invalid URL pirate.example.com", start("http://pirate.example.com/index.html", list));
 		Assert.Equal("Could not check the URL play.example.net", start("http://play.example.net/index.html", list + ".missing"));
+		// A local page has no host: the list's blank lines don't let it pass.
+		Assert.Equal("Invalid URL ", start("file:///home/someone/index.html", list));
 	}
 }

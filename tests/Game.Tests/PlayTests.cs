@@ -29,6 +29,8 @@ public class PlayTests {
 		Assert.Equal(1024, Camera.main.transform.position.x, 1);
 		Assert.Equal("CheckPoint", world.GetCurrentCheckPoint().name);
 
+		// Back over the start and on again: the checkpoint passed before is taken again.
+		TestGame.Run("hold left 200", "hold right 200");
 		TestGame.Run("hold left 60", "key esc", "click HudPauseResetLevel", "click ConfirmResetLevelYes", "frames 60");
 		Assert.Equal(GameState.Playing, TestGame.State());
 		Assert.Equal(new Vector3(700, -224, -6.5f), Hero());
@@ -168,6 +170,9 @@ public class PlayTests {
 	public void HoldingTheMouseOverTerrainPaintsItAndTheEraserClearsIt () {
 		Level(GameEvent.GetBlueColor);
 		Assert.True(TestGame.OnHud("HudPalette"));
+		// The idle cursor leaves its trail as it moves.
+		for (int x = 300; x < 420; x += 10) TestGame.Run("mouse " + x + " 300");
+		Assert.Contains(Object.FindObjectsOfType(typeof(VD_LogicParticle)), o => o.name.StartsWith("CursorParticle") && ((VD_LogicParticle) o).IsActive());
 		Input.SetMousePosition(400, 100);
 		TestGame.Run("frames 1", "press", "frames 1");
 		Assert.True(TestGame.Manager<VD_BrushManager>().IsPainting());
