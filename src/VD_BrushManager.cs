@@ -91,9 +91,9 @@ public class VD_BrushManager : VD_Manager {
 
 	/// <summary>
 	/// Once a frame in a level: the palette follows the terrain painter on the HUD, the cursor
-	/// follows the mouse leaving its trail, and while a button is held off the palette the stroke paints (left, in the
-	/// selected colour) or erases (right) the terrain under it, emitting a paint particle where it
-	/// lays new paint. The world manager may refuse the stroke first.
+	/// follows the mouse leaving its trail, and while a button is held off the palette the stroke
+	/// paints (left, in the selected colour) or erases (right) the terrain under it, emitting a paint
+	/// particle where it lays new paint. The world manager may refuse the stroke first.
 	/// </summary>
 	public void UpdateMouse () {
 		isPainting = false;

@@ -1715,8 +1715,10 @@ public class VD_MenuManager : VD_Manager {
 		
 		// A locked minigame stays on the list but can't be started, by a click or by the keys.
 		string[] minigames = { "Crawlaggar", "Vaccumore", "Shyphonith", "Klimeth", "Custodiss" };
-		for (int i = 0; i < minigames.Length; i++)
+		for(int i = 0; i < minigames.Length; i++)
+		{
 			hudManager.GetHudElement(minigames[i]).SetCanControl(gameWorldManager.UnlockedMinigameHappened((UnlockedMinigames) i));
+		}
 		
 		//Score goto menu
 		if(profileManager.IsProfileEmpty(profileManager.GetSelectedProfileNumber()) == false && profileManager.IsProfileCorrupted(profileManager.GetSelectedProfileNumber()) == false)
