@@ -24,8 +24,8 @@ public class VD_GameObjectLevelFlags : MonoBehaviour {
 		
 		if (disabledLevelFlags != null) {
 			for (int i =0; i < disabledLevelFlags.Length; ++i) {
-				if (disabledLevelFlags[i] == LevelFlags.Normal) challengeModeEnabled = false;
-				else if (disabledLevelFlags[i] == LevelFlags.Challenge) defaultModeEnabled = false;
+				if (disabledLevelFlags[i] == LevelFlags.Normal) defaultModeEnabled = false;
+				else if (disabledLevelFlags[i] == LevelFlags.Challenge) challengeModeEnabled = false;
 				else if (disabledLevelFlags[i] == LevelFlags.AfterTutorial) afterTutorialModeEnabled = false;
 			}
 		}

@@ -602,10 +602,9 @@ public class VD_GameWorldManager : VD_Manager
         born.GetBornPhysics().Enable();
         physicsManager.AddPhysicsObject(born.GetBornPhysics());
 
-        audioManager.RemoveGameObjectFx(oldLogicBorn.gameObject);
-
         if (oldLogicBorn != null)
         {
+            audioManager.RemoveGameObjectFx(oldLogicBorn.gameObject);
             // The new form takes the old physics position without collision tests and is marked
             // grounded, so the swap cannot push it out of the geometry or start a fall. Only then
             // is the old form's physics removed from the manager.
@@ -615,9 +614,8 @@ public class VD_GameWorldManager : VD_Manager
             born.Reset();
             physicsManager.RemovePhysicsObjectFromManager(oldLogicBorn.GetBornPhysics());
             SetBornEnabled(false, oldLogicBorn);
+            SetReusedBorn(oldBorn.gameObject, oldBornType);
         }
-
-        SetReusedBorn(oldBorn.gameObject, oldBornType);
     }
 
     public void SetAllAutoPaintsFlashing(bool flashing)
@@ -1516,15 +1514,14 @@ public class VD_GameWorldManager : VD_Manager
 
         InitializeLevelParticles();
 
-        // In a storytelling cutscene the hero stays disabled, and the reset below does not
-        // re-enable it only because... ResetLevel enables the hero again when one exists, so a
-        // cutscene must disable it later if needed.
+        ResetAndReturnToLastCheckPoint(false);
+
+        // In a storytelling cutscene the hero stays disabled. ResetLevel enables the hero when one
+        // exists, so it is disabled after the reset.
         if (isCutSceneStoryTelling)
         {
             SetBornEnabled(false);
         }
-
-        ResetAndReturnToLastCheckPoint(false);
 
         gameCamera.UpdateCamera();
 
@@ -2625,9 +2622,10 @@ public class VD_GameWorldManager : VD_Manager
             Application.LoadLevelAsync(loadLevelName);
             System.GC.Collect();
 
+            // The level being left is still the loaded one until the new level loads.
             if (Application.loadedLevelName.CompareTo("Menu") != 0)
             {
-                textManager.UnLoadTextPack(lastLevel);
+                textManager.UnLoadTextPack(Application.loadedLevelName);
             }
         }
     }

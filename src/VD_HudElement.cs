@@ -136,7 +136,7 @@ public class VD_HudElement : MonoBehaviour {
 		Bounds bounds = renderer != null ? renderer.bounds : new Bounds(transform.position, Vector3.zero);
 		Vector3 quadCenter = bounds.center - hudManager.GetHudCamera().transform.position;
 
-		quadCenter.x += hudManager.halfHudSize.x + (clickQuadOffsetLeft - clickQuadOffsetRight) / 2;
+		quadCenter.x += hudManager.halfHudSize.x + (clickQuadOffsetRight - clickQuadOffsetLeft) / 2;
 		quadCenter.y += hudManager.halfHudSize.y + (clickQuadOffsetTop - clickQuadOffsetBottom) / 2;
 		quadCenter.z = hudManager.hudZposition + zOrder;
 

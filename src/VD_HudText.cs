@@ -157,13 +157,13 @@ public class VD_HudText : VD_HudElement {
 
 	private VD_Quad CalculateHudQuad(Vector2 dimensions, Vector3 quadCenterOffset) {
         // Each side offset enlarges the quad on its own side, so the center moves by half of it: a
-        // left offset of 2 moves the center 1 to the right and adds 2 to the width.
+        // left offset of 2 moves the center 1 to the left and adds 2 to the width.
         Vector3 quadCenter = ApplyAnchorDisplacement(transform.position - hudManager.GetHudCamera().transform.position + quadCenterOffset);
 
-        quadCenter.x += clickQuadOffsetLeft / 2;
+        quadCenter.x -= clickQuadOffsetLeft / 2;
         quadCenter.y += clickQuadOffsetTop / 2;
 
-        quadCenter.x -= clickQuadOffsetRight / 2;
+        quadCenter.x += clickQuadOffsetRight / 2;
         quadCenter.y -= clickQuadOffsetBottom / 2;
 
 		// boundsFactor scales the measured text size, so with the default 2 the clickable area is

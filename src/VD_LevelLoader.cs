@@ -313,8 +313,8 @@ public class VD_LevelLoader : MonoBehaviour {
 	
 	void SetInitialGameState () {
 		
-		// If the world manager hides the cursor, this still leaves the cursor unlocked.
-		if (gameWorldManager.hideCursor) Screen.lockCursor = false;
+		// A hidden cursor is locked as well.
+		if (gameWorldManager.hideCursor) Screen.lockCursor = true;
 		
 		screenManager.usingBlackBorders = screenManager.usingBlackBordersDefault || forceBlackBorders;
 		
@@ -370,7 +370,7 @@ public class VD_LevelLoader : MonoBehaviour {
 				menuManager.StartingMenuForFirstTime();
 			}
 		}
-		else if (menuManager.IsMenuMode (startingGameState)) {
+		else if (!menuManager.IsMenuMode (startingGameState)) {
 			menuManager.SetGameState (GameState.LoadingPlayMode);
 			menuManager.SetGameState (startingGameState);
 		}

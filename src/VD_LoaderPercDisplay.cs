@@ -98,9 +98,13 @@ public class VD_LoaderPercDisplay : MonoBehaviour {
 				this.GetComponent<TextMesh>().text = intPercFormat.ToString()+"%";
 			}
 
-			//Check if the loading is normal...
-			if (Mathf.Abs(Currentpercentage-lastPercentageLoaded)>minMargin)
+			//Check if the loading is normal... the time counts from the last change over minMargin.
+			if (Mathf.Abs(Currentpercentage-lastPercentageLoaded)>minMargin) {
 				timerSinceLastChange=0.0f;
+				lastPercentageLoaded=Currentpercentage;
+			}
+			else
+				timerSinceLastChange+=Time.deltaTime;
 
 			//If the loading got stuck, simply exit
 			if (timerSinceLastChange > maxTimeLoading)
@@ -118,12 +122,9 @@ public class VD_LoaderPercDisplay : MonoBehaviour {
 			else {
 				loadingBar.SetPerc(1f);
 			}
-			
-			// Set timers and limits for next frame
-			lastPercentageLoaded=Currentpercentage;
 
 			//load level				
-			LoadLevelIfPossible("Menu");
+			LoadLevelIfPossible(mLevelToLoad);
 		}
 		else {
 			this.GetComponent<TextMesh>().text = "Security Check";

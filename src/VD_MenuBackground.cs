@@ -212,14 +212,14 @@ public class VD_MenuBackground : VD_Logic {
 			if(showInChallenge && !showInNormal && renderer != null && GetUsedMaterial() != null) {
 				Color colorToChange				= GetUsedMaterial().GetColor(colorToSet);
 					
-				// Here the multiply scales the whole color, RGB included, by maxAlpha.
-				GetUsedMaterial().SetColor(colorToSet, new Color(colorToChange.r, colorToChange.g, colorToChange.b, currentAlphaPerc) * maxAlpha);
+				// Only the alpha is capped by maxAlpha, so the tint is kept.
+				GetUsedMaterial().SetColor(colorToSet, new Color(colorToChange.r, colorToChange.g, colorToChange.b, currentAlphaPerc * maxAlpha));
 			}
 				
 			if(!showInChallenge && showInNormal && renderer != null && GetUsedMaterial() != null) {
 				Color colorToChange				= GetUsedMaterial().GetColor(colorToSet);
 				
-				GetUsedMaterial().SetColor(colorToSet, new Color(colorToChange.r, colorToChange.g, colorToChange.b, currentAlphaPerc) * maxAlpha);
+				GetUsedMaterial().SetColor(colorToSet, new Color(colorToChange.r, colorToChange.g, colorToChange.b, currentAlphaPerc * maxAlpha));
 			}
 		}
 

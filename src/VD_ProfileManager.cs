@@ -114,8 +114,9 @@ public class VD_ProfileManager : VD_Manager
             bool found = SelectNonEmptyNorCorruptedProfile();
             if(!found){
                 int index = FindEmptySlotOrReturnFirstSlot();
-                // Resets the slot that was found, but selectedProfile keeps the value set above.
+                // The slot that was found is reset and selected.
                 profiles[index].Reset(brushManager.defaultBrushColor, HasSeenInternetLanguage());
+                selectedProfile = index;
             }
         }
         SetSelectedProfile(selectedProfile, false);
@@ -907,8 +908,8 @@ public class VD_ProfileManager : VD_Manager
     private void WriteProfile(int profileSlot, int fileCopyNumber)
     {
         // The stored level can only rise here. For example, a stored 305 and a profile level of
-        // 203 writes nothing. DeleteProfile is the only place that lowers it, by writing 0
-        // directly.
+        // 203 writes nothing. DeleteProfile is the only place that lowers it, by deleting
+        // it.
         if (!PlayerPrefs.HasKey("level") || PlayerPrefs.GetInt("level") < profiles[profileSlot].level) //if nothing saved or if next level has been reached, save it // 
         {
             PlayerPrefs.SetInt("level", profiles[profileSlot].level);
@@ -918,9 +919,9 @@ public class VD_ProfileManager : VD_Manager
     public void DeleteProfile(int profileSlot)
     {
         profiles[profileSlot].Reset(brushManager.defaultBrushColor, HasSeenInternetLanguage());
-        // Writes 0 directly instead of going through WriteProfile, because WriteProfile never
-        // lowers the stored value.
-        PlayerPrefs.SetInt("level", 0);
+        // Deletes the key instead of going through WriteProfile, because WriteProfile never
+        // lowers the stored value, and a stored level makes the slot load as non-empty.
+        PlayerPrefs.DeleteKey("level");
     }
 
     // Devuelve una lista con los identificadores de todos los profile

@@ -132,14 +132,18 @@ public class VD_StreamLoader
         if (loadingList.Count > 0)
         {
             string loadLevelURL = url + "Streamed-" + loadingList[0];
+            // The download it replaces, finished or not, is released first.
+            if (www != null) www.Dispose();
             // Version 0 lets a cached copy of the bundle be reused in place of a new download.
             www = WWW.LoadFromCacheOrDownload(loadLevelURL, 0);
         }
+        // Every level left was already streamed.
+        loadedAllLevels = loadingList.Count == 0;
     }
 
     public void Update()
     {           
-        // www is only set once a download starts, so this relies on Initialize having started one.
+        // www stays null when every level was already streamed at Initialize.
         if (!loadedAllLevels && www.isDone)
         {                            
 
@@ -165,7 +169,7 @@ public class VD_StreamLoader
                 LoadNextLevel();
             }
         }
-        else if (!errors)
+        else if (!errors && www != null)
         {
             // "error" stays shown once a bundle failed. progress runs from 0 to 1, e.g. 0.374
             // displays as "37%".

@@ -9,6 +9,10 @@ public class FlowTests {
 		return GameObject.Find("LoaderPerc").GetComponent<TextMesh>().text;
 	}
 
+	static string LevelStreamText () {
+		return GameObject.Find("HudLoaderLevelPerc").transform.FindChild("AssociatedText").GetComponent<TextMesh>().text;
+	}
+
 	/// <summary>
 	/// Boots a scene with the host's environment settings, then clears them.
 	/// </summary>
@@ -77,6 +81,11 @@ public class FlowTests {
 		Assert.Same(world, TestGame.Manager<VD_GameWorldManager>());
 		Assert.Same(hudManager, TestGame.HudManager());
 		Assert.NotNull(GameObject.Find("Ground"));
+
+		// A queued state that is neither play nor a menu still starts the level in it.
+		world.LoadLevel("World01-Level01", false, GameState.PauseMainMenu);
+		TestGame.Run("frames 3");
+		Assert.Equal(GameState.PauseMainMenu, TestGame.State());
 	}
 
 	[Fact]
@@ -135,7 +144,44 @@ public class FlowTests {
 		step();
 		step();
 		Assert.False(stream.CanLevelBeLoaded("World02-LevelGreen"));
-		Assert.Equal("error", GameObject.Find("HudLoaderLevelPerc").transform.FindChild("AssociatedText").GetComponent<TextMesh>().text);
+		Assert.Equal("error", LevelStreamText());
+	}
+
+	[Fact]
+	public void TheLoaderShowsAnErrorOnlyOnceTheStreamStalls () {
+		TestGame.Boot("Loader");
+		// A slow stream moves less than minMargin a frame, but keeps moving.
+		Engine.RegisterScene("Menu", Host.MenuScene.Build, 100);
+		TestGame.Run("frames 1300");
+		Assert.EndsWith("%", LoaderText());
+		Engine.RegisterScene("Menu", Host.MenuScene.Build, float.MaxValue);
+		TestGame.Run("frames 1300");
+		Assert.Equal("Error: please, reload application", LoaderText());
+	}
+
+	[Fact]
+	public void LevelsStreamedAlreadyAreSkippedAndTheStreamEnds () {
+		Application.dataPath = Path.Combine(TestGame.NewFolder(), "Data");
+		TestGame.BootToMainMenu();
+		// The Menu scene's levels are streamed; of the list only StartWorld00 is left, and its bundle is there.
+		foreach (string level in new[] { "StartWorld01", "StartWorld02", "World02-LevelGreen", "EndDemoCutscene" })
+			Engine.RegisterScene(level, () => { }, 0);
+		Directory.CreateDirectory(Host.FlowScene.BundleFolder());
+		File.WriteAllText(Path.Combine(Host.FlowScene.BundleFolder(), "Streamed-StartWorld00.unity3d"), "StartWorld00");
+		VD_StreamLoader stream = new VD_StreamLoader();
+		stream.Initialize();
+		Action step = () => { Engine.Frame(); stream.Update(); };
+		step();
+		step();
+		Assert.True(stream.CanLevelBeLoaded("StartWorld00"));
+		Assert.Equal("100%", LevelStreamText());
+
+		// With every level streamed, nothing is downloaded.
+		Engine.RegisterScene("StartWorld00", () => { }, 0);
+		stream = new VD_StreamLoader();
+		stream.Initialize();
+		step();
+		Assert.True(stream.CanLevelBeLoaded("StartWorld00"));
 	}
 
 	[Fact]

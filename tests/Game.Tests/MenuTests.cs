@@ -160,6 +160,34 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void AClickOffsetGrowsTheClickAreaOnItsOwnSide () {
+		TestGame.BootToMainMenu();
+		// Text buttons: "Play" spans x 464 to 560 at y 461; textured ones: Share spans x 232 to 280 at y 77.
+		foreach (string name in new[] { "PlayGameButton", "ShareButton" }) {
+			Element(name).clickQuadOffsetLeft = 40;
+			Element(name).RecalculateHudQuad();
+		}
+		TestGame.Run("click 440 461");
+		RunUntil(GameState.ConfirmNewGame);
+		TestGame.Run("key esc");
+		RunUntil(GameState.MainMenu);
+		TestGame.Run("click 215 77");
+		Assert.True(TestGame.OnHud("FacebookButton"));
+	}
+
+	[Fact]
+	public void ABackgroundShownInOneModeKeepsItsTint () {
+		TestGame.BootToMainMenu();
+		// As in a scene without the challenge-mode button.
+		Object.DestroyImmediate(GameObject.Find("ChallengeModeButton"));
+		GameObject background = GameObject.Find("MenuBackground");
+		background.GetComponent<VD_MenuBackground>().showInChallenge = false;
+		background.renderer.sharedMaterial.color = new Color(1, 0.5f, 0.25f, 1);
+		TestGame.Run("frames 10");
+		Assert.Equal(new Color(1, 0.5f, 0.25f, 0.5f), background.renderer.sharedMaterial.color);
+	}
+
+	[Fact]
 	public void FocusFollowsTheLinksPastElementsOffTheHudAndKeysNeedControl () {
 		TestGame.BootToMainMenu();
 		TestGame.Run("key up");

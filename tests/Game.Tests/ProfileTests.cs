@@ -104,7 +104,7 @@ public class ProfileTests {
 	}
 
 	[Fact]
-	public void DeletingAProfileWritesLevelZeroAndEmptiesTheSlot () {
+	public void DeletingAProfileClearsTheLevelAndEmptiesTheSlot () {
 		BootWithProfile("Anna");
 		Profiles().UpdateSelectedProfileLevel(305, true, true);
 
@@ -113,6 +113,7 @@ public class ProfileTests {
 		Assert.True(Profiles().IsProfileEmpty(0));
 
 		TestGame.Restart("Menu");
+		Assert.True(Profiles().IsProfileEmpty(0));
 		Assert.Equal(0, Profiles().GetSelectedProfileLevel());
 		Assert.False(World().EventHappened(GameEvent.GetBlueColor));
 	}
