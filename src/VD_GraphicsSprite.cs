@@ -217,13 +217,13 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 	{
 		if ( sprite.GetCurAnim() != null )
         {
-			int randomFrame = sprite.GetCurAnim().GetFrameCount() - 1;
+			int lastFrame = sprite.GetCurAnim().GetFrameCount() - 1;
 			
 			// Dont let frames equal to the number of frames
-			if ( randomFrame >= sprite.GetCurAnim().GetFrameCount() )
-			{ randomFrame = sprite.GetCurAnim().GetFrameCount() - 1; }
+			if ( lastFrame >= sprite.GetCurAnim().GetFrameCount() )
+			{ lastFrame = sprite.GetCurAnim().GetFrameCount() - 1; }
 			
-            sprite.SetCurFrame( randomFrame );
+            sprite.SetCurFrame( lastFrame );
         }	
 	}
 }

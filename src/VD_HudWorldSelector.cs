@@ -9,21 +9,21 @@ public class VD_HudWorldSelector : VD_HudElementTextured {
     public Mesh nonSelectedMesh         = null;
 	
 	//The MeshFilter component of the worldSelector
-	private MeshFilter m 				= null;
+	private MeshFilter meshFilter 		= null;
 
     public int world;
 
 	public override void Initialize() {
 		base.Initialize();
 		
-		m = GetComponent<MeshFilter>();
+		meshFilter = GetComponent<MeshFilter>();
 	}
 	
 	public void SetSelected(bool selected) {
 		if(selected) 
-			m.sharedMesh = selectedMesh;
+			meshFilter.sharedMesh = selectedMesh;
 		else 
-			m.sharedMesh = nonSelectedMesh;
+			meshFilter.sharedMesh = nonSelectedMesh;
 		
 		// The mesh swap changes the size, so the dimensions and click quad are recalculated.
 		CalculateMeshDimensions();

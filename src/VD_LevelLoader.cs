@@ -170,9 +170,8 @@ public class VD_LevelLoader : MonoBehaviour {
 			DontDestroyOnLoad (Instantiate (spriteAnimationPumpPrefab, Vector3.zero, Quaternion.identity));
 		}
 		
-		// True means the profiler was absent and has just been created, despite the name.
-		bool profilerInitialized = (FindObjectOfType(typeof(VD_Profiler)) == null);
-		if (profilerInitialized) {
+		bool profilerToBeInitialized = (FindObjectOfType(typeof(VD_Profiler)) == null);
+		if (profilerToBeInitialized) {
 			DontDestroyOnLoad (Instantiate (profilerPrefab, Vector3.zero, Quaternion.identity));
 		}
 		
@@ -229,7 +228,7 @@ public class VD_LevelLoader : MonoBehaviour {
 		if (profileManagerToBeInitialized) profileManager.Initialize();
 		
 		profiler = FindObjectOfType (typeof(VD_Profiler)) as VD_Profiler;
-		if (profilerInitialized) profiler.Initialize();
+		if (profilerToBeInitialized) profiler.Initialize();
 		
 		
 		// StartUpdating runs for every manager, new or surviving, after all Initialize calls. Each

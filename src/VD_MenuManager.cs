@@ -2020,7 +2020,7 @@ public class VD_MenuManager : VD_Manager {
 		bool focused = false;
 		// This is the furthest level reached, not the last one played. It gates the next-world
 		// links. GetLastLevelPlayed, by contrast, decides focus.
-		int lastLevelPlayed = profileManager.GetSelectedProfileLevel();
+		int profileLevel = profileManager.GetSelectedProfileLevel();
 		
 		profileManager.CheckColorEventsClearedLevelsAndGetColors();
 		hudManager.AddHudElement("LineAlpha");
@@ -2040,7 +2040,7 @@ public class VD_MenuManager : VD_Manager {
 			hudManager.AddHudElement("World01-LevelVOID");
 			
 			//Check whether second world is unlocked
-			if(lastLevelPlayed >= 200)
+			if(profileLevel >= 200)
 			{
 				hudManager.AddHudElement("World01-World02Levels");
 				hudManager.GetHudElement("World01-LevelVOID").mRightHudElement = hudManager.GetHudElement("World01-World02Levels");
@@ -2090,7 +2090,7 @@ public class VD_MenuManager : VD_Manager {
 			hudManager.AddHudElement("World02-LevelVoid");
 			
 			//Check whether third world is unlocked
-			if(lastLevelPlayed >= 300)
+			if(profileLevel >= 300)
 			{
 				hudManager.AddHudElement("World02-World03Levels");
 				hudManager.GetHudElement("World02-LevelVoid").mRightHudElement = hudManager.GetHudElement("World02-World03Levels");
@@ -2147,7 +2147,7 @@ public class VD_MenuManager : VD_Manager {
 			hudManager.GetHudElement("World03-World02Levels").mRightHudElement = hudManager.GetHudElement("World03-Level01");
 			
 			//Check whether fourth world is unlocked
-			if(lastLevelPlayed >= 400)
+			if(profileLevel >= 400)
 			{
 				hudManager.AddHudElement("World03-World04Levels");
 				hudManager.GetHudElement("World03-LevelVoid").mRightHudElement = hudManager.GetHudElement("World03-World04Levels");
@@ -2199,7 +2199,7 @@ public class VD_MenuManager : VD_Manager {
 			hudManager.GetHudElement("World04-World03Levels").mRightHudElement = hudManager.GetHudElement("World04-Level01");
 			
 			//Check whether fifth world is unlocked
-			if(lastLevelPlayed >= 500)
+			if(profileLevel >= 500)
 			{
 				hudManager.AddHudElement("World04-World05Levels");
 				hudManager.GetHudElement("World04-LevelVoid").mRightHudElement = hudManager.GetHudElement("World04-World05Levels");

@@ -176,14 +176,14 @@ public class VD_ProfileManager : VD_Manager
     {
         bool newGameEvent = true;
 
-        int levelNumber = 0;
+        int levelIndex = 0;
         // Checks every level except the last. With four level numbers it checks indexes 0, 1 and
-        // 2, and it stops at the first one not cleared. When all of them are cleared, levelNumber
+        // 2, and it stops at the first one not cleared. When all of them are cleared, levelIndex
         // ends at 3, the last index, which is used below. levelNumbers needs at least one entry.
-        while (levelNumber < gameWorldManager.levelNumbers.Length - 1 && newGameEvent)
+        while (levelIndex < gameWorldManager.levelNumbers.Length - 1 && newGameEvent)
         {
-            newGameEvent = HasClearedLevelInChallengeMode(gameWorldManager.levelNumbers[levelNumber]);
-            ++levelNumber;
+            newGameEvent = HasClearedLevelInChallengeMode(gameWorldManager.levelNumbers[levelIndex]);
+            ++levelIndex;
         }
 
         if (newGameEvent)
@@ -191,7 +191,7 @@ public class VD_ProfileManager : VD_Manager
             gameWorldManager.SetGameEventHappened(GameEvent.ClearedAllLevelsInChallengeModeExceptLast);
             // Reaching this line means every earlier level was already cleared, so clearing the
             // last level as well marks the whole game as cleared in challenge mode.
-            if (HasClearedLevelInChallengeMode(gameWorldManager.levelNumbers[levelNumber]))
+            if (HasClearedLevelInChallengeMode(gameWorldManager.levelNumbers[levelIndex]))
             {
                 gameWorldManager.SetGameEventHappened(GameEvent.GameClearedInChallengeMode);
             }
