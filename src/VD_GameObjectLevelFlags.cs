@@ -41,7 +41,7 @@ public class VD_GameObjectLevelFlags : MonoBehaviour {
 		else if (afterTutorialModeEnabled) finalLayer = LayerMask.NameToLayer("AfterTutorialMode");
 		
 		// The recursive walk runs only when the layer actually changes.
-		if (gameObject.layer != (int)finalLayer) SetGameObjectLayer(gameObject, finalLayer);
+		if (gameObject.layer != finalLayer) SetGameObjectLayer(gameObject, finalLayer);
 	}
 	
 	/// <summary>

@@ -91,9 +91,7 @@ public class VD_HudButtonSelectLanguage : VD_HudButton
 			{
 				// Wires focus navigation so the unlocked Internet button sits to the right of
 				// Russian.
-				VD_HudElement leftElement = GameObject.Find("LanguageButtonRussian").GetComponent<VD_HudElement>();
-
-				mLeftHudElement = leftElement;
+				mLeftHudElement = GameObject.Find("LanguageButtonRussian").GetComponent<VD_HudElement>();
 			}
 		}
 		else if (language == Language.Russian)
@@ -106,9 +104,7 @@ public class VD_HudButtonSelectLanguage : VD_HudButton
 			}
 			else
 			{
-				VD_HudElement rightElement = GameObject.Find("LanguageButtonInternet").GetComponent<VD_HudElement>();
-				
-				mRightHudElement = rightElement;
+				mRightHudElement = GameObject.Find("LanguageButtonInternet").GetComponent<VD_HudElement>();
 			}
 		}
 	}

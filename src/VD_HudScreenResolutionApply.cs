@@ -85,12 +85,10 @@ public class VD_HudScreenResolutionApply : VD_HudButtonWithText
 				this.mResolutionText = this.hudManager.GetHudElement("DisplayLabel");
 			}
 			// Index must lie inside GetResolutions(); the arrow buttons keep it there by wrapping.
-			this.mResolutionText.GetComponent<VD_HudButtonWithText>().SetText(string.Concat(new object[]
-			{
-				VD_ConfigurationManager.GetInstance().GetResolutions()[this.mIndexResolution].width,
-				" x ",
-				VD_ConfigurationManager.GetInstance().GetResolutions()[this.mIndexResolution].height
-			}));
+			this.mResolutionText.GetComponent<VD_HudButtonWithText>().SetText(
+				VD_ConfigurationManager.GetInstance().GetResolutions()[this.mIndexResolution].width +
+				" x " +
+				VD_ConfigurationManager.GetInstance().GetResolutions()[this.mIndexResolution].height);
 		}
 	}
 }

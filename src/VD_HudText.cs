@@ -168,14 +168,12 @@ public class VD_HudText : VD_HudElement {
 
 		// boundsFactor scales the measured text size, so with the default 2 the clickable area is
 		// twice the text's width and height.
-		VD_Quad tempQuad = new VD_Quad
+		return new VD_Quad
 			(
 				quadCenter, 
 				dimensions.x * boundsFactor + clickQuadOffsetLeft + clickQuadOffsetRight, 
 				dimensions.y * boundsFactor + clickQuadOffsetBottom + clickQuadOffsetTop
 			);
-		
-		return tempQuad;
 	}
 	
 	public virtual void UpdateText() {

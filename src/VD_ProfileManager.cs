@@ -1009,10 +1009,9 @@ public class VD_ProfileManager : VD_Manager
         //Is encrypted if has only one child
         if (profileDataNode.ChildNodes.Count <= 1)
         {
-            string text = Decrypt(profileDataNode.InnerText);
             // Puts the decrypted markup back under the root, so the caller gets the same OuterXml
             // shape whether the file was encrypted or not.
-            profileDataNode.InnerXml = text;
+            profileDataNode.InnerXml = Decrypt(profileDataNode.InnerText);
         }
         return profileDataNode.OuterXml;
     }
