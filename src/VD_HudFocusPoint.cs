@@ -21,8 +21,8 @@ public class VD_HudFocusPoint : VD_HudElement {
 	}
 
 	public virtual void UpdateFocusPosition (Vector2 focusPosition) {
-		Vector3 hudCamera = hudManager.GetHudCamera().transform.position;
+		Vector3 hudCameraPosition = hudManager.GetHudCamera().transform.position;
 		Vector2 gameSize = VD_ConfigurationManager.GetInstance().GetGameSize();
-		transform.position = new Vector3(hudCamera.x + (focusPosition.x - 0.5f) * gameSize.x, hudCamera.y + (focusPosition.y - 0.5f) * gameSize.y, authoredZ + zOffset);
+		transform.position = new Vector3(hudCameraPosition.x + (focusPosition.x - 0.5f) * gameSize.x, hudCameraPosition.y + (focusPosition.y - 0.5f) * gameSize.y, authoredZ + zOffset);
 	}
 }

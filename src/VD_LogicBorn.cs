@@ -113,8 +113,7 @@ public class VD_LogicBorn : VD_Logic {
 
 	// The body moves by itself; the hero (and so its sprite) is put where the body is.
 	private void FollowPhysics () {
-		Vector3 position = physics.transform.position;
-		transform.position = position;
+		transform.position = physics.transform.position;
 		physics.transform.localPosition = Vector3.zero;
 	}
 }
