@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// The play group's part of the shared prefabs: the heroes, particles for the world manager's pools, the game
+	/// The gameplay part of the shared prefabs: the heroes, particles for the world manager's pools, the game
 	/// camera's paintings objects, and the palette and pause HUD elements under the HUD camera.
 	/// </summary>
 	public static class PlayPrefabs {

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Host {
 
 	/// <summary>
-	/// The scenes a job needs, built the way the editor would have saved them: one line an object where possible.
+	/// The game's scenes, built the way the editor would have saved them: one line an object where possible.
 	/// Unity serializes public arrays as empty ones, so the builders never leave one null.
 	/// </summary>
 	public static class Scenes {

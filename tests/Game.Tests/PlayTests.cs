@@ -111,25 +111,25 @@ public class PlayTests {
 	[Fact]
 	public void ParticlePoolsReuseFinishedParticlesAtTheirOwnSizeAndGrowWhenAllAreBusy () {
 		Level();
-		int pooled = Paint().Length;
-		VD_LogicParticle first = Start();
-		for (int i = 1; i < pooled; i++) Start();
-		Assert.Equal(pooled, Paint().Length);
-		Start();
-		Assert.Equal(pooled + 1, Paint().Length);
+		int pooled = PaintParticles().Length;
+		VD_LogicParticle first = StartPaintParticle();
+		for (int i = 1; i < pooled; i++) StartPaintParticle();
+		Assert.Equal(pooled, PaintParticles().Length);
+		StartPaintParticle();
+		Assert.Equal(pooled + 1, PaintParticles().Length);
 
 		TestGame.Run("frames 30");
 		Assert.Equal(0, world.GetNumberOfPaintParticles());
-		Assert.Same(first, Start());
-		Assert.Equal(pooled + 1, Paint().Length);
+		Assert.Same(first, StartPaintParticle());
+		Assert.Equal(pooled + 1, PaintParticles().Length);
 		Assert.Equal(32, first.GetComponent<PackedSprite>().height);
 	}
 
-	VD_LogicParticle Start () {
+	VD_LogicParticle StartPaintParticle () {
 		return world.InitParticle(ParticleType.Paint, TextAnchor.MiddleCenter, Vector3.zero, Quaternion.identity, 1, "Blue");
 	}
 
-	Object[] Paint () {
+	Object[] PaintParticles () {
 		return System.Array.FindAll(Object.FindObjectsOfType(typeof(VD_LogicParticle)), p => p.name.StartsWith("PaintParticle"));
 	}
 

@@ -83,7 +83,7 @@ public class TutorialTests {
 		Vector3 creator = Camera.main.WorldToScreenPoint(particles.GetCurrentCreator());
 		Near(creator - new Vector3(0, 40, 0), At("MouseLeft"));
 
-		// Green under the nodes is not the job; blue under every node ends the tutorial.
+		// Green under the nodes is not what the tutorial asks for; blue under every node ends the tutorial.
 		TestGame.Manager<VD_PhysicsManager>().Paint(new VD_Quad(new Vector3(0, -270, 0), 200, 20), TerrainColor.Green);
 		TestGame.Run("frames 5");
 		Assert.Equal(LogicState.Step07, Step());
